@@ -1,0 +1,175 @@
+// Stand-in for the Unity engine: assets and built-in components that keep state (the renderer
+// and the sound device are not rebuilt): textures, sprites, audio, animator, particles,
+// materials, camera, canvas and 2D colliders.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine
+{
+	public class Texture : Object
+	{
+		public int width { get; protected set; }
+		public int height { get; protected set; }
+	}
+
+	/// <summary>A texture of known size only; no pixels are kept.</summary>
+	public class Texture2D : Texture
+	{
+		public Texture2D(int width, int height) { this.width = width; this.height = height; }
+		public void ReadPixels(Rect source, int destX, int destY) { }
+		public void Apply() { }
+
+		/// <summary>Size from a PNG or JPEG header; an empty texture for other data.</summary>
+		internal static Texture2D FromBytes(byte[] b)
+		{
+			int w = 0, h = 0;
+			if (b.Length >= 24 && b[0] == 0x89 && b[1] == 'P' && b[2] == 'N' && b[3] == 'G')
+			{
+				w = (b[16] << 24) | (b[17] << 16) | (b[18] << 8) | b[19];
+				h = (b[20] << 24) | (b[21] << 16) | (b[22] << 8) | b[23];
+			}
+			else if (b.Length > 4 && b[0] == 0xFF && b[1] == 0xD8)
+			{
+				for (int i = 2; i + 9 < b.Length;)
+				{
+					if (b[i] != 0xFF) break;
+					int marker = b[i + 1], len = (b[i + 2] << 8) | b[i + 3];
+					if (marker >= 0xC0 && marker <= 0xC2) { h = (b[i + 5] << 8) | b[i + 6]; w = (b[i + 7] << 8) | b[i + 8]; break; }
+					i += 2 + len;
+				}
+			}
+			return new Texture2D(w, h);
+		}
+	}
+
+	public class Sprite : Object
+	{
+		public Texture2D texture { get; private set; }
+		public Rect rect { get; private set; }
+		public Vector2 pivot { get; private set; }
+		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) { return new Sprite { texture = texture, rect = rect, pivot = pivot, name = texture != null ? texture.name : "" }; }
+	}
+
+	public class AudioClip : Object
+	{
+		public float length { get { return 1f; } }
+	}
+
+	/// <summary>Keeps the playing state; no sound is made.</summary>
+	public class AudioSource : Behaviour
+	{
+		[SerializeField] public AudioClip clip;
+		[SerializeField] public bool loop;
+		[SerializeField] public bool mute;
+		[SerializeField] public float volume = 1f;
+		public bool isPlaying { get; private set; }
+		/// <summary>The clips given to PlayOneShot, oldest first.</summary>
+		public List<AudioClip> OneShots { get; } = new List<AudioClip>();
+		public void Play() { isPlaying = clip != null; }
+		public void PlayDelayed(float delay) { Play(); }
+		public void Stop() { isPlaying = false; }
+		public void Pause() { isPlaying = false; }
+		public void PlayOneShot(AudioClip c) { PlayOneShot(c, 1f); }
+		public void PlayOneShot(AudioClip c, float volumeScale) { if (c != null) OneShots.Add(c); }
+	}
+
+	/// <summary>Keeps its parameters; triggers read back through GetBool.</summary>
+	public class Animator : Behaviour
+	{
+		readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
+		readonly Dictionary<string, float> floats = new Dictionary<string, float>();
+		public void SetBool(string name, bool value) { bools[name] = value; }
+		public bool GetBool(string name) { return bools.TryGetValue(name, out var v) && v; }
+		public void SetTrigger(string name) { bools[name] = true; }
+		public void ResetTrigger(string name) { bools[name] = false; }
+		public void SetFloat(string name, float value) { floats[name] = value; }
+		public float GetFloat(string name) { return floats.TryGetValue(name, out var v) ? v : 0f; }
+		public void SetInteger(string name, int value) { floats[name] = value; }
+		public int GetInteger(string name) { return (int)GetFloat(name); }
+	}
+
+	public class ParticleSystem : Component
+	{
+		public bool isPlaying { get; private set; }
+		public void Play() { isPlaying = true; }
+		public void Stop() { isPlaying = false; }
+	}
+
+	public class Shader : Object
+	{
+		public static Shader Find(string name) { return new Shader { name = name }; }
+	}
+
+	public class Material : Object
+	{
+		public Shader shader { get; set; }
+		public Material(Shader shader) { this.shader = shader; name = shader?.name ?? ""; }
+	}
+
+	public class Renderer : Component
+	{
+		[SerializeField] public Material[] m_Materials = new Material[0];
+		public bool enabled { get; set; } = true;
+		public Material[] materials { get { return m_Materials; } set { m_Materials = value ?? new Material[0]; } }
+		public Material material { get { return m_Materials.FirstOrDefault(); } set { m_Materials = new[] { value }; } }
+	}
+
+	public class ParticleSystemRenderer : Renderer { }
+
+	public class SpriteRenderer : Renderer
+	{
+		[SerializeField] public Sprite sprite;
+		[SerializeField] public Color color = Color.white;
+	}
+
+	/// <summary>An orthographic camera looking along +z.</summary>
+	public class Camera : Behaviour
+	{
+		[SerializeField] public float orthographicSize = 5f;
+		[SerializeField] public bool orthographic = true;
+		public static Camera main { get { return Object.FindObjectOfType<Camera>(); } }
+		/// <summary>Screen pixels to world units; screen.z is the distance in front of the camera.</summary>
+		public Vector3 ScreenToWorldPoint(Vector3 screen)
+		{
+			float unit = 2f * orthographicSize / Screen.height;
+			var p = transform.position;
+			return new Vector3(p.x + (screen.x - Screen.width / 2f) * unit, p.y + (screen.y - Screen.height / 2f) * unit, p.z + screen.z);
+		}
+	}
+
+	public class Canvas : Behaviour
+	{
+		[SerializeField] public int sortingOrder;
+	}
+
+	public class Collider2D : Behaviour
+	{
+		public virtual Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
+		public bool OverlapPoint(Vector2 point) { return bounds.Contains(new Vector3(point.x, point.y, 0)); }
+	}
+
+	public class BoxCollider2D : Collider2D
+	{
+		[SerializeField] public Vector2 size = Vector2.one;
+		[SerializeField] public Vector2 offset;
+		public override Bounds bounds
+		{
+			get
+			{
+				var s = transform.lossyScale;
+				var c = transform.position + Vector3.Scale(s, offset);
+				return new Bounds(new Vector3(c.x, c.y, 0), new Vector3(Math.Abs(size.x * s.x), Math.Abs(size.y * s.y), 0));
+			}
+		}
+	}
+
+	public static class Physics2D
+	{
+		/// <summary>The first active, enabled collider containing the point.</summary>
+		public static Collider2D OverlapPoint(Vector2 point)
+		{
+			return Object.FindObjectsOfType<Collider2D>().FirstOrDefault(c => c.isActiveAndEnabled && c.OverlapPoint(point));
+		}
+	}
+}
