@@ -21,7 +21,7 @@ namespace JALRERA.Manager
 		{
 			var obj = Instantiate(instance._loginBonusPanelPrefab);
 			var bonusPanel = obj.GetComponent<LoginBonusPanel>();
-			bonusPanel.Show(instance._defaultCanvas.transform, currentLoginDay, onProvide: onProvide, onTapEvent: () =>
+			bonusPanel.Show(instance._defaultCanvas.transform, currentLoginDay, onProvide: onProvide, onCompletion: () =>
 			{
 				if (onCompletion != null) onCompletion();
 				DestroyObject(bonusPanel.gameObject);
@@ -36,7 +36,7 @@ namespace JALRERA.Manager
 			if (Tip.CanShow) { 
 				var obj = Instantiate(instance._tipsPanelPrefab);
 				var tipsPanel = obj.GetComponent<TipsPanel>();
-				tipsPanel.Show(instance._defaultCanvas.transform, onComplete: onComplete);
+				tipsPanel.Show(instance._defaultCanvas.transform, onCloseComplete: onComplete);
 			}
 			else {
 				// Completion still fires when nothing can be shown, so callers' chains never
@@ -48,7 +48,7 @@ namespace JALRERA.Manager
 			if (TextAD.CanShow) {
 				var obj = Instantiate(instance._textADPanelPrefab);
 				var textAd = obj.GetComponent<TextADPanel>();
-				textAd.Show(instance._defaultCanvas.transform, onComplete: onComplete);
+				textAd.Show(instance._defaultCanvas.transform, onCloseComplete: onComplete);
 			}
 			else {
 				if (onComplete != null) onComplete();
@@ -68,7 +68,7 @@ namespace JALRERA.Manager
 		public static void ShowTutorial(System.Action onComplete = null)
 		{
 			instance._messagePanel.gameObject.SetActive(true);
-			instance._messageBox.Show(TutorialManager.TurotialsRow(), onTapEvent: () =>
+			instance._messageBox.Show(TutorialManager.TurotialsRow(), messageFinished: () =>
 			{
 				instance._messagePanel.gameObject.SetActive(false);
 				if (onComplete != null) onComplete();

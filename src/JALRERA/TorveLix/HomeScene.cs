@@ -191,7 +191,7 @@ namespace JALRERA.TorveLix
 			} else if (!TutorialManager.IsGameCompleted) {
 				SystemManager.CallWaitForOneFrame (CheckGameTutorial);
 			} else {
-				SystemManager.ShowFooterAD ();
+				SystemManager.ShowFooterAD (true);
 				SQPRAppUpdate ();
 			
 				_isWorkingsStart = true;
@@ -426,7 +426,7 @@ namespace JALRERA.TorveLix
 					ProvideLoginBonus (() => {
 						if (TutorialManager.CurrentScene == TutorialScene.LoginBonus) {
 							TutorialManager.CurrentScene = TutorialScene.Completed;
-							SystemManager.ShowFooterAD ();
+							SystemManager.ShowFooterAD (true);
 						}
 						SystemManager.ChartBoost_InterstitialAD ();
 					});
@@ -442,7 +442,7 @@ namespace JALRERA.TorveLix
 				if (currentLoginDay > -1) {
 					UIManager.ShowLoginBonus (currentLoginDay, (type) => {
 						switch (type) {
-							case LoginBonusType.Dia:
+							case LoginBonusType.Diamond:
 								GameManager.SaveData.Dia++;
 								break;
 							default:

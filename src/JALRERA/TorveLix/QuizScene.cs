@@ -159,7 +159,7 @@ namespace JALRERA.TorveLix
                     UIManager.ShowTutorialIllust(UIManager.TutorialIllust.Quiz_2, () =>
                     {
                         var quiz = UnityEngine.Object.FindObjectsOfType<QuizLevelItem>().ToList().Find((QuizLevelItem item) => { return item.QuizLevel == QuizLevels.Instance.GetRow(QuizLevels.rowIds.ID_1); });
-                        UIManager.PickupUI(quiz.gameObject, topPosition: false, clickEnabled: true);
+                        UIManager.PickupUI(quiz.gameObject, false, true, Position.Bottom);
                     });
                 });
             }
@@ -470,7 +470,7 @@ namespace JALRERA.TorveLix
                 {
                     _panelTutorialHint.Show(() =>
                     {
-                        UIManager.PickupUI(_btnHintItem.gameObject, topPosition: true, clickEnabled: false);
+                        UIManager.PickupUI(_btnHintItem.gameObject, true, false, Position.Top);
                     }, null);
                 }
                 // 解答項目をアニメションを付けお芚醒させる
