@@ -1,0 +1,163 @@
+// Stand-in for the Utage visual-novel engine (AdvEngine and its parameters) in the game's build.
+// The scenario files are content that is not here: a started scenario has no pages and ends at
+// once. What a page would do with a SendMessage command is kept: RunSendMessageCommand sends
+// OnDoCommand to a target object, then OnWait every frame while the command's IsWait stays true
+// (the scenario is paused meanwhile), and OnAgingInput when fast-forwarding ends it early.
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace Utage
+{
+	/// <summary>The scenario's parameters; only the ones the scenario defines can be set.</summary>
+	public class AdvParamManager
+	{
+		readonly Dictionary<string, object> values = new Dictionary<string, object>();
+
+		public AdvParamManager()
+		{
+			// The game's scenario defines the player's name.
+			values["player_name"] = "";
+		}
+
+		/// <summary>Stores the value when the scenario defines the parameter.</summary>
+		public bool TrySetParameter(string name, object value)
+		{
+			if (name == null || !values.ContainsKey(name)) return false;
+			values[name] = value;
+			return true;
+		}
+
+		public bool TryGetParameter(string name, out object value)
+		{
+			value = null;
+			return name != null && values.TryGetValue(name, out value);
+		}
+
+		/// <summary>The parameter's value, or null when the scenario does not define it.</summary>
+		public object GetParameter(string name)
+		{
+			object value;
+			return TryGetParameter(name, out value) ? value : null;
+		}
+	}
+
+	/// <summary>A SendMessage command of a scenario page, as the receiving object sees it.</summary>
+	public class AdvCommandSendMessage
+	{
+		public AdvCommandSendMessage(string name)
+		{
+			Name = name;
+		}
+
+		/// <summary>The command name the page gives (e.g. "InputField").</summary>
+		public string Name { get; private set; }
+
+		/// <summary>Set by the receiver's OnWait: true keeps the scenario paused on this command.</summary>
+		public bool IsWait { get; set; }
+
+		/// <summary>True once the engine has moved past the command.</summary>
+		public bool IsDone { get; internal set; }
+	}
+
+	public class AdvEngine : MonoBehaviour
+	{
+		readonly AdvParamManager param = new AdvParamManager();
+		bool scenarioStarted;
+		AdvCommandSendMessage command;
+		GameObject commandTarget;
+
+		public AdvParamManager Param { get { return param; } }
+
+		/// <summary>Nothing is loaded: the scenario content is not here.</summary>
+		public bool IsLoading { get { return false; } }
+
+		/// <summary>A started scenario is over when no command holds it.</summary>
+		public bool IsEndScenario { get { return scenarioStarted && command == null; } }
+
+		/// <summary>The label the last scenario was started at (null for the start of the game).</summary>
+		public string StartedLabel { get; private set; }
+
+		/// <summary>How many scenarios were started.</summary>
+		public int StartedCount { get; private set; }
+
+		/// <summary>When true, commands are fast-forwarded: they get OnAgingInput and end at once.</summary>
+		public bool IsFastForward { get; set; }
+
+		/// <summary>The SendMessage command the scenario is paused on, or null.</summary>
+		public AdvCommandSendMessage CurrentCommand { get { return command; } }
+
+		/// <summary>Starts the scenario from the beginning of the game.</summary>
+		public void StartGame()
+		{
+			StartScenario(null);
+		}
+
+		/// <summary>Starts the scenario at the label.</summary>
+		public void JumpScenario(string label)
+		{
+			StartScenario(label);
+		}
+
+		void StartScenario(string label)
+		{
+			StartedLabel = label;
+			StartedCount++;
+			scenarioStarted = true;
+			Debug.Log("AdvEngine: scenario " + (label ?? "(start)") + " has no pages here and ends");
+		}
+
+		/// <summary>Ends the scenario now, dropping a command it was paused on.</summary>
+		public void EndScenario()
+		{
+			scenarioStarted = true;
+			FinishCommand();
+		}
+
+		/// <summary>
+		/// Runs a SendMessage command of a scenario page against the target object, as the engine
+		/// does when a page reaches one. The command holds the scenario until its OnWait leaves
+		/// IsWait false (checked every frame) or fast-forwarding ends it.
+		/// </summary>
+		public AdvCommandSendMessage RunSendMessageCommand(string name, GameObject target)
+		{
+			FinishCommand();
+			command = new AdvCommandSendMessage(name);
+			commandTarget = target;
+			Send("OnDoCommand");
+			if (IsFastForward) Skip();
+			return command;
+		}
+
+		void Update()
+		{
+			if (command == null) return;
+			if (IsFastForward)
+			{
+				Skip();
+				return;
+			}
+			command.IsWait = false;
+			Send("OnWait");
+			if (command != null && !command.IsWait) FinishCommand();
+		}
+
+		void Skip()
+		{
+			Send("OnAgingInput");
+			FinishCommand();
+		}
+
+		void Send(string message)
+		{
+			if (command != null && commandTarget != null)
+				commandTarget.SendMessage(message, command, SendMessageOptions.DontRequireReceiver);
+		}
+
+		void FinishCommand()
+		{
+			if (command != null) command.IsDone = true;
+			command = null;
+			commandTarget = null;
+		}
+	}
+}
