@@ -1,0 +1,15 @@
+namespace JALRERA.UI
+{
+	/// <summary>
+	/// ダイアログの種類.
+	/// </summary>
+	public enum DialogStyle
+	{
+		YesNo,
+		OK,
+		Progress,
+		Share,
+		Events,
+		MessageOnly,
+	}
+}

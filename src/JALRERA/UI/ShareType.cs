@@ -1,0 +1,12 @@
+namespace JALRERA.UI
+{
+	/// <summary>
+	/// シェア先.
+	/// </summary>
+	public enum ShareType
+	{
+		Twitter,
+		Facebook,
+		LINE,
+	}
+}

@@ -1,0 +1,249 @@
+using System;
+using System.Globalization;
+using System.IO;
+using LitJson;
+
+namespace JALRERA.Utility
+{
+	/// <summary>
+	/// プレイヤーの基本セーブデータ.
+	/// Written as JSON to one file under DataPath.BaseDirectory(); a subclass's Load copies the
+	/// stored values into itself.
+	/// </summary>
+	public class SaveData
+	{
+		/// <summary>
+		/// 名前. Empty until the player is registered.
+		/// </summary>
+		public string Name;
+
+		public int Money;
+
+		public int Dia;
+
+		public int Exp;
+
+		/// <summary>
+		/// メイドレベル.
+		/// </summary>
+		public int Level;
+
+		/// <summary>
+		/// ログインボーナスを受け取った日時.
+		/// </summary>
+		public DateTime LastLogin;
+
+		/// <summary>
+		/// ログインボーナスの日 (1..7, 0 before the first bonus).
+		/// </summary>
+		public int CurrentLoginDay;
+
+		/// <summary>
+		/// 連続ログイン日数.
+		/// </summary>
+		public int SerialLoginDays;
+
+		/// <summary>
+		/// シェア報酬を受け取った日時.
+		/// </summary>
+		public DateTime LastShareReward;
+
+		/// <summary>
+		/// 動画報酬を受け取った日時.
+		/// </summary>
+		public DateTime LastMovieReward;
+
+		public DateTime LastSpecialReward;
+
+		/// <summary>
+		/// ログインボーナスの日数.
+		/// </summary>
+		static readonly int LoginBonusDays = 7;
+
+		static readonly string FileName = "savedata.json";
+
+		static SaveData()
+		{
+			// The mapper's own DateTime text drops the fraction of a second, so MaxValue and
+			// DateTime.Now would not come back equal; the round-trip format keeps every tick.
+			JsonMapper.RegisterExporter<DateTime>((DateTime value, JsonWriter writer) =>
+			{
+				writer.Write(value.ToString("o", CultureInfo.InvariantCulture));
+			});
+			JsonMapper.RegisterImporter<string, DateTime>((string value) =>
+			{
+				return DateTime.Parse(value, CultureInfo.InvariantCulture, DateTimeStyles.RoundtripKind);
+			});
+		}
+
+		public SaveData()
+		{
+			Init();
+		}
+
+		static string FilePath
+		{
+			get { return Path.Combine(DataPath.BaseDirectory(), FileName); }
+		}
+
+		/// <summary>
+		/// セーブデータが存在するか.
+		/// </summary>
+		public static bool IsExist
+		{
+			get { return File.Exists(FilePath); }
+		}
+
+		/// <summary>
+		/// 新規データの値.
+		/// </summary>
+		protected virtual void Init()
+		{
+			Name = string.Empty;
+			Money = 0;
+			Dia = 0;
+			Exp = 0;
+			Level = 1;
+			LastLogin = DateTime.MinValue;
+			CurrentLoginDay = 0;
+			SerialLoginDays = 0;
+			LastShareReward = DateTime.MinValue;
+			LastMovieReward = DateTime.MinValue;
+			LastSpecialReward = DateTime.MinValue;
+		}
+
+		/// <summary>
+		/// セーブファイルのJSONを返す. Empty when there is no file.
+		/// </summary>
+		public virtual string Load()
+		{
+			if (!IsExist)
+			{
+				return string.Empty;
+			}
+			return File.ReadAllText(FilePath);
+		}
+
+		/// <summary>
+		/// JSONで保存する.
+		/// </summary>
+		public void Save()
+		{
+			File.WriteAllText(FilePath, JsonMapper.ToJson(this));
+		}
+
+		/// <summary>
+		/// 名前が登録済みか.
+		/// </summary>
+		public bool IsRegister()
+		{
+			return !string.IsNullOrEmpty(Name);
+		}
+
+		/// <summary>
+		/// 新規データに戻す.
+		/// </summary>
+		public void Reset()
+		{
+			Init();
+		}
+
+		public void ChangeName(string name)
+		{
+			Name = name;
+		}
+
+		public void LevelUp(int level)
+		{
+			Level = level;
+		}
+
+		public void AddDia(int dia)
+		{
+			Dia += dia;
+		}
+
+		/// <summary>
+		/// ダイヤを使う. Fails without change when there are not enough.
+		/// </summary>
+		public bool UseDia(int dia)
+		{
+			if (dia <= Dia)
+			{
+				Dia -= dia;
+				return true;
+			}
+			return false;
+		}
+
+		/// <summary>
+		/// ログインボーナス. Once per calendar day the next day of the 7-day cycle (1..7, then 1
+		/// again) is passed on; on a day already given, -1.
+		/// </summary>
+		public void ProvideLoginBonus(Action<int> onProvide)
+		{
+			DateTime today = DateTime.Today;
+			if (LastLogin.Date < today)
+			{
+				SerialLoginDays = LastLogin.Date == today.AddDays(-1) ? SerialLoginDays + 1 : 1;
+				CurrentLoginDay = CurrentLoginDay % LoginBonusDays + 1;
+				LastLogin = DateTime.Now;
+				onProvide(CurrentLoginDay);
+			}
+			else
+			{
+				onProvide(-1);
+			}
+		}
+
+		/// <summary>
+		/// 次のログインボーナスを1日目から、今日でも受け取れるようにする.
+		/// </summary>
+		public void LoginReset()
+		{
+			LastLogin = DateTime.MinValue;
+			CurrentLoginDay = 0;
+			SerialLoginDays = 0;
+		}
+
+		/// <summary>
+		/// 今日のシェア報酬を受け取れるか.
+		/// </summary>
+		public bool CanShareReward()
+		{
+			return LastShareReward.Date < DateTime.Today;
+		}
+
+		/// <summary>
+		/// シェア報酬. The day is recorded before the reward runs, so the reward sees it taken.
+		/// </summary>
+		public void ProvideShareReward(Action onProvide)
+		{
+			if (CanShareReward())
+			{
+				LastShareReward = DateTime.Now;
+				onProvide();
+			}
+		}
+
+		/// <summary>
+		/// 今日の動画報酬を受け取れるか.
+		/// </summary>
+		public bool CanMovieReward()
+		{
+			return LastMovieReward.Date < DateTime.Today;
+		}
+
+		/// <summary>
+		/// 動画報酬. The day is recorded before the reward runs, so the reward sees it taken.
+		/// </summary>
+		public void ProvideMovieReward(Action onProvide)
+		{
+			if (CanMovieReward())
+			{
+				LastMovieReward = DateTime.Now;
+				onProvide();
+			}
+		}
+	}
+}
