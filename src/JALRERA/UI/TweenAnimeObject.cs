@@ -57,7 +57,7 @@ namespace JALRERA.UI
 		}
 
 		/// <summary>
-		/// 開き終わった (iTween oncomplete).
+		/// 開き終わった (the tween's oncomplete).
 		/// </summary>
 		protected void ShowTweenComplete()
 		{
@@ -65,7 +65,7 @@ namespace JALRERA.UI
 		}
 
 		/// <summary>
-		/// 閉じ終わった (iTween oncomplete).
+		/// 閉じ終わった (the tween's oncomplete).
 		/// </summary>
 		protected virtual void CloseComplete()
 		{

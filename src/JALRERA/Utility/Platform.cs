@@ -8,7 +8,7 @@ namespace JALRERA.Utility
 	public static class Platform
 	{
 		/// <summary>
-		/// "iOS" on iPhone, otherwise "Android".
+		/// "iOS" on the phone build of that OS, otherwise "Android" (the keys of the server's app lists and of the text ads).
 		/// </summary>
 		public static string OS
 		{

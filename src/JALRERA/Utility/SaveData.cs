@@ -129,6 +129,7 @@ namespace JALRERA.Utility
 		/// </summary>
 		public void Save()
 		{
+			Directory.CreateDirectory(DataPath.BaseDirectory());
 			File.WriteAllText(FilePath, JsonMapper.ToJson(this));
 		}
 
