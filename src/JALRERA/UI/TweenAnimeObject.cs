@@ -57,6 +57,14 @@ namespace JALRERA.UI
 		}
 
 		/// <summary>
+		/// 閉じるボタン.
+		/// </summary>
+		public void OnClickClose()
+		{
+			Close();
+		}
+
+		/// <summary>
 		/// 開き終わった (the tween's oncomplete).
 		/// </summary>
 		protected void ShowTweenComplete()

@@ -1,0 +1,103 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using System.Runtime.CompilerServices;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+using JALRERA.Manager;
+using Object = UnityEngine.Object;
+
+// Engine and game statics live for the whole process: tests run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Game.Tests
+{
+	/// <summary>Starts the game the way the start program does, on a fresh world.</summary>
+	public static class World
+	{
+		/// <summary>Resets the engine and the game's and stand-ins' statics, then loads the boot
+		/// scene on the data folder (a new empty one unless given).</summary>
+		public static string Boot(string dataFolder = null)
+		{
+			dataFolder = dataFolder ?? Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
+			Player.Reset();
+			ResetStatics();
+			Player.Seed(1);
+			Example.Scenes.Start(dataFolder);
+			return dataFolder;
+		}
+
+		/// <summary>Boots and runs until Home has loaded and started.</summary>
+		public static string BootToHome(string dataFolder = null)
+		{
+			dataFolder = Boot(dataFolder);
+			Assert.True(Player.RunUntil(() => JALRERA.TorveLix.HomeScene.Instance != null && SceneName.ActiveNow == SceneName.Home, 10f));
+			Player.Run(1f);
+			return dataFolder;
+		}
+
+		static Dictionary<FieldInfo, (object value, object[] items)> initial;
+
+		/// <summary>Sets every static field of the game's and the stand-ins' own types (the engine's
+		/// excepted, which Player.Reset clears) back to its value before the first test, and
+		/// collections back to their first contents.</summary>
+		static void ResetStatics()
+		{
+			if (initial == null)
+			{
+				initial = new Dictionary<FieldInfo, (object, object[])>();
+				foreach (var type in new[] { typeof(GameManager).Assembly, typeof(Player).Assembly }.SelectMany(a => a.GetTypes()))
+				{
+					if (type.ContainsGenericParameters || type.Name.StartsWith("<") || (type.Namespace ?? "").StartsWith("UnityEngine")) continue;
+					RuntimeHelpers.RunClassConstructor(type.TypeHandle);
+					foreach (var f in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+					{
+						if (f.IsLiteral) continue;
+						var v = f.GetValue(null);
+						var items = v is IDictionary d ? d.Keys.Cast<object>().Select(k => (object)new DictionaryEntry(k, d[k])).ToArray() : v is IEnumerable e && !(v is string) ? e.Cast<object>().ToArray() : null;
+						initial[f] = (v, items);
+					}
+				}
+			}
+			foreach (var pair in initial)
+			{
+				var f = pair.Key;
+				if (!f.IsInitOnly) f.SetValue(null, pair.Value.value);
+				var v = pair.Value.value;
+				if (pair.Value.items == null || v is Array) continue;
+				v.GetType().GetMethod("Clear", Type.EmptyTypes)?.Invoke(v, null);
+				foreach (var item in pair.Value.items)
+				{
+					if (v is IDictionary d) { var e = (DictionaryEntry)item; d[e.Key] = e.Value; }
+					else v.GetType().GetMethod("Add")?.Invoke(v, new[] { item });
+				}
+			}
+		}
+
+		/// <summary>The one active T in the loaded scenes.</summary>
+		public static T Find<T>() where T : Object { return Object.FindObjectOfType<T>(); }
+
+		public static T Get<T>(object target, string field) { return Example.Build.Get<T>(target, field); }
+
+		/// <summary>Taps the object as the player would, then lets a frame pass.</summary>
+		public static void Tap(Component c) { Player.Tap(c); Player.Step(); }
+		public static void Tap(GameObject go) { Player.Tap(go); Player.Step(); }
+
+		/// <summary>The topmost dialog's title.</summary>
+		public static string DialogText() { return Get<Text>(UIManager.LastDialog(), "txtTitle").text; }
+
+		/// <summary>Taps the topmost dialog's yes/OK button and waits until it has gone.</summary>
+		public static void DialogYes()
+		{
+			var d = UIManager.LastDialog();
+			Player.Tap(Get<Button>(d, "btnYes"));
+			Assert.True(Player.RunUntil(() => d == null, 5f));
+		}
+
+		public static void NoExceptions() { Assert.Empty(Player.Exceptions); }
+	}
+}
