@@ -38,7 +38,8 @@ namespace Example
 			SceneManager.LoadScene(SceneName.DontDestroyOnLoad);
 		}
 
-		static void Boot()
+		/// <summary>The boot scene: the persistent managers under one root, and InitalizeScene.</summary>
+		public static void Boot()
 		{
 			var root = Root("GameManager");
 			root.AddComponent<GameManager>();

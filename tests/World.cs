@@ -87,6 +87,9 @@ namespace Game.Tests
 		public static void Tap(Component c) { Player.Tap(c); Player.Step(); }
 		public static void Tap(GameObject go) { Player.Tap(go); Player.Step(); }
 
+		/// <summary>True while a dialog is up (false before the boot scene has loaded).</summary>
+		public static bool DialogShown() { return Find<UIManager>() != null && UIManager.IsDialogShown; }
+
 		/// <summary>The topmost dialog's title.</summary>
 		public static string DialogText() { return Get<Text>(UIManager.LastDialog(), "txtTitle").text; }
 
