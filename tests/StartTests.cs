@@ -38,5 +38,18 @@ namespace Game.Tests
 			Assert.Equal(TutorialScene.Home, TutorialManager.CurrentScene);
 			World.NoExceptions();
 		}
+
+		[Fact]
+		public void APlayerPastTheTutorialStartsHomeQuietly()
+		{
+			using (var server = World.QuietServer())
+			{
+				World.BootAfterTutorial(server.Url);
+				Assert.False(World.DialogShown());
+				Assert.True(World.Find<AdfurikunUtility>().IsBannerShown(1));
+				Assert.Contains("/json/pr_app.json", server.Requests);
+				World.NoExceptions();
+			}
+		}
 	}
 }

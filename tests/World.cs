@@ -9,6 +9,8 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 using JALRERA.Manager;
+using JALRERA.TorveLix;
+using JALRERA.Utility;
 using Object = UnityEngine.Object;
 
 // Engine and game statics live for the whole process: tests run one at a time.
@@ -21,48 +23,85 @@ namespace Game.Tests
 	{
 		/// <summary>Resets the engine and the game's and stand-ins' statics, then loads the boot
 		/// scene on the data folder (a new empty one unless given).</summary>
-		public static string Boot(string dataFolder = null)
+		public static string Boot(string dataFolder = null, string serverUrl = null)
 		{
-			dataFolder = dataFolder ?? Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
+			dataFolder = dataFolder ?? NewFolder();
 			Player.Reset();
 			ResetStatics();
 			Player.Seed(1);
 			Example.Scenes.Start(dataFolder);
+			if (serverUrl != null) AppData.ServerURL = serverUrl;
 			return dataFolder;
+		}
+
+		static string NewFolder() { return Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N")); }
+
+		/// <summary>A server whose information page and promoted-app list say to show nothing.</summary>
+		public static LocalServer QuietServer()
+		{
+			return new LocalServer()
+				.Add("/json/info.json", "{\"show_splash\":\"0\",\"close\":\"1\",\"review\":\"0\",\"url\":\"https://game.example/info\"}")
+				.Add("/json/pr_app.json", "{\"is_show\":\"0\"}");
+		}
+
+		/// <summary>Boots a player who has finished the tutorial and already had today's
+		/// information, tips and login bonus, and runs until Home has started.</summary>
+		public static string BootAfterTutorial(string serverUrl, Action<BCSaveData> prepare = null)
+		{
+			var folder = NewFolder();
+			Player.Reset();
+			Application.persistentDataPath = folder;
+			var save = new BCSaveData();
+			save.ChangeName("TorveLix");
+			save.LastLogin = DateTime.Now;
+			prepare?.Invoke(save);
+			save.Save();
+			PlayerPrefs.SetString("Key_TutorialScene", TutorialScene.Completed.ToString());
+			PlayerPrefs.SetInt("SpecialTutorial" + TutorialScene.LoginBonus, 1);
+			SystemManager.SetInformation(true);
+			JALRERA.UI.Tip.CanShow = true;
+			JALRERA.UI.TextAD.CanShow = true;
+			Boot(folder, serverUrl);
+			Assert.True(Player.RunUntil(() => HomeScene.Instance != null && SceneName.ActiveNow == SceneName.Home, 10f));
+			Player.Run(1f);
+			return folder;
 		}
 
 		/// <summary>Boots and runs until Home has loaded and started.</summary>
 		public static string BootToHome(string dataFolder = null)
 		{
 			dataFolder = Boot(dataFolder);
-			Assert.True(Player.RunUntil(() => JALRERA.TorveLix.HomeScene.Instance != null && SceneName.ActiveNow == SceneName.Home, 10f));
+			Assert.True(Player.RunUntil(() => HomeScene.Instance != null && SceneName.ActiveNow == SceneName.Home, 10f));
 			Player.Run(1f);
 			return dataFolder;
 		}
 
 		static Dictionary<FieldInfo, (object value, object[] items)> initial;
 
+		/// <summary>Records the statics before any test runs.</summary>
+		[ModuleInitializer]
+		internal static void RecordStatics()
+		{
+			initial = new Dictionary<FieldInfo, (object, object[])>();
+			foreach (var type in new[] { typeof(GameManager).Assembly, typeof(Player).Assembly }.SelectMany(a => a.GetTypes()))
+			{
+				if (type.ContainsGenericParameters || type.Name.StartsWith("<") || (type.Namespace ?? "").StartsWith("UnityEngine")) continue;
+				RuntimeHelpers.RunClassConstructor(type.TypeHandle);
+				foreach (var f in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+				{
+					if (f.IsLiteral) continue;
+					var v = f.GetValue(null);
+					var items = v is IDictionary d ? d.Keys.Cast<object>().Select(k => (object)new DictionaryEntry(k, d[k])).ToArray() : v is IEnumerable e && !(v is string) ? e.Cast<object>().ToArray() : null;
+					initial[f] = (v, items);
+				}
+			}
+		}
+
 		/// <summary>Sets every static field of the game's and the stand-ins' own types (the engine's
 		/// excepted, which Player.Reset clears) back to its value before the first test, and
 		/// collections back to their first contents.</summary>
 		static void ResetStatics()
 		{
-			if (initial == null)
-			{
-				initial = new Dictionary<FieldInfo, (object, object[])>();
-				foreach (var type in new[] { typeof(GameManager).Assembly, typeof(Player).Assembly }.SelectMany(a => a.GetTypes()))
-				{
-					if (type.ContainsGenericParameters || type.Name.StartsWith("<") || (type.Namespace ?? "").StartsWith("UnityEngine")) continue;
-					RuntimeHelpers.RunClassConstructor(type.TypeHandle);
-					foreach (var f in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-					{
-						if (f.IsLiteral) continue;
-						var v = f.GetValue(null);
-						var items = v is IDictionary d ? d.Keys.Cast<object>().Select(k => (object)new DictionaryEntry(k, d[k])).ToArray() : v is IEnumerable e && !(v is string) ? e.Cast<object>().ToArray() : null;
-						initial[f] = (v, items);
-					}
-				}
-			}
 			foreach (var pair in initial)
 			{
 				var f = pair.Key;
