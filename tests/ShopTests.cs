@@ -15,9 +15,11 @@ namespace Game.Tests
 		static readonly string SpecialSku = Dias.Instance.GetRow(Dias.rowIds.ID_7)._Identifier;
 		static readonly string SixSku = Dias.Instance.GetRow(Dias.rowIds.ID_2)._Identifier;
 
-		/// <summary>The Shop scene: the dia count, the item/dia tabs and the list.</summary>
+		/// <summary>The Shop scene: the dia count, the item/dia tabs and the list; and its cells.</summary>
 		static void Shop()
 		{
+			Prefab(Cell("ShopItemCell"));
+			Prefab(Cell("ShopDiaCell"));
 			var root = Root("Shop");
 			var scene = Fill(root.AddComponent<ShopScene>(), ("_toggles", 2));
 			foreach (var t in Get<List<Toggle>>(scene, "_toggles"))
@@ -41,12 +43,9 @@ namespace Game.Tests
 			var folder = World.BootAfterTutorial(server.Url, save => save.Dia = dias);
 			Player.Quit();
 			World.Boot(folder, server.Url);
-			AndroidInAppPurchaseManager.Reset();
 			foreach (var sku in skus)
 				AndroidInAppPurchaseManager.Client.AddProduct(sku, "Dias (the game)", "", 120f, "¥120", "JPY");
 			Example.Scenes.Builders[SceneName.Shop] = Shop;
-			Prefab(Cell("ShopItemCell"));
-			Prefab(Cell("ShopDiaCell"));
 			Assert.True(Player.RunUntil(() => HomeScene.Instance != null && SceneName.ActiveNow == SceneName.Home, 10f));
 			Player.Run(1f);
 			World.Tap(HomeMenu.FindHomeMemu(HomeMenu.Type.Shop));

@@ -17,7 +17,6 @@ namespace Game.Tests
 		{
 			var cell = Fill(Root("StoryItemCell").AddComponent<StoryItemCell>());
 			Click(Get<Button>(cell, "_btnStory"), cell.OnClick);
-			Player.MakePrefab(cell.gameObject);
 			Prefab(cell.gameObject);
 			var scene = Fill(Root("Story").AddComponent<StoryScene>());
 			foreach (var f in new[] { "_prologueItemCell", "_epilogueItemCell" })

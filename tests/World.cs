@@ -28,6 +28,7 @@ namespace Game.Tests
 			dataFolder = dataFolder ?? NewFolder();
 			Player.Reset();
 			ResetStatics();
+			AndroidInAppPurchaseManager.Reset();
 			Player.Seed(1);
 			Example.Scenes.Start(dataFolder);
 			if (serverUrl != null) AppData.ServerURL = serverUrl;

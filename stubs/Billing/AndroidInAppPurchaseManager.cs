@@ -35,6 +35,7 @@ public class BillingResult
 {
 	public const int OK = 0;
 	public const int USER_CANCELED = 1;
+	public const int ITEM_UNAVAILABLE = 4;
 	public const int ITEM_ALREADY_OWNED = 7;
 	public const int ITEM_NOT_OWNED = 8;
 
@@ -126,6 +127,11 @@ public class AndroidInAppPurchaseManager
 		if (paid) approvals--;
 		Answer(() => {
 			var purchase = new GooglePurchaseTemplate { SKU = SKU };
+			if (!catalogue.Exists(p => p.SKU == SKU))
+			{
+				Raise(ActionProductPurchased, new BillingResult(BillingResult.ITEM_UNAVAILABLE, "The store does not list this item.", purchase));
+				return;
+			}
 			if (owned.ContainsKey(SKU))
 			{
 				Raise(ActionProductPurchased, new BillingResult(BillingResult.ITEM_ALREADY_OWNED, "Item already owned.", purchase));
