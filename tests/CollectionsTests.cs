@@ -18,13 +18,17 @@ namespace Game.Tests
 		/// <summary>A finished player (save prepared), the scenes registered, and the menu's scene opened.</summary>
 		public static T Open<T>(HomeMenu.Type menu, Action<BCSaveData> prepare) where T : Component
 		{
-			Example.Scenes.Builders["Work"] = () => List(Root("Work").AddComponent<WorkScene>(), "_txtWorksName", "_txtWorksTapCount", "_txtWorksPoints", "_imgWork").gameObject.SetActive(true);
+			Register();
+			using (var server = World.QuietServer()) World.BootAfterTutorial(server.Url, prepare);
+			return Tap<T>(HomeMenu.FindHomeMemu(menu));
+		}
+
+		/// <summary>Registers the scenes' builders; each registers its cell prefab.</summary>
+		public static void Register()
+		{
+			Example.Scenes.Builders["Work"] = Work;
 			Example.Scenes.Builders["Friends"] = Friends;
 			Example.Scenes.Builders[SceneName.Gacha] = Gacha;
-			using (var server = World.QuietServer()) World.BootAfterTutorial(server.Url, prepare);
-			Prefab(Cell<WorkItemCell>("_btnWork", c => c.OnClick));
-			Prefab(Cell<FriendItemCell>("_btnFriend", c => c.OnClick));
-			return Tap<T>(HomeMenu.FindHomeMemu(menu));
 		}
 
 		/// <summary>Taps the button and waits until the T of the scene it opens has started.</summary>
@@ -55,8 +59,15 @@ namespace Game.Tests
 			return scene;
 		}
 
+		static void Work()
+		{
+			Prefab(Cell<WorkItemCell>("_btnWork", c => c.OnClick));
+			List(Root("Work").AddComponent<WorkScene>(), "_txtWorksName", "_txtWorksTapCount", "_txtWorksPoints", "_imgWork").gameObject.SetActive(true);
+		}
+
 		static void Friends()
 		{
+			Prefab(Cell<FriendItemCell>("_btnFriend", c => c.OnClick));
 			var scene = List(Root("Friends").AddComponent<FriendScene>(), "_txtName_Sex", "_txtAnimalType", "_txtWeeklyValue", "_imgCharacter", "_imgCharaShadow");
 			foreach (var t in Get<List<Toggle>>(scene, "_helpTabToggles")) t.onValueChanged.AddListener(on => scene.OnClickToggles(t));
 			foreach (var image in Get<List<Image>>(scene, "_imgBackgrounds")) image.transform.SetParent(Get<TweenAnimeObject>(scene, "_popupContens").transform, false);

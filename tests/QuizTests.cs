@@ -202,8 +202,9 @@ namespace Game.Tests
 		}
 
 		// The quiz scene and its prefabs as the editor saved them, with their inspector wiring.
-		static void BuildQuiz()
+		internal static void BuildQuiz()
 		{
+			BuildPrefabs();
 			var root = Root("Quiz");
 			var s = Fill(root.AddComponent<QuizScene>(), ("_resultAnimators", 3), ("_quizHintItems", 4), ("_helpContents", 2), ("_helpTabToggles", 2));
 			Under(s, "_panelQuizList", "_quizSections");
@@ -267,11 +268,8 @@ namespace Game.Tests
 			var answer = Fill(Root("QuizSelectionItem").AddComponent<QuizSelectionItem>());
 			Get<Text>(answer, "_txtSelectoin").transform.SetParent(Get<GameObject>(answer, "_animateContents").transform, false);
 			Click(Get<GameObject>(answer, "_animateContents"), answer.OnClickSelection);
-			foreach (var prefab in new Component[] { section, answer })
-			{
-				Player.MakePrefab(prefab.gameObject);
-				Prefab(prefab.gameObject);
-			}
+			Prefab(section.gameObject);
+			Prefab(answer.gameObject);
 		}
 
 		/// <summary>A player past the tutorial opens the quiz from Home's quiz menu.</summary>
@@ -279,7 +277,6 @@ namespace Game.Tests
 		{
 			using (var server = World.QuietServer()) World.BootAfterTutorial(server.Url, prepare);
 			Example.Scenes.Builders[SceneName.Quiz] = BuildQuiz;
-			BuildPrefabs();
 			return Reopen();
 		}
 
