@@ -144,8 +144,8 @@ namespace Example
 			Set(scene, "_btnMovieAD", menus[HomeMenu.Type.MovieAD].GetComponent<Button>());
 			Set(scene, "_btnShare", menus[HomeMenu.Type.ShareSNS].GetComponent<Button>());
 			Set(scene, "_txtWork", Child<Text>(menus[HomeMenu.Type.Miyashiro].transform, "txtWork"));
-			Set(scene, "_badgeWorks", Child<Badge>(menus[HomeMenu.Type.Work].transform));
-			Set(scene, "_badgeFriends", Child<Badge>(menus[HomeMenu.Type.Friends].transform));
+			Set(scene, "_badgeWorks", Fill(Child<Badge>(menus[HomeMenu.Type.Work].transform)));
+			Set(scene, "_badgeFriends", Fill(Child<Badge>(menus[HomeMenu.Type.Friends].transform)));
 			Set(scene, "_sqAppPrefab", Resources.Load<SQApps>("prefabs/SQApps"));
 			Fill(scene);
 

@@ -159,7 +159,7 @@ namespace JALRERA.TorveLix
 				{
 					TutorialManager.Next();
 				}
-				GameManager.LoadScenarioScene(_currentLevelRow);
+				GameManager.LoadScenarioScene(_currentLevelRow, false);
 			});
 		}
 		/// <summary>

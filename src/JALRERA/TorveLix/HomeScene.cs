@@ -213,7 +213,10 @@ namespace JALRERA.TorveLix
 				// Leftover points first animate the meter; startup dialogs only run when there are
 				// none.
 				if (GameManager.SurplusScenarioPoint > 0) {
-					_homeHeader.ScenarioPointMaterUpdate (GameManager.SurplusScenarioPoint);
+					// Cleared first, as the call adds its argument back to the surplus.
+					var surplus = GameManager.SurplusScenarioPoint;
+					GameManager.SurplusScenarioPoint = 0;
+					_homeHeader.ScenarioPointMaterUpdate (surplus);
 				} else {
 					if (GameManager.ScenarioLevelsRow == null) {
 						ShowStartUp ();
