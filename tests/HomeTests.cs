@@ -81,7 +81,7 @@ namespace Game.Tests
 			Assert.Equal("1", Badge("_badgeWorks"));
 			Assert.True(Player.RunUntil(() => SceneName.ActiveNow == SceneName.TorveLixTalk, 10f));
 			Assert.Contains("AdvEngine: scenario EP1", string.Concat(Player.Logs));
-			Assert.True(Player.RunUntil(() => SceneName.ActiveNow == SceneName.Home && HomeScene.Instance != null, 10f));
+			World.CloseEpisode();
 			Player.Run(2f);
 			Assert.Equal(2, GameManager.SaveData.ScenarioLevel);
 			Assert.Equal(35, GameManager.SaveData.ScenarioPoint);
@@ -151,8 +151,9 @@ namespace Game.Tests
 		{
 			using var server = Home(s => { s.ScenarioPoint = 29; s.Level = 10; s.ObjectAreas["0"] = "ID_5"; });
 			Collect(Item<WorkBaloonItem>(0));
-			Assert.True(Player.RunUntil(() => string.Concat(Player.Logs).Contains("AdvEngine: scenario EP2"), 30f));
-			Assert.True(Player.RunUntil(() => SceneName.ActiveNow == SceneName.Home && HomeScene.Instance != null, 10f));
+			World.CloseEpisode();
+			World.CloseEpisode();
+			Assert.Contains("AdvEngine: scenario EP2", string.Concat(Player.Logs));
 			Player.Run(2f);
 			Assert.Equal(3, GameManager.SaveData.ScenarioLevel);
 			Assert.Equal(329, GameManager.SaveData.ScenarioPoint);

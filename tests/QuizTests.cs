@@ -272,11 +272,14 @@ namespace Game.Tests
 			Prefab(answer.gameObject);
 		}
 
+		/// <summary>Registers the quiz scene's builder.</summary>
+		internal static void Register() { Example.Scenes.Builders[SceneName.Quiz] = BuildQuiz; }
+
 		/// <summary>A player past the tutorial opens the quiz from Home's quiz menu.</summary>
 		static QuizScene Open(System.Action<BCSaveData> prepare = null)
 		{
 			using (var server = World.QuietServer()) World.BootAfterTutorial(server.Url, prepare);
-			Example.Scenes.Builders[SceneName.Quiz] = BuildQuiz;
+			Register();
 			return Reopen();
 		}
 

@@ -6,6 +6,7 @@ using System.Runtime.CompilerServices;
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 using JALRERA.Manager;
@@ -123,9 +124,23 @@ namespace Game.Tests
 
 		public static T Get<T>(object target, string field) { return Example.Build.Get<T>(target, field); }
 
-		/// <summary>Taps the object as the player would, then lets a frame pass.</summary>
-		public static void Tap(Component c) { Player.Tap(c); Player.Step(); }
-		public static void Tap(GameObject go) { Player.Tap(go); Player.Step(); }
+		/// <summary>Taps the object as the player would, once input is on (not during a scene
+		/// transition), then lets a frame pass.</summary>
+		public static void Tap(Component c) { Tap(c.gameObject); }
+		public static void Tap(GameObject go)
+		{
+			Assert.True(Player.RunUntil(() => EventSystem.current == null || EventSystem.current.enabled, 5f));
+			Player.Tap(go);
+			Player.Step();
+		}
+
+		/// <summary>Waits for the episode's end menu in the scenario scene, closes it and waits for Home.</summary>
+		public static void CloseEpisode()
+		{
+			Assert.True(Player.RunUntil(() => GameObject.Find("Menu/btnClose") != null, 15f));
+			Tap(GameObject.Find("Menu/btnClose"));
+			Assert.True(Player.RunUntil(() => SceneName.ActiveNow == SceneName.Home && HomeScene.Instance != null, 10f));
+		}
 
 		/// <summary>True while a dialog is up (false before the boot scene has loaded).</summary>
 		public static bool DialogShown() { return Find<UIManager>() != null && UIManager.IsDialogShown; }
@@ -137,7 +152,7 @@ namespace Game.Tests
 		public static void DialogYes()
 		{
 			var d = UIManager.LastDialog();
-			Player.Tap(Get<Button>(d, "btnYes"));
+			Tap(Get<Button>(d, "btnYes"));
 			Assert.True(Player.RunUntil(() => d == null, 5f));
 		}
 

@@ -159,7 +159,7 @@ namespace JALRERA.TorveLix
 				{
 					TutorialManager.Next();
 				}
-				GameManager.LoadScenarioScene(_currentLevelRow, false);
+				GameManager.LoadScenarioScene(_currentLevelRow);
 			});
 		}
 		/// <summary>
