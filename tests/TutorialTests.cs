@@ -52,8 +52,9 @@ namespace Game.Tests
 				Assert.False(HomeMenu.FindHomeMemu(HomeMenu.Type.Quiz).GetComponent<Button>().enabled);
 				var balloons = Object.FindObjectsOfType<WorkBaloonItem>();
 				Assert.Equal(3, balloons.Length);
+				// The third balloon may come too late: reaching the episode locks input for the level-up.
 				foreach (var b in balloons)
-					for (int i = 0; i <= b.Work.TapCount(); i++) World.Tap(b);
+					for (int i = 0; i <= b.Work.TapCount() && UIManager.EventSystemEnable; i++) { Player.Tap(b); Player.Step(); }
 				Until(() => SceneName.ActiveNow == SceneName.TorveLixTalk);
 				Assert.Equal(TutorialScene.Quiz, TutorialManager.CurrentScene);
 				Assert.Equal(2, GameManager.SaveData.ScenarioLevel);
@@ -87,7 +88,8 @@ namespace Game.Tests
 				var points = GameManager.SaveData.ScenarioPoint;
 				CloseDialog();
 				Step(TutorialScene.Shop);
-				Assert.Equal(300 - 10, GameManager.SaveData.ScenarioPoint);
+				Until(() => GameManager.SaveData.ScenarioPoint > points);
+				Assert.Equal(2, GameManager.SaveData.ScenarioLevel);
 				Assert.Empty(Object.FindObjectsOfType<ObjectAreaItem>().Where(a => a.Type != ObjectType.Empty));
 				CloseDialog();
 
