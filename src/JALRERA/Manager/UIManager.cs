@@ -252,6 +252,7 @@ namespace JALRERA.Manager
 		public static void ShowWebView(WebViewPanel panel = null)
 		{
 			panel.SetParent(instance._webViewCanvas);
+			panel.WebView.OnLoadBegin += instance.OnLoadBegine;
 			panel.GetComponent<RectTransform>().sizeDelta = Vector2.zero;
 			instance._panelContainer.Add(panel);
 		}

@@ -179,15 +179,16 @@ namespace JALRERA.Utility
 
 		/// <summary>
 		/// ログインボーナス. Once per calendar day the next day of the 7-day cycle (1..7, then 1
-		/// again) is passed on; on a day already given, -1.
+		/// again; 1 after a missed day) is passed on; on a day already given, -1.
 		/// </summary>
 		public void ProvideLoginBonus(Action<int> onProvide)
 		{
 			DateTime today = DateTime.Today;
 			if (LastLogin.Date < today)
 			{
-				SerialLoginDays = LastLogin.Date == today.AddDays(-1) ? SerialLoginDays + 1 : 1;
-				CurrentLoginDay = CurrentLoginDay % LoginBonusDays + 1;
+				bool serial = LastLogin.Date == today.AddDays(-1);
+				SerialLoginDays = serial ? SerialLoginDays + 1 : 1;
+				CurrentLoginDay = serial ? CurrentLoginDay % LoginBonusDays + 1 : 1;
 				LastLogin = DateTime.Now;
 				onProvide(CurrentLoginDay);
 			}
