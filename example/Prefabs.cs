@@ -52,7 +52,7 @@ namespace Example
 		public static GameObject LoginBonusPanel()
 		{
 			var panel = Fill(Root("LoginBonusPanel").AddComponent<LoginBonusPanel>(), ("listBonusRows", 7));
-			Click(Get<Button>(panel, "btnClose"), panel.OnClickClose);
+			Click(Get<Button>(panel, "btnClose"), panel.OnClickClose).enabled = false;
 			Player.MakePrefab(panel.gameObject);
 			return panel.gameObject;
 		}

@@ -1,5 +1,7 @@
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 using JALRERA.Manager;
@@ -124,6 +126,71 @@ namespace Game.Tests
 				Assert.True(World.Find<AdfurikunUtility>().IsBannerShown(1));
 				World.NoExceptions();
 			}
+		}
+
+		[Fact]
+		public void TheBackKeyDuringTheTutorialReturnsHomeAndRefreshesItsStep()
+		{
+			Collections.Register();
+			World.BootToHome();
+			TutorialManager.CurrentScene = TutorialScene.Work;
+			HomeScene.HomeTutorialUpdate();
+			TapPointed(HomeMenu.Type.Work);
+			Assert.Equal("Work_1", CloseIllust());
+			Player.PressKey(KeyCode.Escape);
+			Until(() => SceneName.ActiveNow == SceneName.Home && SceneManager.sceneCount == 1);
+			Assert.Equal("Maris_1", CloseIllust());
+			World.NoExceptions();
+		}
+
+		[Fact]
+		public void TheStepMovesOnOnlyFromTheExpectedOneAndIsKeptAcrossPauseAndRestart()
+		{
+			var folder = World.BootToHome();
+			TutorialManager.Next(TutorialScene.Quiz);
+			Assert.Equal(TutorialScene.Home, TutorialManager.CurrentScene);
+			TutorialManager.Next(TutorialScene.Home);
+			Assert.Equal(TutorialScene.Quiz, TutorialManager.CurrentScene);
+			Player.Pause(true);
+			Assert.Equal("Quiz", PlayerPrefs.GetString("Key_TutorialScene"));
+			Player.Pause(false);
+
+			Assert.True(TutorialManager.CanSpecalTutorial(TutorialScene.Shop));
+			Assert.False(TutorialManager.CanSpecalTutorial(TutorialScene.Shop));
+			Assert.True(TutorialManager.CanSpecalTutorial(TutorialScene.Ticket));
+
+			TutorialManager.Next();
+			Player.Quit();
+			World.Boot(folder);
+			Until(() => World.Find<TutorialManager>() != null);
+			Assert.Equal(TutorialScene.Work, TutorialManager.CurrentScene);
+		}
+
+		[Fact]
+		public void StartTutorialTypesTheStepsMessagesAndCallsBackOrAnswersCompletedAtOnce()
+		{
+			World.BootToHome();
+			var started = new List<TutorialScene>();
+			var completed = new List<TutorialScene>();
+			TutorialManager.StartTutorial(TutorialScene.Home, started.Add, completed.Add);
+			Assert.Equal(new[] { TutorialScene.Home }, started);
+			var box = World.Get<MessageBox>(World.Find<UIManager>(), "_messageBox");
+			var rows = Google2u.Tutorials.Instance.Rows.FindAll(r => r._Scene == (int)TutorialScene.Home);
+			var arrow = World.Get<Button>(box, "_btnNextArrow");
+			for (int i = 0; i < rows.Count && completed.Count == 0; i++)
+			{
+				Until(() => World.Get<Text>(box, "_txtMessage").text == rows[i]._Text);
+				Player.Run(.2f);
+				World.Tap(arrow);
+			}
+			Assert.Equal(new[] { TutorialScene.Home }, completed);
+			Assert.False(World.Get<GameObject>(World.Find<UIManager>(), "_messagePanel").activeSelf);
+
+			TutorialManager.CurrentScene = TutorialScene.Completed;
+			completed.Clear();
+			TutorialManager.StartTutorial(TutorialScene.Home, started.Add, completed.Add);
+			Assert.Equal(new[] { TutorialScene.Completed }, completed);
+			Assert.Single(started);
 		}
 	}
 }
