@@ -61,15 +61,12 @@ namespace UnityEngine
 	{
 		[SerializeField] public AudioClip clip;
 		[SerializeField] public bool loop;
-		[SerializeField] public bool mute;
 		[SerializeField] public float volume = 1f;
 		public bool isPlaying { get; private set; }
 		/// <summary>The clips given to PlayOneShot, oldest first.</summary>
 		public List<AudioClip> OneShots { get; } = new List<AudioClip>();
 		public void Play() { isPlaying = clip != null; }
-		public void PlayDelayed(float delay) { Play(); }
 		public void Stop() { isPlaying = false; }
-		public void Pause() { isPlaying = false; }
 		public void PlayOneShot(AudioClip c) { PlayOneShot(c, 1f); }
 		public void PlayOneShot(AudioClip c, float volumeScale) { if (c != null) OneShots.Add(c); }
 	}
@@ -78,15 +75,10 @@ namespace UnityEngine
 	public class Animator : Behaviour
 	{
 		readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
-		readonly Dictionary<string, float> floats = new Dictionary<string, float>();
 		public void SetBool(string name, bool value) { bools[name] = value; }
 		public bool GetBool(string name) { return bools.TryGetValue(name, out var v) && v; }
 		public void SetTrigger(string name) { bools[name] = true; }
 		public void ResetTrigger(string name) { bools[name] = false; }
-		public void SetFloat(string name, float value) { floats[name] = value; }
-		public float GetFloat(string name) { return floats.TryGetValue(name, out var v) ? v : 0f; }
-		public void SetInteger(string name, int value) { floats[name] = value; }
-		public int GetInteger(string name) { return (int)GetFloat(name); }
 	}
 
 	public class ParticleSystem : Component
@@ -127,8 +119,6 @@ namespace UnityEngine
 	public class Camera : Behaviour
 	{
 		[SerializeField] public float orthographicSize = 5f;
-		[SerializeField] public bool orthographic = true;
-		public static Camera main { get { return Object.FindObjectOfType<Camera>(); } }
 		/// <summary>Screen pixels to world units; screen.z is the distance in front of the camera.</summary>
 		public Vector3 ScreenToWorldPoint(Vector3 screen)
 		{
@@ -138,10 +128,7 @@ namespace UnityEngine
 		}
 	}
 
-	public class Canvas : Behaviour
-	{
-		[SerializeField] public int sortingOrder;
-	}
+	public class Canvas : Behaviour { }
 
 	public class Collider2D : Behaviour
 	{

@@ -205,7 +205,7 @@ namespace UnityEngine
 
 		static GameObject CloneTree(GameObject src, Dictionary<Object, Object> map)
 		{
-			var go = new GameObject(src.m_Name, false) { _activeSelf = src._activeSelf, layer = src.layer, tag = src.tag };
+			var go = new GameObject(src.m_Name, false) { _activeSelf = src._activeSelf, layer = src.layer };
 			map[src] = go;
 			foreach (var c in src.components)
 			{
@@ -362,7 +362,6 @@ namespace UnityEngine
 			Advance(r);
 			return r.handle;
 		}
-		internal static void StopCoroutine(Coroutine c) { foreach (var r in routines.Where(r => r.handle == c).ToList()) Finish(r); }
 		internal static void StopCoroutines(MonoBehaviour mb) { foreach (var r in routines.Where(r => ReferenceEquals(r.owner, mb)).ToList()) Finish(r); }
 		static void Finish(Routine r) { routines.Remove(r); r.handle.done = true; }
 

@@ -44,7 +44,6 @@ namespace UnityEngine
 			else if (obj is Component c) Engine.DestroyComponent(c);
 			else obj.destroyed = true;
 		}
-		public static void DestroyImmediate(Object obj) { Destroy(obj, 0f); }
 		public static void DestroyObject(Object obj) { Destroy(obj, 0f); }
 		public static void DestroyObject(Object obj, float t) { Destroy(obj, t); }
 
@@ -108,7 +107,6 @@ namespace UnityEngine
 		public GameObject gameObject { get { return this; } }
 		public Transform transform { get { return _transform; } }
 		public int layer { get; set; }
-		public string tag { get; set; } = "Untagged";
 		public Scene scene { get { return new Scene(transform.root.gameObject.scene_); } }
 		public bool activeSelf { get { return _activeSelf; } }
 		public bool activeInHierarchy
@@ -142,15 +140,6 @@ namespace UnityEngine
 			foreach (var go in _transform.SelfAndDescendants())
 				if (includeInactive || go.activeInHierarchy) list.AddRange(go.GetComponents<T>());
 			return list.ToArray();
-		}
-		public T GetComponentInParent<T>()
-		{
-			for (var t = _transform; !ReferenceEquals(t, null); t = t._parent)
-			{
-				var c = t.gameObject.GetComponent<T>();
-				if (c != null) return c;
-			}
-			return default(T);
 		}
 
 		/// <summary>The first active object with this name (or "a/b" path) in the loaded scenes.</summary>
@@ -197,13 +186,11 @@ namespace UnityEngine
 		internal GameObject _go;
 		public GameObject gameObject { get { return _go; } }
 		public Transform transform { get { return _go._transform; } }
-		public string tag { get { return _go.tag; } set { _go.tag = value; } }
 		public T GetComponent<T>() { return _go.GetComponent<T>(); }
 		public Component GetComponent(Type type) { return _go.GetComponent(type); }
 		public T[] GetComponents<T>() { return _go.GetComponents<T>(); }
 		public T GetComponentInChildren<T>(bool includeInactive = false) { return _go.GetComponentInChildren<T>(includeInactive); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return _go.GetComponentsInChildren<T>(includeInactive); }
-		public T GetComponentInParent<T>() { return _go.GetComponentInParent<T>(); }
 		public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) { _go.SendMessage(methodName, value, options); }
 	}
 
@@ -228,8 +215,6 @@ namespace UnityEngine
 	public class MonoBehaviour : Behaviour
 	{
 		public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine); }
-		public void StopCoroutine(Coroutine routine) { Engine.StopCoroutine(routine); }
-		public void StopAllCoroutines() { Engine.StopCoroutines(this); }
 		/// <summary>Calls the named method of this behaviour after time seconds of frame time.</summary>
 		public void Invoke(string methodName, float time)
 		{
@@ -240,8 +225,6 @@ namespace UnityEngine
 				else Debug.LogError("Trying to Invoke method: " + GetType().Name + "." + methodName + " couldn't be called.");
 			}, this);
 		}
-		public void CancelInvoke() { Engine.CancelScheduled(this); }
-		public static void print(object message) { Debug.Log(message); }
 	}
 
 	[AttributeUsage(AttributeTargets.Field)]

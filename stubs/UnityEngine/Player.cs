@@ -21,7 +21,6 @@ namespace UnityEngine
 		public static List<Exception> Exceptions { get; } = new List<Exception>();
 		/// <summary>Every message written through Debug, oldest first ("Error: ..." for errors).</summary>
 		public static List<string> Logs { get; } = new List<string>();
-		public static long FrameCount { get { return frame; } }
 
 		/// <summary>Advances one frame: pending loads, Start, Update, coroutines, timers, LateUpdate,
 		/// end-of-frame coroutines.</summary>
@@ -142,8 +141,6 @@ namespace UnityEngine
 	{
 		public static float deltaTime { get; internal set; } = Player.DefaultDeltaTime;
 		public static float time { get; internal set; }
-		public static float timeScale { get; set; } = 1f;
-		public static int frameCount { get { return (int)Player.frame; } }
 	}
 
 	public enum KeyCode { None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32, Menu = 319 }
@@ -155,10 +152,8 @@ namespace UnityEngine
 		public static Vector3 mousePosition { get; internal set; }
 
 		/// <summary>A pressed key goes down and up within the next frame.</summary>
-		public static bool GetKeyDown(KeyCode key) { return keys.Contains(key); }
 		public static bool GetKeyUp(KeyCode key) { return keys.Contains(key); }
 		public static bool GetMouseButtonDown(int button) { return mouse.Contains(button); }
-		public static bool GetMouseButtonUp(int button) { return mouse.Contains(button); }
 
 		internal static void Press(KeyCode key) { pendingKeys.Add(key); }
 		internal static void PressMouse(int button) { pendingMouse.Add(button); }

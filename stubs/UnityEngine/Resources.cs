@@ -90,6 +90,5 @@ namespace UnityEngine
 		public T[] LoadAllAssets<T>() where T : Object { return Resources.LoadAll<T>(folder); }
 		public AssetBundleRequest LoadAssetAsync<T>(string name) where T : Object { return AssetBundleRequest.Start(() => new Object[] { LoadAsset<T>(name) }); }
 		public AssetBundleRequest LoadAllAssetsAsync<T>() where T : Object { return AssetBundleRequest.Start(() => LoadAllAssets<T>()); }
-		public void Unload(bool unloadAllLoadedObjects) { }
 	}
 }

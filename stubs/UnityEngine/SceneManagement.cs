@@ -23,10 +23,7 @@ namespace UnityEngine.SceneManagement
 		internal Scene(SceneData data) { this.data = data; }
 		public string name { get { return data?.name; } }
 		public bool isLoaded { get { return data != null && data.isLoaded; } }
-		public int buildIndex { get { return -1; } }
 		public int handle { get { return data?.handle ?? 0; } }
-		public bool IsValid() { return data != null; }
-		public int rootCount { get { return data?.roots.Count ?? 0; } }
 		public GameObject[] GetRootGameObjects() { return data?.roots.Where(g => !g.destroyed).ToArray() ?? new GameObject[0]; }
 		public static bool operator ==(Scene a, Scene b) { return ReferenceEquals(a.data, b.data); }
 		public static bool operator !=(Scene a, Scene b) { return !(a == b); }
@@ -43,7 +40,6 @@ namespace UnityEngine.SceneManagement
 		internal static SceneData DontDestroyScene = new SceneData("DontDestroyOnLoad");
 
 		public static event UnityAction<Scene, LoadSceneMode> sceneLoaded;
-		public static event UnityAction<Scene> sceneUnloaded;
 
 		public static int sceneCount { get { return scenes.Count; } }
 		public static Scene GetActiveScene() { return new Scene(active); }
@@ -55,15 +51,6 @@ namespace UnityEngine.SceneManagement
 		}
 		public static Scene GetSceneAt(int index) { return new Scene(scenes[index]); }
 		public static Scene GetSceneByName(string name) { return new Scene(scenes.FirstOrDefault(s => s.name == name)); }
-
-		/// <summary>Adds an empty scene (not made active), as the engine's CreateScene does.</summary>
-		public static Scene CreateScene(string name)
-		{
-			var s = new SceneData(name);
-			scenes.Add(s);
-			if (active == null) active = s;
-			return new Scene(s);
-		}
 
 		/// <summary>Loads at the start of the next frame.</summary>
 		public static void LoadScene(string sceneName, LoadSceneMode mode = LoadSceneMode.Single) { LoadSceneAsync(sceneName, mode); }
@@ -111,14 +98,13 @@ namespace UnityEngine.SceneManagement
 			foreach (var go in s.roots.ToList()) Object.Destroy(go);
 			s.isLoaded = false;
 			if (active == s) active = scenes.FirstOrDefault();
-			sceneUnloaded?.Invoke(new Scene(s));
 		}
 
 		/// <summary>New root objects go to the scene being loaded, else the active one.</summary>
 		internal static SceneData CreationScene()
 		{
 			if (loading != null) return loading;
-			if (active == null) CreateScene("Untitled");
+			if (active == null) scenes.Add(active = new SceneData("Untitled"));
 			return active;
 		}
 		internal static void AddRoot(GameObject go, SceneData s) { go.scene_ = s; s.roots.Add(go); }
@@ -136,7 +122,6 @@ namespace UnityEngine.SceneManagement
 			active = loading = null;
 			DontDestroyScene = new SceneData("DontDestroyOnLoad");
 			sceneLoaded = null;
-			sceneUnloaded = null;
 		}
 	}
 }
@@ -150,7 +135,6 @@ namespace UnityEngine
 		Action work;
 		public bool isDone { get; protected set; }
 		public float progress { get { return isDone ? 1f : 0f; } }
-		public bool allowSceneActivation { get; set; } = true;
 		public event Action<AsyncOperation> completed;
 
 		internal static AsyncOperation Queue(Action work)

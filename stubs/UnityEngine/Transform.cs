@@ -70,15 +70,6 @@ namespace UnityEngine
 			return t;
 		}
 
-		public void SetAsLastSibling()
-		{
-			if (ReferenceEquals(_parent, null)) return;
-			_parent._children.Remove(this);
-			_parent._children.Add(this);
-		}
-		public int GetSiblingIndex() { return ReferenceEquals(_parent, null) ? 0 : _parent._children.IndexOf(this); }
-		public bool IsChildOf(Transform p) { for (var t = this; !ReferenceEquals(t, null); t = t._parent) if (ReferenceEquals(t, p)) return true; return false; }
-
 		public IEnumerator GetEnumerator() { return _children.ToList().GetEnumerator(); }
 
 		internal IEnumerable<GameObject> SelfAndDescendants()
@@ -95,7 +86,6 @@ namespace UnityEngine
 		[SerializeField] internal Vector2 m_Pivot = new Vector2(0.5f, 0.5f);
 		public Vector2 sizeDelta { get { return m_SizeDelta; } set { m_SizeDelta = value; } }
 		public Vector2 pivot { get { return m_Pivot; } set { m_Pivot = value; } }
-		public Vector2 anchoredPosition { get { return localPosition; } set { localPosition = new Vector3(value.x, value.y, localPosition.z); } }
 		/// <summary>The rectangle in local space around the pivot.</summary>
 		public Rect rect { get { return new Rect(-m_Pivot.x * m_SizeDelta.x, -m_Pivot.y * m_SizeDelta.y, m_SizeDelta.x, m_SizeDelta.y); } }
 	}

@@ -31,14 +31,12 @@ namespace UnityEngine.Events
 			return copy;
 		}
 		public void RemoveAllListeners() { listeners.Clear(); }
-		public int GetPersistentEventCount() { return listeners.Count(d => d.Target is Object); }
 	}
 
 	[Serializable]
 	public class UnityEvent : UnityEventBase
 	{
 		public void AddListener(UnityAction call) { listeners.Add(call); }
-		public void RemoveListener(UnityAction call) { listeners.Remove(call); }
 		public void Invoke() { foreach (UnityAction l in listeners.ToArray()) l(); }
 	}
 
@@ -46,7 +44,6 @@ namespace UnityEngine.Events
 	public class UnityEvent<T0> : UnityEventBase
 	{
 		public void AddListener(UnityAction<T0> call) { listeners.Add(call); }
-		public void RemoveListener(UnityAction<T0> call) { listeners.Remove(call); }
 		public void Invoke(T0 arg0) { foreach (UnityAction<T0> l in listeners.ToArray()) l(arg0); }
 	}
 }
@@ -82,7 +79,6 @@ namespace UnityEngine.UI
 	public class Graphic : UIBehaviour
 	{
 		[SerializeField] protected Color m_Color = Color.white;
-		[SerializeField] public bool raycastTarget = true;
 		public virtual Color color { get { return m_Color; } set { m_Color = value; } }
 		public RectTransform rectTransform { get { return transform as RectTransform; } }
 	}
@@ -92,7 +88,6 @@ namespace UnityEngine.UI
 	public class Text : MaskableGraphic
 	{
 		[SerializeField] protected string m_Text = string.Empty;
-		[SerializeField] public int fontSize = 14;
 		public virtual string text { get { return m_Text; } set { m_Text = value ?? string.Empty; } }
 	}
 
@@ -163,7 +158,7 @@ namespace UnityEngine.UI
 
 	public class LayoutElement : UIBehaviour
 	{
-		[SerializeField] public float minWidth = -1, minHeight = -1;
+		[SerializeField] public float minWidth = -1;
 	}
 
 	public class BaseMeshEffect : UIBehaviour { }

@@ -14,7 +14,7 @@ namespace UnityEngine
 		static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(30) };
 		static readonly List<WWW> pending = new List<WWW>();
 		/// <summary>Real seconds a frame waits for requests in flight.</summary>
-		public static float FrameWaitSeconds = 10f;
+		const float FrameWaitSeconds = 10f;
 
 		readonly Task<byte[]> task;
 		volatile bool done;
