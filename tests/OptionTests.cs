@@ -17,7 +17,7 @@ namespace Game.Tests
 	{
 		/// <summary>The options scene: a button per handler, named after it; the switch labels sit
 		/// on their buttons.</summary>
-		static void BuildOption()
+		internal static void BuildOption()
 		{
 			var root = Root("Option");
 			var scene = root.AddComponent<OptionScene>();

@@ -250,14 +250,8 @@ namespace Game.Tests
 			using (var server = Server())
 			{
 				World.BootAfterTutorial(server.Url);
-				Example.Scenes.Builders["Option"] = () => { var root = Root("Option"); Fill(root.AddComponent<OptionScene>()); root.SetActive(true); };
-				Prefab(Fill(Root("QuizSectionItem").AddComponent<QuizSectionItem>(), ("_quizLevelItems", 5), ("_clearStars", 5), ("_spriteStars", 2)).gameObject);
-				Example.Scenes.Builders["Quiz"] = () =>
-				{
-					var root = Root("Quiz");
-					Get<Button>(Get<MessageBox>(Fill(root.AddComponent<QuizScene>()), "_messageBoxQuiz"), "_btnNextArrow").gameObject.AddComponent<Image>();
-					root.SetActive(true);
-				};
+				Example.Scenes.Builders["Option"] = OptionTests.BuildOption;
+				QuizTests.Register();
 				Tap(HomeMenu.FindHomeMemu(HomeMenu.Type.Option));
 				// The notice from Options shows although today's information was had.
 				World.Find<OptionScene>().OnClickNotice();
