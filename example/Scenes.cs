@@ -33,6 +33,7 @@ namespace Example
 			Prefabs.Register();
 			SceneManager.sceneLoaded += (scene, mode) =>
 			{
+				Console.WriteLine("Scene loaded: " + scene.name + " (" + mode + ")");
 				if (Builders.TryGetValue(scene.name, out var build)) build();
 			};
 			SceneManager.LoadScene(SceneName.DontDestroyOnLoad);
