@@ -35,14 +35,10 @@ namespace ChartboostSDK
 	public static class Chartboost
 	{
 		static readonly HashSet<CBLocation> cached = new HashSet<CBLocation>();
-		static readonly List<CBLocation> shown = new List<CBLocation>();
 
 		public static event Action<CBLocation, CBImpressionError> didFailToLoadInterstitial;
 
-		public static bool AutoCacheAds { get; private set; }
-
-		/// <summary>Locations of the interstitials shown so far, in order.</summary>
-		public static IList<CBLocation> ShownInterstitials { get { return shown.AsReadOnly(); } }
+		static bool AutoCacheAds;
 
 		public static void setAutoCacheAds(bool autoCacheAds)
 		{
@@ -73,18 +69,8 @@ namespace ChartboostSDK
 				if (failed != null) failed(location, CBImpressionError.NoAdFound);
 				return;
 			}
-			shown.Add(location);
 			Debug.Log("Chartboost: interstitial shown at " + location);
 			if (AutoCacheAds) cacheInterstitial(location);
-		}
-
-		/// <summary>Test hook: forgets cached and shown ads, the auto-cache setting and the handlers.</summary>
-		public static void Reset()
-		{
-			cached.Clear();
-			shown.Clear();
-			AutoCacheAds = false;
-			didFailToLoadInterstitial = null;
 		}
 	}
 }

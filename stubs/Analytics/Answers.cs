@@ -25,12 +25,6 @@ namespace Fabric.Answers
 			Log(string.Format("ContentView name={0} type={1} id={2}", contentName, contentType, contentId));
 		}
 
-		/// <summary>Test hook: forgets the logged events.</summary>
-		public static void Reset()
-		{
-			logged.Clear();
-		}
-
 		static void Log(string line)
 		{
 			logged.Add(line);

@@ -40,12 +40,6 @@ namespace IgaworksUnityAOS
 			}
 		}
 
-		/// <summary>Test hook: forgets the logged calls.</summary>
-		public static void Reset()
-		{
-			logged.Clear();
-		}
-
 		static void Log(string line)
 		{
 			logged.Add(line);

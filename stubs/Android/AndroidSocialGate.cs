@@ -23,10 +23,4 @@ public static class AndroidSocialGate
 		requests.Add(new ShareRequest { Caption = caption, Message = message, Texture = texture, PackageFilter = packageNamePattern });
 		Debug.Log("AndroidSocialGate: share to '" + packageNamePattern + "': " + caption + " / " + message);
 	}
-
-	/// <summary>Test hook: forgets the recorded requests.</summary>
-	public static void Reset()
-	{
-		requests.Clear();
-	}
 }

@@ -60,7 +60,6 @@ namespace AssetBundles
 		}
 
 		/// <summary>True once the download finished.</summary>
-		public bool IsDownloaded { get { return downloaded; } }
 
 		void Awake()
 		{

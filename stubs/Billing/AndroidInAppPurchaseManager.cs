@@ -51,7 +51,6 @@ public class BillingResult
 	/// <summary>The purchase the answer is about (its SKU is set on failures too).</summary>
 	public GooglePurchaseTemplate purchase { get; private set; }
 	public bool isSuccess { get { return response == OK; } }
-	public bool isFailure { get { return !isSuccess; } }
 }
 
 public class AndroidInAppPurchaseManager
@@ -72,8 +71,6 @@ public class AndroidInAppPurchaseManager
 	int orders;
 
 	public AndroidInventory Inventory { get { return inventory; } }
-
-	public bool IsConnected { get; private set; }
 
 	/// <summary>SKUs bought and not yet consumed.</summary>
 	public ICollection<string> OwnedSKUs { get { return owned.Keys; } }
@@ -107,7 +104,6 @@ public class AndroidInAppPurchaseManager
 	public void Connect()
 	{
 		Answer(() => {
-			IsConnected = true;
 			Raise(ActionBillingSetupFinished, new BillingResult(BillingResult.OK, "Setup successful."));
 		});
 	}

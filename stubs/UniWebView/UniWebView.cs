@@ -43,8 +43,6 @@ public class UniWebView : MonoBehaviour
 
 	/// <summary>The URL of the last load, or null.</summary>
 	public string LoadedUrl { get { return loadedUrls.Count > 0 ? loadedUrls[loadedUrls.Count - 1] : null; } }
-	/// <summary>Every URL loaded, in order.</summary>
-	public IList<string> LoadedUrls { get { return loadedUrls.AsReadOnly(); } }
 	public bool IsShown { get; private set; }
 	/// <summary>True once Stop() was called during the current load.</summary>
 	public bool IsStopped { get; private set; }

@@ -77,9 +77,6 @@ namespace Utage
 		/// <summary>The label the last scenario was started at (null for the start of the game).</summary>
 		public string StartedLabel { get; private set; }
 
-		/// <summary>How many scenarios were started.</summary>
-		public int StartedCount { get; private set; }
-
 		/// <summary>When true, commands are fast-forwarded: they get OnAgingInput and end at once.</summary>
 		public bool IsFastForward { get; set; }
 
@@ -101,7 +98,6 @@ namespace Utage
 		void StartScenario(string label)
 		{
 			StartedLabel = label;
-			StartedCount++;
 			scenarioStarted = true;
 			Debug.Log("AdvEngine: scenario " + (label ?? "(start)") + " has no pages here and ends");
 		}
