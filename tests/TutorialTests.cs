@@ -92,7 +92,7 @@ namespace Game.Tests
 				Step(TutorialScene.Shop);
 				Until(() => GameManager.SaveData.ScenarioPoint > points);
 				Assert.Equal(2, GameManager.SaveData.ScenarioLevel);
-				Assert.Empty(Object.FindObjectsOfType<ObjectAreaItem>().Where(a => a.Type != ObjectType.Empty));
+				Assert.DoesNotContain(Object.FindObjectsOfType<ObjectAreaItem>(), a => a.Type != ObjectType.Empty);
 				CloseDialog();
 
 				Step(TutorialScene.Ticket);
