@@ -1,57 +1,11 @@
-// Stand-in for the Adfurikun rewarded movie ad plugin in the game's build. No movie is ever
-// fetched: one is ready only after a test calls PrepareMovieReward. Playing a ready movie reports
-// on a later frame to the source object's MovieRewardCallback with an ArrayList of
-// [status, ad network, app id], the status being FinishedPlaying; the movie is then used up.
-using System.Collections;
+// Stand-in for the Adfurikun rewarded movie ad plugin in the game's build (see AdfurikunMovieUtility).
 using UnityEngine;
 
-public class AdfurikunMovieRewardUtility : MonoBehaviour
+public class AdfurikunMovieRewardUtility : AdfurikunMovieUtility
 {
-	public enum ADF_MovieStatus
-	{
-		NotPrepared,
-		PrepareSuccess,
-		StartPlaying,
-		FinishedPlaying,
-		FailedPlaying,
-		AdClose,
-	}
-
-	GameObject srcObject;
-	string preparedAppId;
-
-	/// <summary>How many movies were played to the end.</summary>
-	public int PlayedCount { get; private set; }
-
-	public void setMovieRewardSrcObject(GameObject src)
-	{
-		srcObject = src;
-	}
-
-	public bool isPreparedMovieReward()
-	{
-		return preparedAppId != null;
-	}
-
+	public void setMovieRewardSrcObject(GameObject src) { SetSrcObject(src); }
+	public bool isPreparedMovieReward() { return IsPrepared(); }
 	/// <summary>Test hook: makes one movie ready to play under the given app id.</summary>
-	public void PrepareMovieReward(string appId = "movie-reward")
-	{
-		preparedAppId = appId;
-	}
-
-	public void playMovieReward()
-	{
-		if (preparedAppId == null)
-		{
-			Debug.Log("Adfurikun: no movie reward is prepared");
-			return;
-		}
-		string appId = preparedAppId;
-		preparedAppId = null;
-		Player.Post(() => {
-			PlayedCount++;
-			if (srcObject != null)
-				srcObject.SendMessage("MovieRewardCallback", new ArrayList { ADF_MovieStatus.FinishedPlaying, "", appId }, SendMessageOptions.DontRequireReceiver);
-		});
-	}
+	public void PrepareMovieReward(string appId = "movie-reward") { Prepare(appId); }
+	public void playMovieReward() { Play("MovieRewardCallback"); }
 }
