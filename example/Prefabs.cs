@@ -1,4 +1,6 @@
 // The game's prefabs, built as the editor saved them, with their inspector wiring.
+using System;
+using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using JALRERA.UI;
@@ -15,6 +17,13 @@ namespace Example
 			Prefab(DustItem());
 			Prefab(WorkBaloonItem());
 			Prefab(SQApps().gameObject);
+			Prefab(QuizSectionItem());
+			Prefab(QuizSelectionItem());
+			Prefab(Cell<WorkItemCell>("_btnWork", c => c.OnClick));
+			Prefab(Cell<FriendItemCell>("_btnFriend", c => c.OnClick));
+			Prefab(ShopCell("ShopItemCell"));
+			Prefab(ShopCell("ShopDiaCell"));
+			Prefab(Cell<StoryItemCell>("_btnStory", c => c.OnClick));
 		}
 
 		public static DefaultDialog Dialog()
@@ -31,10 +40,7 @@ namespace Example
 			var events = Get<Button>(d, "btnEvents");
 			Child<Text>(events.transform);
 			Click(events, d.Dismiss);
-			var share = Get<ShareItems>(d, "shareItems");
-			Click(Get<Button>(share, "btnTwitter"), share.OnClickShareTwitter);
-			Click(Get<Button>(share, "btnFacebook"), share.OnClickShareFacebook);
-			Click(Get<Button>(share, "btnLINE"), share.OnClickShareLine);
+			Scenes.Share(Get<ShareItems>(d, "shareItems"));
 			foreach (var hidden in new[] { "progressBar", "characterContents", "shareItems", "btnEvents", "rtKeyValuesParent" })
 				Object(Get<object>(d, hidden)).SetActive(false);
 			Player.MakePrefab(d.gameObject);
@@ -91,6 +97,42 @@ namespace Example
 			var app = Fill(Root("SQApps").AddComponent<SQApps>());
 			Click(app, app.OnClickURL);
 			return app;
+		}
+
+		static GameObject QuizSectionItem()
+		{
+			var section = Fill(Root("QuizSectionItem").AddComponent<QuizSectionItem>(), ("_quizLevelItems", 2), ("_clearStars", 3), ("_spriteStars", 2));
+			foreach (var level in Get<List<QuizLevelItem>>(section, "_quizLevelItems"))
+			{
+				// The level's button is on the level object itself (the tutorial points at it).
+				UnityEngine.Object.Destroy(Get<Button>(level, "_btnQuiz").gameObject);
+				Set(level, "_btnQuiz", Click(level, level.OnClickQuiz));
+			}
+			return section.gameObject;
+		}
+
+		static GameObject QuizSelectionItem()
+		{
+			var answer = Fill(Root("QuizSelectionItem").AddComponent<QuizSelectionItem>());
+			Get<Text>(answer, "_txtSelectoin").transform.SetParent(Get<GameObject>(answer, "_animateContents").transform, false);
+			Click(Get<GameObject>(answer, "_animateContents"), answer.OnClickSelection);
+			return answer.gameObject;
+		}
+
+		/// <summary>A list cell named after its component, whose button calls its handler.</summary>
+		static GameObject Cell<T>(string button, Func<T, UnityEngine.Events.UnityAction> onClick) where T : Component
+		{
+			var cell = Fill(Root(typeof(T).Name).AddComponent<T>());
+			Click(Get<Button>(cell, button), onClick(cell));
+			return cell.gameObject;
+		}
+
+		static GameObject ShopCell(string name)
+		{
+			var cell = Fill(Root(name).AddComponent<ShopItemCell>());
+			Click(Get<Button>(cell, "_btnBuy"), cell.OnClick);
+			Child<Text>(cell.transform, "txtDia");
+			return cell.gameObject;
 		}
 
 		static GameObject DustItem()

@@ -1,9 +1,11 @@
-// The start: plays the engine's part for the game. Sets the data folder, loads the boot scene,
-// runs the frame loop for a stretch of simulated time, then quits so that the game saves.
+// The start: plays the engine's part for the game. Sets the data folder, starts the stand-in for
+// the game's server (unless a server URL is given), loads the boot scene, runs the frame loop for
+// a stretch of simulated time, then quits so that the game saves.
 //   dotnet run --project example -- [data folder] [seconds] [server URL]
 using System;
 using System.IO;
 using UnityEngine;
+using GameServer;
 using JALRERA.Utility;
 
 namespace Example
@@ -14,9 +16,11 @@ namespace Example
 		{
 			var folder = Path.GetFullPath(args.Length > 0 ? args[0] : "data");
 			var seconds = args.Length > 1 ? float.Parse(args[1], System.Globalization.CultureInfo.InvariantCulture) : 30f;
-			if (args.Length > 2) AppData.ServerURL = args[2];
+			using var server = args.Length > 2 ? null : new LocalServer();
+			AppData.ServerURL = args.Length > 2 ? args[2] : server.Url;
 
 			Console.WriteLine("Data folder: " + folder);
+			Console.WriteLine("Server: " + AppData.ServerURL);
 			Scenes.Start(folder);
 			Player.Run(seconds);
 			Player.Quit();

@@ -1,7 +1,8 @@
-// The scenes the start needs, filled when the engine loads them: the boot scene with the
-// persistent managers, the scenario scene and Home.
+// The scenes the game loads, filled when the engine loads them: the boot scene with the
+// persistent managers, the scenario scene, Home and the scenes its menus open.
 using System;
 using System.Collections.Generic;
+using Spine.Unity;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
@@ -16,12 +17,19 @@ namespace Example
 {
 	public static class Scenes
 	{
-		/// <summary>Scene builders by scene name; tests add the scenes that only other jobs need.</summary>
+		/// <summary>Scene builders by scene name.</summary>
 		public static readonly Dictionary<string, Action> Builders = new Dictionary<string, Action>
 		{
 			{ SceneName.DontDestroyOnLoad, Boot },
 			{ SceneName.TorveLixTalk, Talk },
 			{ SceneName.Home, Home },
+			{ SceneName.Quiz, Quiz },
+			{ "Work", Work },
+			{ "Friends", Friends },
+			{ SceneName.Gacha, Gacha },
+			{ SceneName.Shop, Shop },
+			{ "Option", Option },
+			{ "Story", Story },
 		};
 
 		/// <summary>Resets the engine, points the data folder, registers the prefabs and loads the
@@ -39,7 +47,8 @@ namespace Example
 			SceneManager.LoadScene(SceneName.DontDestroyOnLoad);
 		}
 
-		/// <summary>The boot scene: the persistent managers under one root, and InitalizeScene.</summary>
+		/// <summary>The boot scene: the persistent managers under one root (the asset bundles' among
+		/// them, as the shipped game has it), and InitalizeScene.</summary>
 		public static void Boot()
 		{
 			var root = Root("GameManager");
@@ -49,6 +58,7 @@ namespace Example
 			Child<PurchaseManager>(root.transform);
 			Child<IGAWorksManager>(root.transform);
 			Child<SoundManager>(root.transform);
+			Child<AssetBundles.AssetBundleManager>(root.transform);
 			UIManager(root.transform);
 			// Last, as the script execution order has it: its Start raises InitHandler, which
 			// starts the game once the other managers have started.
@@ -189,6 +199,147 @@ namespace Example
 			Child<Text>(Child<AdSampleCanvas>(root.transform).transform, "txtAD");
 
 			root.SetActive(true);
+		}
+
+		static void Quiz()
+		{
+			var root = Root("Quiz");
+			var s = Fill(root.AddComponent<QuizScene>(), ("_resultAnimators", 3), ("_quizHintItems", 4), ("_helpContents", 2), ("_helpTabToggles", 2));
+			Under(s, "_panelQuizList", "_quizSections");
+			Get<Text>(s, "_txtNextQuizConditions").transform.SetParent(Node("Next", Get<GameObject>(s, "_panelQuizList").transform).transform, false);
+			Under(s, "_panelQuizQuestion", "_quizSelections", "_messageBoxQuiz", "_btnSurrender", "_btnHintItem", "_btnTelephoneItem", "_panelQuizHintItems", "_panelQuizResult", "_panelQuizHint", "_panelQuizHintEmpty");
+			var box = Get<MessageBox>(s, "_messageBoxQuiz");
+			Click(Get<Button>(box, "_btnNextArrow").gameObject.AddComponent<Image>(), box.OnClickNext);
+			Click(Get<Text>(s, "_txtStamina"), s.OnClickStaminaRecovery);
+			Click(Get<Button>(s, "_btnSurrender"), s.OnClickSurrender);
+			Click(Get<Button>(s, "_btnHintItem"), s.OnClickHints);
+			Click(Get<Button>(s, "_btnTelephoneItem"), s.ShowTelephoneItem);
+			Click(Child<Button>(root.transform, "btnHelp"), s.OnClickHelpShow);
+			Node("btnBack", root.transform, typeof(SceneBackHome));
+			var hints = Get<List<QuizHintItem>>(s, "_quizHintItems");
+			for (int i = 0; i < hints.Count; i++)
+			{
+				Set(hints[i], "_type", (QuizHintType)i);
+				hints[i].transform.SetParent(Get<TweenAnimeObject>(s, "_panelQuizHintItems").transform, false);
+				Click(hints[i], hints[i].OnClickHint);
+			}
+			Share(Get<ShareItems>(s, "_shareAudience"));
+			foreach (var t in Get<List<Toggle>>(s, "_helpTabToggles")) t.onValueChanged.AddListener(on => s.OnClickToggles(t));
+			Button(s, "_panelQuizResult", "btnClose", s.OnClickCloseResult);
+			Button(s, "_panelQuizHint", "btnClose", s.OnClickHintClose);
+			Button(s, "_panelQuizHintEmpty", "btnClose", s.OnClickHintItemEmptyClose);
+			Button(s, "_panelQuizHintEmpty", "btnShop", s.OnClickHintItemEmptyToShop);
+			Button(s, "_panelQuizHelp", "btnClose", s.OnClickHelpClose);
+			Button(s, "_staminaRecoverContents", "btnClose", s.OnClickRecoveryClose);
+			Button(s, "_staminaRecoverContents", "btnMovie", s.OnClickRecoveryMovieAd);
+			Button(s, "_panelTutorialHint", "btnClose", s.OnClickCloseTutorialPresent);
+			// Both lead through the same handler: it uses an item, or opens the shop without one.
+			Click(Get<Button>(s, "_btnStaminaRecoverItemUse"), s.OnClickRecoveryItemUse);
+			Click(Get<Button>(s, "_btnStaminaRecoverItemToShop"), s.OnClickRecoveryItemUse);
+			foreach (var hidden in new[] { "_panelQuizHintItems", "_panelQuizResult", "_panelQuizHint", "_panelQuizHintEmpty", "_panelQuizHelp", "_staminaRecoverContents", "_panelTutorialHint", "_animationParent" })
+				Build.Object(Get<object>(s, hidden)).SetActive(false);
+			root.SetActive(true);
+		}
+
+		static void Under(QuizScene s, string parent, params string[] fields)
+		{
+			foreach (var f in fields) Build.Object(Get<object>(s, f)).transform.SetParent(Build.Object(Get<object>(s, parent)).transform, false);
+		}
+
+		static void Button(QuizScene s, string panel, string name, UnityEngine.Events.UnityAction handler)
+		{
+			Click(Child<Button>(Build.Object(Get<object>(s, panel)).transform, name), handler);
+		}
+
+		/// <summary>The share buttons' inspector wiring.</summary>
+		internal static void Share(ShareItems share)
+		{
+			Click(Get<Button>(share, "btnTwitter"), share.OnClickShareTwitter);
+			Click(Get<Button>(share, "btnFacebook"), share.OnClickShareFacebook);
+			Click(Get<Button>(share, "btnLINE"), share.OnClickShareLine);
+		}
+
+		/// <summary>A list scene: its popup holds the detail fields and a close button; a back button.</summary>
+		static T List<T>(T scene, params string[] details) where T : BaseListPopupContentsScene
+		{
+			Fill(scene, ("_imgBackgrounds", 3), ("_helpTabToggles", 3));
+			var popup = Get<TweenAnimeObject>(scene, "_popupContens");
+			foreach (var f in details) Build.Object(Get<object>(scene, f)).transform.SetParent(popup.transform, false);
+			Click(Child<Button>(popup.transform, "btnClose"), scene.OnClickCloseContents);
+			popup.gameObject.SetActive(false);
+			Child<SceneBackHome>(scene.transform);
+			return scene;
+		}
+
+		static void Work()
+		{
+			List(Root("Work").AddComponent<WorkScene>(), "_txtWorksName", "_txtWorksTapCount", "_txtWorksPoints", "_imgWork").gameObject.SetActive(true);
+		}
+
+		static void Friends()
+		{
+			var scene = List(Root("Friends").AddComponent<FriendScene>(), "_txtName_Sex", "_txtAnimalType", "_txtWeeklyValue", "_imgCharacter", "_imgCharaShadow");
+			foreach (var t in Get<List<Toggle>>(scene, "_helpTabToggles")) t.onValueChanged.AddListener(on => scene.OnClickToggles(t));
+			foreach (var image in Get<List<Image>>(scene, "_imgBackgrounds")) image.transform.SetParent(Get<TweenAnimeObject>(scene, "_popupContens").transform, false);
+			scene.gameObject.SetActive(true);
+		}
+
+		static void Gacha()
+		{
+			var scene = Fill(Root("Gacha").AddComponent<GachaScene>());
+			var panel = Get<GameObject>(scene, "_gachaPanel");
+			Click(panel, scene.OnClickGachaClose);
+			Get<SkeletonAnimation>(scene, "_gachaEffect").transform.SetParent(panel.transform, false);
+			Get<SpriteRenderer>(scene, "_gachaResult").transform.SetParent(panel.transform, false);
+			panel.SetActive(false);
+			Click(Get<GameObject>(scene, "_objectMaris"), scene.OnClickGacha);
+			var popup = Get<TweenAnimeObject>(scene, "_popupContens");
+			Click(Child<Button>(popup.transform, "btnShop"), scene.OnClickToShop);
+			Click(Child<Button>(popup.transform, "btnClose"), scene.OnClickCloseContents);
+			popup.gameObject.SetActive(false);
+			Child<SceneBackHome>(scene.transform);
+			scene.gameObject.SetActive(true);
+		}
+
+		/// <summary>The Shop scene: the dia count, the item/dia tabs and the list.</summary>
+		static void Shop()
+		{
+			var root = Root("Shop");
+			var scene = Fill(root.AddComponent<ShopScene>(), ("_toggles", 2));
+			foreach (var t in Get<List<Toggle>>(scene, "_toggles"))
+				t.onValueChanged.AddListener(on => scene.ChangeToggle(t));
+			Build.Object(Get<object>(scene, "_popupContens")).SetActive(false);
+			root.SetActive(true);
+		}
+
+		/// <summary>The options scene: a button per handler, named after it; the switch labels sit
+		/// on their buttons.</summary>
+		static void Option()
+		{
+			var root = Root("Option");
+			var scene = root.AddComponent<OptionScene>();
+			Set(scene, "AppsItemPrefab", Resources.Load<SQApps>("prefabs/SQApps"));
+			Fill(scene);
+			UnityEngine.Events.UnityAction[] handlers = { scene.OnClickSEChange, scene.OnClickBGMChange, scene.OnClickTwitter, scene.OnClickNotice,
+				scene.OnClickHowToUse, scene.OnClickContuctUs, scene.OnClickSQWeb, scene.OnClickSinarioWriter, scene.OnClickNazoQ,
+				scene.OnClickBannerLineStore, scene.OnClickBannerSQLineStore, scene.OnClickBannerSQAppStore };
+			foreach (var h in handlers) Click(Node(h.Method.Name, root.transform), h);
+			Get<Text>(scene, "_txtButtonSE").transform.SetParent(root.transform.Find("OnClickSEChange"), false);
+			Get<Text>(scene, "_txtButtonBGM").transform.SetParent(root.transform.Find("OnClickBGMChange"), false);
+			Share(Get<ShareItems>(scene, "_shareItems"));
+			root.SetActive(true);
+		}
+
+		/// <summary>The Story scene: the prologue and epilogue cells beside the list.</summary>
+		static void Story()
+		{
+			var scene = Fill(Root("Story").AddComponent<StoryScene>());
+			foreach (var f in new[] { "_prologueItemCell", "_epilogueItemCell" })
+			{
+				var c = Get<StoryItemCell>(scene, f);
+				Click(Get<Button>(c, "_btnStory"), c.OnClick);
+			}
+			scene.gameObject.SetActive(true);
 		}
 	}
 }

@@ -12,23 +12,14 @@ using static Example.Build;
 
 namespace Game.Tests
 {
-	/// <summary>The Works, Friends and Gacha scenes and their cell prefabs, as the editor saved them.</summary>
+	/// <summary>Opens the Works, Friends and Gacha scenes and reads them.</summary>
 	static class Collections
 	{
 		/// <summary>A finished player (save prepared), the scenes registered, and the menu's scene opened.</summary>
 		public static T Open<T>(HomeMenu.Type menu, Action<BCSaveData> prepare) where T : Component
 		{
-			Register();
 			using (var server = World.QuietServer()) World.BootAfterTutorial(server.Url, prepare);
 			return Tap<T>(HomeMenu.FindHomeMemu(menu));
-		}
-
-		/// <summary>Registers the scenes' builders; each registers its cell prefab.</summary>
-		public static void Register()
-		{
-			Example.Scenes.Builders["Work"] = Work;
-			Example.Scenes.Builders["Friends"] = Friends;
-			Example.Scenes.Builders[SceneName.Gacha] = Gacha;
 		}
 
 		/// <summary>Taps the button and waits until the T of the scene it opens has started.</summary>
@@ -38,57 +29,6 @@ namespace Game.Tests
 			Assert.True(Player.RunUntil(() => World.Find<T>() != null, 5f));
 			Player.Run(1f);
 			return World.Find<T>();
-		}
-
-		static GameObject Cell<T>(string button, Func<T, UnityEngine.Events.UnityAction> onClick) where T : Component
-		{
-			var cell = Fill(Root(typeof(T).Name).AddComponent<T>());
-			Click(Get<Button>(cell, button), onClick(cell));
-			return cell.gameObject;
-		}
-
-		/// <summary>A list scene: its popup holds the detail fields and a close button; a back button.</summary>
-		static T List<T>(T scene, params string[] details) where T : BaseListPopupContentsScene
-		{
-			Fill(scene, ("_imgBackgrounds", 3), ("_helpTabToggles", 3));
-			var popup = Get<TweenAnimeObject>(scene, "_popupContens");
-			foreach (var f in details) Example.Build.Object(Get<object>(scene, f)).transform.SetParent(popup.transform, false);
-			Click(Child<Button>(popup.transform, "btnClose"), scene.OnClickCloseContents);
-			popup.gameObject.SetActive(false);
-			Child<SceneBackHome>(scene.transform);
-			return scene;
-		}
-
-		static void Work()
-		{
-			Prefab(Cell<WorkItemCell>("_btnWork", c => c.OnClick));
-			List(Root("Work").AddComponent<WorkScene>(), "_txtWorksName", "_txtWorksTapCount", "_txtWorksPoints", "_imgWork").gameObject.SetActive(true);
-		}
-
-		static void Friends()
-		{
-			Prefab(Cell<FriendItemCell>("_btnFriend", c => c.OnClick));
-			var scene = List(Root("Friends").AddComponent<FriendScene>(), "_txtName_Sex", "_txtAnimalType", "_txtWeeklyValue", "_imgCharacter", "_imgCharaShadow");
-			foreach (var t in Get<List<Toggle>>(scene, "_helpTabToggles")) t.onValueChanged.AddListener(on => scene.OnClickToggles(t));
-			foreach (var image in Get<List<Image>>(scene, "_imgBackgrounds")) image.transform.SetParent(Get<TweenAnimeObject>(scene, "_popupContens").transform, false);
-			scene.gameObject.SetActive(true);
-		}
-
-		static void Gacha()
-		{
-			var scene = Fill(Root("Gacha").AddComponent<GachaScene>());
-			var panel = Get<GameObject>(scene, "_gachaPanel");
-			Click(panel, scene.OnClickGachaClose);
-			Get<SkeletonAnimation>(scene, "_gachaEffect").transform.SetParent(panel.transform, false);
-			Get<SpriteRenderer>(scene, "_gachaResult").transform.SetParent(panel.transform, false);
-			panel.SetActive(false);
-			Click(Get<GameObject>(scene, "_objectMaris"), scene.OnClickGacha);
-			var popup = Get<TweenAnimeObject>(scene, "_popupContens");
-			Click(Child<Button>(popup.transform, "btnShop"), scene.OnClickToShop);
-			Click(Child<Button>(popup.transform, "btnClose"), scene.OnClickCloseContents);
-			popup.gameObject.SetActive(false);
-			Child<SceneBackHome>(scene.transform);
-			scene.gameObject.SetActive(true);
 		}
 
 		public static List<T> Cells<T>() where T : Component { return World.Find<BaseListScene>().GetComponentsInChildren<T>().ToList(); }

@@ -1,4 +1,4 @@
-using AssetBundles;
+using GameServer;
 using UnityEngine;
 using Xunit;
 using JALRERA.Manager;
@@ -9,23 +9,12 @@ namespace Game.Tests
 {
 	public class DownloadTests
 	{
-		static void BootWithAssetBundles(string serverUrl)
-		{
-			Example.Scenes.Builders[SceneName.DontDestroyOnLoad] = () =>
-			{
-				Example.Scenes.Boot();
-				new GameObject("AssetBundleManager").AddComponent<AssetBundleManager>();
-			};
-			try { World.Boot(); AppData.ServerURL = serverUrl; Player.Step(); }
-			finally { Example.Scenes.Builders[SceneName.DontDestroyOnLoad] = Example.Scenes.Boot; }
-		}
-
 		[Fact]
 		public void TheDownloadShowsProgressThenTheGameGoesOn()
 		{
-			using (var server = new LocalServer().Add("/AssetBundles/", "bundles"))
+			using (var server = new LocalServer())
 			{
-				BootWithAssetBundles(server.Url);
+				World.Boot(null, server.Url);
 				Assert.True(Player.RunUntil(() => World.DialogShown(), 5f));
 				var bar = World.Get<ProgressBar>(UIManager.LastDialog(), "progressBar");
 				Assert.True(bar.gameObject.activeInHierarchy);
@@ -39,7 +28,7 @@ namespace Game.Tests
 		[Fact]
 		public void AnUnreachableSourceShowsTheRetryDialogAndRetryTriesAgain()
 		{
-			BootWithAssetBundles("http://unreachable.invalid");
+			World.Boot(null, "http://unreachable.invalid");
 			Assert.True(Player.RunUntil(() => World.DialogShown() && World.DialogText().StartsWith("初期データのダウンロードに失敗しました"), 10f));
 			World.DialogYes();
 			Assert.True(Player.RunUntil(() => World.DialogShown() && World.DialogText().StartsWith("初期データのダウンロードに失敗しました"), 10f));

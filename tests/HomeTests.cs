@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
+using GameServer;
 using Xunit;
 using JALRERA.Manager;
 using JALRERA.TorveLix;
@@ -236,11 +237,8 @@ namespace Game.Tests
 		[Fact]
 		public void TheHeaderFooterAndBadgesShowTheStatusAndThePromotedAppComesFromTheServer()
 		{
-			var png = new byte[24];
-			new byte[] { 0x89, 80, 78, 71 }.CopyTo(png, 0);
-			png[19] = png[23] = 1;
 			var server = World.QuietServer();
-			server.Add("/icon.png", png).Add("/json/pr_app.json", "{\"is_show\":\"1\",\"Android\":[{\"is_show\":\"1\",\"title\":\"Another\",\"url\":\"https://apps.example/another\",\"icon\":\"" + server.Url + "/icon.png\"}]}");
+			server.Add("/json/pr_app.json", "{\"is_show\":\"1\",\"Android\":[{\"is_show\":\"1\",\"title\":\"Another\",\"url\":\"https://apps.example/another\",\"icon\":\"" + server.Url + "/images/icon.png\"}]}");
 			using var _ = Home(s =>
 			{
 				s.Level = 3; s.ScenarioLevel = 2; s.ScenarioPoint = 100; s.FriendTickets = 1234; s.Dia = 5;

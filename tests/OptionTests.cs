@@ -2,50 +2,20 @@ using System;
 using System.Linq;
 using IgaworksUnityAOS;
 using UnityEngine;
-using UnityEngine.Events;
 using UnityEngine.UI;
 using Xunit;
 using JALRERA.Manager;
 using JALRERA.TorveLix;
 using JALRERA.UI;
 using JALRERA.Utility;
-using static Example.Build;
 
 namespace Game.Tests
 {
 	public class OptionTests
 	{
-		/// <summary>The options scene: a button per handler, named after it; the switch labels sit
-		/// on their buttons.</summary>
-		internal static void BuildOption()
-		{
-			var root = Root("Option");
-			var scene = root.AddComponent<OptionScene>();
-			Set(scene, "AppsItemPrefab", Resources.Load<SQApps>("prefabs/SQApps"));
-			Fill(scene);
-			UnityAction[] handlers = { scene.OnClickSEChange, scene.OnClickBGMChange, scene.OnClickTwitter, scene.OnClickNotice,
-				scene.OnClickHowToUse, scene.OnClickContuctUs, scene.OnClickSQWeb, scene.OnClickSinarioWriter, scene.OnClickNazoQ,
-				scene.OnClickBannerLineStore, scene.OnClickBannerSQLineStore, scene.OnClickBannerSQAppStore };
-			foreach (var h in handlers) Click(Node(h.Method.Name, root.transform), h);
-			Get<Text>(scene, "_txtButtonSE").transform.SetParent(root.transform.Find("OnClickSEChange"), false);
-			Get<Text>(scene, "_txtButtonBGM").transform.SetParent(root.transform.Find("OnClickBGMChange"), false);
-			var share = Get<ShareItems>(scene, "_shareItems");
-			Click(Get<Button>(share, "btnTwitter"), share.OnClickShareTwitter);
-			Click(Get<Button>(share, "btnFacebook"), share.OnClickShareFacebook);
-			Click(Get<Button>(share, "btnLINE"), share.OnClickShareLine);
-			root.SetActive(true);
-		}
-
-		static LocalServer Server()
-		{
-			byte[] icon = { 0x89, (byte)'P', (byte)'N', (byte)'G', 13, 10, 26, 10, 0, 0, 0, 13, (byte)'I', (byte)'H', (byte)'D', (byte)'R', 0, 0, 0, 64, 0, 0, 0, 48 };
-			return World.QuietServer().Add("/images/icon.png", icon);
-		}
-
 		/// <summary>Opens the options from Home's menu.</summary>
 		static OptionScene OpenOption()
 		{
-			Example.Scenes.Builders["Option"] = BuildOption;
 			World.Tap(HomeMenu.FindHomeMemu(HomeMenu.Type.Option));
 			Assert.True(Player.RunUntil(() => SceneName.ActiveNow == "Option" && World.Find<OptionScene>() != null, 10f));
 			Player.Run(1f);
@@ -59,7 +29,7 @@ namespace Game.Tests
 		[Fact]
 		public void TheSwitchesShowTheirActionAndBgmOffStopsTheMusicAndOnRestartsIt()
 		{
-			using (var server = Server())
+			using (var server = World.QuietServer())
 			{
 				World.BootAfterTutorial(server.Url);
 				OpenOption();
@@ -85,7 +55,7 @@ namespace Game.Tests
 		[Fact]
 		public void TheSwitchesAreKeptAcrossARestartAndBgmOnThenStartsTheMusicItHeldBack()
 		{
-			using (var server = Server())
+			using (var server = World.QuietServer())
 			{
 				var folder = World.BootAfterTutorial(server.Url);
 				OpenOption();
@@ -112,7 +82,7 @@ namespace Game.Tests
 		[Fact]
 		public void TwitterNoticeAndTheWebLinksOpenTheirPages()
 		{
-			using (var server = Server())
+			using (var server = World.QuietServer())
 			{
 				World.BootAfterTutorial(server.Url);
 				OpenOption();
@@ -136,7 +106,7 @@ namespace Game.Tests
 		[Fact]
 		public void ContactOpensAnEscapedMailToSupportWithTheDeviceOsVersionAndLanguage()
 		{
-			using (var server = Server())
+			using (var server = World.QuietServer())
 			{
 				World.BootAfterTutorial(server.Url);
 				OpenOption();
@@ -159,7 +129,7 @@ namespace Game.Tests
 		[Fact]
 		public void SharingHandsTheTextAndDownloadedIconToTwitterAndFacebookOpensLineAndIsLogged()
 		{
-			using (var server = Server())
+			using (var server = World.QuietServer())
 			{
 				World.BootAfterTutorial(server.Url);
 				var scene = OpenOption();
@@ -174,8 +144,8 @@ namespace Game.Tests
 				{
 					Assert.StartsWith(AppData.SHARE_MESSAGE, r.Message);
 					Assert.Contains(AppData.URL_APP_PAGE, r.Message);
-					Assert.Equal(64, r.Texture.width);
-					Assert.Equal(48, r.Texture.height);
+					Assert.Equal(1, r.Texture.width);
+					Assert.Equal(1, r.Texture.height);
 				}
 				var line = Application.OpenedURLs.Single();
 				Assert.StartsWith("https://line.me/R/msg/text/?", line);

@@ -201,85 +201,10 @@ namespace Game.Tests
 			World.NoExceptions();
 		}
 
-		// The quiz scene and its prefabs as the editor saved them, with their inspector wiring.
-		internal static void BuildQuiz()
-		{
-			BuildPrefabs();
-			var root = Root("Quiz");
-			var s = Fill(root.AddComponent<QuizScene>(), ("_resultAnimators", 3), ("_quizHintItems", 4), ("_helpContents", 2), ("_helpTabToggles", 2));
-			Under(s, "_panelQuizList", "_quizSections");
-			Get<Text>(s, "_txtNextQuizConditions").transform.SetParent(Node("Next", Get<GameObject>(s, "_panelQuizList").transform).transform, false);
-			Under(s, "_panelQuizQuestion", "_quizSelections", "_messageBoxQuiz", "_btnSurrender", "_btnHintItem", "_btnTelephoneItem", "_panelQuizHintItems", "_panelQuizResult", "_panelQuizHint", "_panelQuizHintEmpty");
-			var box = Get<MessageBox>(s, "_messageBoxQuiz");
-			Click(Get<Button>(box, "_btnNextArrow").gameObject.AddComponent<Image>(), box.OnClickNext);
-			Click(Get<Text>(s, "_txtStamina"), s.OnClickStaminaRecovery);
-			Click(Get<Button>(s, "_btnSurrender"), s.OnClickSurrender);
-			Click(Get<Button>(s, "_btnHintItem"), s.OnClickHints);
-			Click(Get<Button>(s, "_btnTelephoneItem"), s.ShowTelephoneItem);
-			Click(Child<Button>(root.transform, "btnHelp"), s.OnClickHelpShow);
-			Node("btnBack", root.transform, typeof(SceneBackHome));
-			var hints = Get<List<QuizHintItem>>(s, "_quizHintItems");
-			for (int i = 0; i < hints.Count; i++)
-			{
-				Set(hints[i], "_type", (QuizHintType)i);
-				hints[i].transform.SetParent(Get<TweenAnimeObject>(s, "_panelQuizHintItems").transform, false);
-				Click(hints[i], hints[i].OnClickHint);
-			}
-			var share = Get<ShareItems>(s, "_shareAudience");
-			Click(Get<Button>(share, "btnTwitter"), share.OnClickShareTwitter);
-			Click(Get<Button>(share, "btnFacebook"), share.OnClickShareFacebook);
-			Click(Get<Button>(share, "btnLINE"), share.OnClickShareLine);
-			foreach (var t in Get<List<Toggle>>(s, "_helpTabToggles")) t.onValueChanged.AddListener(on => s.OnClickToggles(t));
-			Button(s, "_panelQuizResult", "btnClose", s.OnClickCloseResult);
-			Button(s, "_panelQuizHint", "btnClose", s.OnClickHintClose);
-			Button(s, "_panelQuizHintEmpty", "btnClose", s.OnClickHintItemEmptyClose);
-			Button(s, "_panelQuizHintEmpty", "btnShop", s.OnClickHintItemEmptyToShop);
-			Button(s, "_panelQuizHelp", "btnClose", s.OnClickHelpClose);
-			Button(s, "_staminaRecoverContents", "btnClose", s.OnClickRecoveryClose);
-			Button(s, "_staminaRecoverContents", "btnMovie", s.OnClickRecoveryMovieAd);
-			Button(s, "_panelTutorialHint", "btnClose", s.OnClickCloseTutorialPresent);
-			// Both lead through the same handler: it uses an item, or opens the shop without one.
-			Click(Get<Button>(s, "_btnStaminaRecoverItemUse"), s.OnClickRecoveryItemUse);
-			Click(Get<Button>(s, "_btnStaminaRecoverItemToShop"), s.OnClickRecoveryItemUse);
-			foreach (var hidden in new[] { "_panelQuizHintItems", "_panelQuizResult", "_panelQuizHint", "_panelQuizHintEmpty", "_panelQuizHelp", "_staminaRecoverContents", "_panelTutorialHint", "_animationParent" })
-				Object(Get<object>(s, hidden)).SetActive(false);
-			root.SetActive(true);
-		}
-
-		static void Under(QuizScene s, string parent, params string[] fields)
-		{
-			foreach (var f in fields) Object(Get<object>(s, f)).transform.SetParent(Object(Get<object>(s, parent)).transform, false);
-		}
-
-		static void Button(QuizScene s, string panel, string name, UnityEngine.Events.UnityAction handler)
-		{
-			Click(Child<Button>(Object(Get<object>(s, panel)).transform, name), handler);
-		}
-
-		static void BuildPrefabs()
-		{
-			var section = Fill(Root("QuizSectionItem").AddComponent<QuizSectionItem>(), ("_quizLevelItems", 2), ("_clearStars", 3), ("_spriteStars", 2));
-			foreach (var level in Get<List<QuizLevelItem>>(section, "_quizLevelItems"))
-			{
-				// The level's button is on the level object itself (the tutorial points at it).
-				UnityEngine.Object.Destroy(Get<Button>(level, "_btnQuiz").gameObject);
-				Set(level, "_btnQuiz", Click(level, level.OnClickQuiz));
-			}
-			var answer = Fill(Root("QuizSelectionItem").AddComponent<QuizSelectionItem>());
-			Get<Text>(answer, "_txtSelectoin").transform.SetParent(Get<GameObject>(answer, "_animateContents").transform, false);
-			Click(Get<GameObject>(answer, "_animateContents"), answer.OnClickSelection);
-			Prefab(section.gameObject);
-			Prefab(answer.gameObject);
-		}
-
-		/// <summary>Registers the quiz scene's builder.</summary>
-		internal static void Register() { Example.Scenes.Builders[SceneName.Quiz] = BuildQuiz; }
-
 		/// <summary>A player past the tutorial opens the quiz from Home's quiz menu.</summary>
 		static QuizScene Open(System.Action<BCSaveData> prepare = null)
 		{
 			using (var server = World.QuietServer()) World.BootAfterTutorial(server.Url, prepare);
-			Register();
 			return Reopen();
 		}
 

@@ -2,11 +2,11 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
+using GameServer;
 using Xunit;
 using Google2u;
 using JALRERA.Manager;
 using JALRERA.TorveLix;
-using static Example.Build;
 
 namespace Game.Tests
 {
@@ -14,27 +14,6 @@ namespace Game.Tests
 	{
 		static readonly string SpecialSku = Dias.Instance.GetRow(Dias.rowIds.ID_7)._Identifier;
 		static readonly string SixSku = Dias.Instance.GetRow(Dias.rowIds.ID_2)._Identifier;
-
-		/// <summary>The Shop scene: the dia count, the item/dia tabs and the list; and its cells.</summary>
-		static void Shop()
-		{
-			Prefab(Cell("ShopItemCell"));
-			Prefab(Cell("ShopDiaCell"));
-			var root = Root("Shop");
-			var scene = Fill(root.AddComponent<ShopScene>(), ("_toggles", 2));
-			foreach (var t in Get<List<Toggle>>(scene, "_toggles"))
-				t.onValueChanged.AddListener(on => scene.ChangeToggle(t));
-			Object(Get<object>(scene, "_popupContens")).SetActive(false);
-			root.SetActive(true);
-		}
-
-		static GameObject Cell(string name)
-		{
-			var cell = Fill(Root(name).AddComponent<ShopItemCell>());
-			Click(Get<Button>(cell, "_btnBuy"), cell.OnClick);
-			Child<Text>(cell.transform, "txtDia");
-			return cell.gameObject;
-		}
 
 		/// <summary>A player past the tutorial with the dias given, on a store listing the SKUs;
 		/// opens the shop from Home's menu.</summary>
@@ -45,7 +24,6 @@ namespace Game.Tests
 			World.Boot(folder, server.Url);
 			foreach (var sku in skus)
 				AndroidInAppPurchaseManager.Client.AddProduct(sku, "Dias (the game)", "", 120f, "¥120", "JPY");
-			Example.Scenes.Builders[SceneName.Shop] = Shop;
 			Assert.True(Player.RunUntil(() => HomeScene.Instance != null && SceneName.ActiveNow == SceneName.Home, 10f));
 			Player.Run(1f);
 			World.Tap(HomeMenu.FindHomeMemu(HomeMenu.Type.Shop));

@@ -5,6 +5,7 @@ using System.Reflection;
 using ChartboostSDK;
 using UnityEngine;
 using UnityEngine.UI;
+using GameServer;
 using Xunit;
 using JALRERA.Manager;
 using JALRERA.TorveLix;
@@ -104,7 +105,7 @@ namespace Game.Tests
 			{
 				foreach (var offline in new[] { true, false })
 				{
-					if (!offline) server.Files.Remove("/json/info.json");
+					if (!offline) server.Files["/json/info.json"] = null;
 					NextDay(server.Url, () => { if (offline) Application.internetReachability = NetworkReachability.NotReachable; });
 					Player.Run(2f);
 					Assert.StartsWith("ネットワーク接続エラー", World.DialogText());
@@ -250,8 +251,6 @@ namespace Game.Tests
 			using (var server = Server())
 			{
 				World.BootAfterTutorial(server.Url);
-				Example.Scenes.Builders["Option"] = OptionTests.BuildOption;
-				QuizTests.Register();
 				Tap(HomeMenu.FindHomeMemu(HomeMenu.Type.Option));
 				// The notice from Options shows although today's information was had.
 				World.Find<OptionScene>().OnClickNotice();

@@ -12,26 +12,10 @@ namespace Game.Tests
 {
 	public class StoryTests
 	{
-		/// <summary>The Story scene: the prologue and epilogue cells beside the list, and the cell prefab.</summary>
-		static void BuildStory()
-		{
-			var cell = Fill(Root("StoryItemCell").AddComponent<StoryItemCell>());
-			Click(Get<Button>(cell, "_btnStory"), cell.OnClick);
-			Prefab(cell.gameObject);
-			var scene = Fill(Root("Story").AddComponent<StoryScene>());
-			foreach (var f in new[] { "_prologueItemCell", "_epilogueItemCell" })
-			{
-				var c = Get<StoryItemCell>(scene, f);
-				Click(Get<Button>(c, "_btnStory"), c.OnClick);
-			}
-			scene.gameObject.SetActive(true);
-		}
-
 		/// <summary>A finished player at the story level, with the Story list opened from Home.</summary>
 		static StoryScene OpenStory(string serverUrl, int level)
 		{
 			World.BootAfterTutorial(serverUrl, s => { s.ScenarioLevel = level; s.ScenarioPoint = Google2u.ScenarioLevels.Instance.Rows[level - 1]._Point; });
-			Example.Scenes.Builders["Story"] = BuildStory;
 			World.Tap(HomeMenu.FindHomeMemu(HomeMenu.Type.Story));
 			Assert.True(Player.RunUntil(() => SceneName.ActiveNow == "Story", 5f));
 			return World.Find<StoryScene>();

@@ -43,8 +43,6 @@ namespace Game.Tests
 		[Fact]
 		public void ANewPlayerWalksTheWholeTutorial()
 		{
-			QuizTests.Register();
-			Collections.Register();
 			using (var server = World.QuietServer())
 			{
 				World.Boot(null, server.Url);
@@ -131,7 +129,6 @@ namespace Game.Tests
 		[Fact]
 		public void TheBackKeyDuringTheTutorialReturnsHomeAndRefreshesItsStep()
 		{
-			Collections.Register();
 			World.BootToHome();
 			TutorialManager.CurrentScene = TutorialScene.Work;
 			HomeScene.HomeTutorialUpdate();

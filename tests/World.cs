@@ -12,6 +12,7 @@ using Xunit;
 using JALRERA.Manager;
 using JALRERA.TorveLix;
 using JALRERA.Utility;
+using GameServer;
 using Object = UnityEngine.Object;
 
 // Engine and game statics live for the whole process: tests run one at a time.
@@ -32,13 +33,16 @@ namespace Game.Tests
 			AndroidInAppPurchaseManager.Reset();
 			Player.Seed(1);
 			Example.Scenes.Start(dataFolder);
-			if (serverUrl != null) AppData.ServerURL = serverUrl;
+			AppData.ServerURL = serverUrl ?? Server.Url;
 			return dataFolder;
 		}
 
+		/// <summary>The game's server stand-in with its own files, for boots that give no other.</summary>
+		static readonly LocalServer Server = new LocalServer();
+
 		static string NewFolder() { return Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N")); }
 
-		/// <summary>A server whose information page and promoted-app list say to show nothing.</summary>
+		/// <summary>The server stand-in, its information page and promoted-app list saying to show nothing.</summary>
 		public static LocalServer QuietServer()
 		{
 			return new LocalServer()

@@ -1,23 +1,32 @@
+// Stand-in for the game's own server (information and promoted-app JSON, the share icon, the
+// asset bundles): a small HTTP server on a free loopback port that serves the plain files of a
+// folder by path (a folder's path lists its entries) and answers 404 for the rest. Answers set in
+// Files are served before the folder's files; a null answer is a 404.
 using System;
 using System.Collections.Generic;
+using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
 using System.Threading.Tasks;
 
-namespace Game.Tests
+namespace GameServer
 {
-	/// <summary>A small HTTP server on this machine that serves fixed files by path; the game's
-	/// server setting (AppData.ServerURL) is pointed at it.</summary>
 	public sealed class LocalServer : IDisposable
 	{
+		/// <summary>The files beside this stand-in, copied next to the program that runs it.</summary>
+		public static readonly string FilesFolder = Path.Combine(AppContext.BaseDirectory, "GameServer", "files");
+
 		readonly HttpListener listener = new HttpListener();
+		readonly string folder;
 		public readonly Dictionary<string, byte[]> Files = new Dictionary<string, byte[]>();
 		public readonly List<string> Requests = new List<string>();
 		public string Url { get; }
 
-		public LocalServer()
+		public LocalServer(string folder = null)
 		{
+			this.folder = folder ?? FilesFolder;
 			var probe = new TcpListener(IPAddress.Loopback, 0);
 			probe.Start();
 			int port = ((IPEndPoint)probe.LocalEndpoint).Port;
@@ -39,7 +48,8 @@ namespace Game.Tests
 				try { ctx = await listener.GetContextAsync(); } catch { return; }
 				var path = ctx.Request.Url.AbsolutePath;
 				lock (Requests) Requests.Add(path);
-				if (Files.TryGetValue(path, out var data))
+				var data = Find(path);
+				if (data != null)
 				{
 					ctx.Response.StatusCode = 200;
 					await ctx.Response.OutputStream.WriteAsync(data, 0, data.Length);
@@ -47,6 +57,16 @@ namespace Game.Tests
 				else ctx.Response.StatusCode = 404;
 				ctx.Response.Close();
 			}
+		}
+
+		byte[] Find(string path)
+		{
+			if (Files.TryGetValue(path, out var data)) return data;
+			var local = Path.Combine(folder, Uri.UnescapeDataString(path).TrimStart('/'));
+			if (File.Exists(local)) return File.ReadAllBytes(local);
+			if (!Directory.Exists(local)) return null;
+			var names = Directory.GetFileSystemEntries(local).Select(Path.GetFileName).OrderBy(n => n);
+			return Encoding.UTF8.GetBytes(string.Join("\n", names));
 		}
 
 		public void Dispose() { listener.Stop(); listener.Close(); }
