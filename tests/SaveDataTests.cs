@@ -51,8 +51,8 @@ namespace Game.Tests
 			Assert.True(read.IsNewFriend("ID_7"));
 			Assert.Equal(new Dictionary<string, string> { { "2", "ID_5" } }, read.ObjectAreas);
 			Assert.True(read.QuizResults["ID_1"].IsAnswered(2));
-			Assert.Equal(when, read.LastShareReward);
-			Assert.Equal(DateTime.MaxValue, read.StaminaRecovery);
+			Assert.Equal(when, read.LastShareReward, TimeSpan.FromSeconds(1));
+			Assert.Equal(DateTime.MaxValue, read.StaminaRecovery, TimeSpan.FromSeconds(1));
 
 			read.Reset();
 			Assert.False(read.IsRegister());

@@ -32,6 +32,8 @@ namespace Game.Tests
 			AndroidInAppPurchaseManager.Reset();
 			Player.Seed(1);
 			Example.Scenes.Start(dataFolder);
+			// The "sounds" assets the game loads at start (the start program ships none).
+			foreach (var f in typeof(SoundCode).GetFields()) Resources.Register("sounds/" + f.GetValue(null), new AudioClip());
 			if (serverUrl != null) AppData.ServerURL = serverUrl;
 			return dataFolder;
 		}

@@ -4,8 +4,6 @@ namespace JALRERA
 {
 	/// <summary>
 	/// シーンに一つだけ置くコンポーネントの基底.
-	/// Instance is the registered object, or the one found in the scene when none is registered
-	/// (or it was destroyed); null when the scene has none.
 	/// </summary>
 	public class SingletonMonoBehaviour<T> : MonoBehaviour where T : MonoBehaviour
 	{

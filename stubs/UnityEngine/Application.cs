@@ -16,10 +16,16 @@ namespace UnityEngine
 	public static class Application
 	{
 		static string dataPath;
-		/// <summary>The data folder; the host sets it (default: "data" under the working directory).</summary>
+		/// <summary>The data folder, made if missing as Unity does; the host sets it (default: "data"
+		/// under the working directory).</summary>
 		public static string persistentDataPath
 		{
-			get { return dataPath ?? Path.Combine(Directory.GetCurrentDirectory(), "data"); }
+			get
+			{
+				var path = dataPath ?? Path.Combine(Directory.GetCurrentDirectory(), "data");
+				Directory.CreateDirectory(path);
+				return path;
+			}
 			set { dataPath = value; PlayerPrefs.Reload(); }
 		}
 		public static bool isEditor { get { return false; } }

@@ -3,7 +3,7 @@ using UnityEngine.SceneManagement;
 namespace JALRERA.Manager
 {
 	/// <summary>
-	/// シーン名. HomeMenu loads its Type names as scenes, so those names match the enum.
+	/// シーン名 (HomeMenuのType名と同じ).
 	/// </summary>
 	public static class SceneName
 	{

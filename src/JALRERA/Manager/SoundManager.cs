@@ -1,13 +1,11 @@
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 
 namespace JALRERA.Manager
 {
 	/// <summary>
-	/// BGMとSEの再生. Clips come from the "sounds" assets, named as in SoundCode; the on/off
-	/// switches are kept in PlayerPrefs.
+	/// BGMとSEの再生.
 	/// </summary>
 	public class SoundManager : SingletonMonoBehaviour<SoundManager>
 	{
@@ -60,8 +58,7 @@ namespace JALRERA.Manager
 		}
 
 		/// <summary>
-		/// BGMを再生する. The name is kept even while BGM is off, so ReStartBGM can play it later;
-		/// the one already playing is left running.
+		/// BGMを再生する.
 		/// </summary>
 		public static void PlayBGM(string name, float volume = 1f)
 		{
@@ -107,20 +104,7 @@ namespace JALRERA.Manager
 				return;
 			}
 
-			if (0f < delay)
-			{
-				Instance.StartCoroutine(Instance._PlaySE(name, delay));
-			}
-			else
-			{
-				Instance._seSource.PlayOneShot(Instance.GetClip(name));
-			}
-		}
-
-		IEnumerator _PlaySE(string name, float delay)
-		{
-			yield return new WaitForSeconds(delay);
-			_seSource.PlayOneShot(GetClip(name));
+			Instance._seSource.PlayOneShot(Instance.GetClip(name));
 		}
 
 		/// <summary>
@@ -132,7 +116,7 @@ namespace JALRERA.Manager
 		}
 
 		/// <summary>
-		/// BGMのON/OFFを切り替える. Playback itself is left to the caller.
+		/// BGMのON/OFFを切り替える.
 		/// </summary>
 		public static void SwitchBGM()
 		{
@@ -141,11 +125,9 @@ namespace JALRERA.Manager
 
 		AudioClip GetClip(string name)
 		{
-			if (!_clips.ContainsKey(name))
-			{
-				_clips[name] = AssetsManager.LoadingAsset<AudioClip>("sounds", name);
-			}
-			return _clips[name];
+			AudioClip clip;
+			_clips.TryGetValue(name, out clip);
+			return clip;
 		}
 	}
 }

@@ -1,8 +1,7 @@
 namespace JALRERA.Manager
 {
 	/// <summary>
-	/// チュートリアルの段階. TutorialManager counts on the numbers: 7 is GameCompleted and 9
-	/// Completed.
+	/// チュートリアルの段階. TutorialManagerが番号を使うので順番を変えない.
 	/// </summary>
 	public enum TutorialScene
 	{

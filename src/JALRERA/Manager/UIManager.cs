@@ -36,7 +36,7 @@ namespace JALRERA.Manager
 			if (Tip.CanShow) { 
 				var obj = Instantiate(instance._tipsPanelPrefab);
 				var tipsPanel = obj.GetComponent<TipsPanel>();
-				tipsPanel.Show(instance._defaultCanvas.transform, onCloseComplete: onComplete);
+				tipsPanel.Show(instance._defaultCanvas.transform, onComplete: onComplete);
 			}
 			else {
 				// Completion still fires when nothing can be shown, so callers' chains never

@@ -1,7 +1,7 @@
 namespace JALRERA.TorveLix
 {
 	/// <summary>
-	/// 友達の種類 (tab order).
+	/// 友達の種類 (タブの順).
 	/// </summary>
 	public enum AnimalType
 	{

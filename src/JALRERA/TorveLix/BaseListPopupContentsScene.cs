@@ -6,8 +6,6 @@ namespace JALRERA.TorveLix
 {
 	/// <summary>
 	/// リストとポップアップを持つシーンの基底.
-	/// The popup works as in BasePopupContentsScene: _onCloseContents runs only when the popup is
-	/// closed by its close button.
 	/// </summary>
 	public class BaseListPopupContentsScene : BaseListScene
 	{

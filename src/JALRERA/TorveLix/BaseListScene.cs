@@ -5,9 +5,7 @@ using JALRERA.Utility;
 namespace JALRERA.TorveLix
 {
 	/// <summary>
-	/// リストを持つシーンの基底.
-	/// Start loads the cell prefab named _prefabName (set it before base.Start) and builds the
-	/// list; ContentsUpdate clears it, and a subclass then adds its cells.
+	/// リストを持つシーンの基底. _prefabName は base.Start の前に設定する.
 	/// </summary>
 	public class BaseListScene : BaseScene
 	{

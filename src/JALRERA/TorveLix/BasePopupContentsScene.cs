@@ -6,7 +6,6 @@ namespace JALRERA.TorveLix
 {
 	/// <summary>
 	/// ポップアップを持つシーンの基底.
-	/// _onCloseContents runs only when the popup is closed by its close button.
 	/// </summary>
 	public class BasePopupContentsScene : BaseScene
 	{

@@ -1,7 +1,7 @@
 namespace JALRERA.TorveLix
 {
 	/// <summary>
-	/// クイズのヒント (item order).
+	/// クイズのヒント (アイテムの順).
 	/// </summary>
 	public enum QuizHintType
 	{

@@ -1,7 +1,7 @@
 namespace JALRERA.TorveLix
 {
 	/// <summary>
-	/// ショップのリストの種類 (tab order).
+	/// ショップのリストの種類 (タブの順).
 	/// </summary>
 	public enum ShopItemType
 	{

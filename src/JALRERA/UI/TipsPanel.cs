@@ -18,9 +18,9 @@ namespace JALRERA.UI
 		readonly Color ColorOn = Color.black;
 		readonly Color ColorOff = Color.gray;
 
-		public void Show(Transform parent, Action onShowComplete = null, Action onCloseComplete = null)
+		public void Show(Transform parent, Action onShowComplete = null, Action onComplete = null)
 		{
-			Show(onShowComplete, onCloseComplete);
+			Show(onShowComplete, onComplete);
 			SetParent(parent);
 
 			rectTransform.sizeDelta = Vector2.zero;

@@ -5,9 +5,6 @@ namespace JALRERA.UI
 {
 	/// <summary>
 	/// 拡大して開き、縮小して閉じるパネル.
-	/// Show activates the object and scales it in, then calls _onShowComplete; Close scales it out,
-	/// then CloseComplete deactivates it and calls the callback given to Close, or else
-	/// _onCloseComplete. A null argument to Show keeps the stored callback.
 	/// </summary>
 	public class TweenAnimeObject : ContentChildren
 	{
@@ -17,7 +14,7 @@ namespace JALRERA.UI
 		Action _onClose;
 
 		/// <summary>
-		/// 開いているか (from Show until Close).
+		/// 開いているか.
 		/// </summary>
 		public bool IsShown { get; private set; }
 
@@ -28,7 +25,6 @@ namespace JALRERA.UI
 
 			IsShown = true;
 			gameObject.SetActive(true);
-			StopTween();
 
 			transform.localScale = Vector3.zero;
 			iTween.ScaleTo(gameObject, iTween.Hash(
@@ -45,7 +41,6 @@ namespace JALRERA.UI
 			_onClose = onComplete;
 
 			IsShown = false;
-			StopTween();
 
 			iTween.ScaleTo(gameObject, iTween.Hash(
 				"scale", Vector3.zero,
@@ -65,7 +60,7 @@ namespace JALRERA.UI
 		}
 
 		/// <summary>
-		/// 開き終わった (the tween's oncomplete).
+		/// 開き終わった.
 		/// </summary>
 		protected void ShowTweenComplete()
 		{
@@ -73,7 +68,7 @@ namespace JALRERA.UI
 		}
 
 		/// <summary>
-		/// 閉じ終わった (the tween's oncomplete).
+		/// 閉じ終わった.
 		/// </summary>
 		protected virtual void CloseComplete()
 		{
@@ -82,17 +77,6 @@ namespace JALRERA.UI
 			Action onClose = _onClose != null ? _onClose : _onCloseComplete;
 			_onClose = null;
 			if (onClose != null) onClose();
-		}
-
-		/// <summary>
-		/// Stops a tween still running, so an open and a close never run together.
-		/// </summary>
-		void StopTween()
-		{
-			foreach (iTween tween in GetComponents<iTween>())
-			{
-				tween.enabled = false;
-			}
 		}
 	}
 }

@@ -6,7 +6,7 @@ using JALRERA.Manager;
 namespace JALRERA.UI
 {
 	/// <summary>
-	/// WebViewパネル. The prefab carries the web view component.
+	/// WebViewパネル.
 	/// </summary>
 	public class WebViewPanel : ContentChildren
 	{

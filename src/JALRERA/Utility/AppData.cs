@@ -4,8 +4,6 @@ namespace JALRERA.Utility
 {
 	/// <summary>
 	/// アプリの定数.
-	/// The files the game fetches from its own server hang off ServerURL, which a run or a test
-	/// may point at another server.
 	/// </summary>
 	public static class AppData
 	{
@@ -32,7 +30,7 @@ namespace JALRERA.Utility
 		public const string URL_SQ_INC = "https://studio.example/";
 
 		/// <summary>
-		/// 開発元のアプリ一覧, by Platform.OS.
+		/// 開発元のアプリ一覧 (OS別).
 		/// </summary>
 		public static readonly Dictionary<string, string> URL_SQ_APP_STORES = new Dictionary<string, string>()
 		{
@@ -41,7 +39,7 @@ namespace JALRERA.Utility
 		};
 
 		/// <summary>
-		/// ゲームのサーバー. No trailing slash.
+		/// ゲームのサーバー (末尾にスラッシュなし).
 		/// </summary>
 		public static string ServerURL = "https://server.game.example";
 
@@ -54,7 +52,7 @@ namespace JALRERA.Utility
 		}
 
 		/// <summary>
-		/// おすすめアプリ情報 (is_show, and a list per Platform.OS).
+		/// おすすめアプリ情報.
 		/// </summary>
 		public static string URL_JSON_PR_APP
 		{

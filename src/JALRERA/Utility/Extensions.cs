@@ -13,19 +13,15 @@ namespace JALRERA.Utility
 	public static class Extensions
 	{
 		/// <summary>
-		/// ランダムに一つ取得する. The default value when the list is empty.
+		/// ランダムに一つ取得する.
 		/// </summary>
 		public static T RandomGet<T>(this List<T> list)
 		{
-			if (list.Count == 0)
-			{
-				return default(T);
-			}
 			return list[UnityEngine.Random.Range(0, list.Count)];
 		}
 
 		/// <summary>
-		/// 桁区切りの数字. Example: 12345 gives "12,345".
+		/// 桁区切りの数字.
 		/// </summary>
 		public static string Numbers(this int value)
 		{
@@ -33,7 +29,7 @@ namespace JALRERA.Utility
 		}
 
 		/// <summary>
-		/// 桁区切りの整数. The fraction is rounded away.
+		/// 桁区切りの整数.
 		/// </summary>
 		public static string Numbers(this float value)
 		{
@@ -64,8 +60,7 @@ namespace JALRERA.Utility
 		}
 
 		/// <summary>
-		/// 画像をダウンロードして表示する. The sprite is set and onComplete called only when the
-		/// download succeeds.
+		/// 画像をダウンロードして表示する.
 		/// </summary>
 		public static void LoadingTexture(this Image image, string url, Action onComplete)
 		{
@@ -90,9 +85,6 @@ namespace JALRERA.Utility
 
 		/// <summary>
 		/// WebViewの表示範囲を設定する.
-		/// The view is size canvas units wide and high, centred across, top canvas units below the
-		/// top of the screen, and keeps at least bottom canvas units free at the foot. Canvas
-		/// units become screen pixels through the canvas rect's size.
 		/// </summary>
 		public static void AutoWebViewInsets(this UniWebView webView, RectTransform canvas, int top, int bottom, Vector2 size)
 		{

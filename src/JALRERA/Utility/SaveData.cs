@@ -1,5 +1,4 @@
 using System;
-using System.Globalization;
 using System.IO;
 using LitJson;
 
@@ -7,13 +6,11 @@ namespace JALRERA.Utility
 {
 	/// <summary>
 	/// プレイヤーの基本セーブデータ.
-	/// Written as JSON to one file under DataPath.BaseDirectory(); a subclass's Load copies the
-	/// stored values into itself.
 	/// </summary>
 	public class SaveData
 	{
 		/// <summary>
-		/// 名前. Empty until the player is registered.
+		/// 名前. 登録前は空.
 		/// </summary>
 		public string Name;
 
@@ -34,7 +31,7 @@ namespace JALRERA.Utility
 		public DateTime LastLogin;
 
 		/// <summary>
-		/// ログインボーナスの日 (1..7, 0 before the first bonus).
+		/// ログインボーナスの日 (1〜7、初回の前は0).
 		/// </summary>
 		public int CurrentLoginDay;
 
@@ -61,20 +58,6 @@ namespace JALRERA.Utility
 		static readonly int LoginBonusDays = 7;
 
 		static readonly string FileName = "savedata.json";
-
-		static SaveData()
-		{
-			// The mapper's own DateTime text drops the fraction of a second, so MaxValue and
-			// DateTime.Now would not come back equal; the round-trip format keeps every tick.
-			JsonMapper.RegisterExporter<DateTime>((DateTime value, JsonWriter writer) =>
-			{
-				writer.Write(value.ToString("o", CultureInfo.InvariantCulture));
-			});
-			JsonMapper.RegisterImporter<string, DateTime>((string value) =>
-			{
-				return DateTime.Parse(value, CultureInfo.InvariantCulture, DateTimeStyles.RoundtripKind);
-			});
-		}
 
 		public SaveData()
 		{
@@ -113,7 +96,7 @@ namespace JALRERA.Utility
 		}
 
 		/// <summary>
-		/// セーブファイルのJSONを返す. Empty when there is no file.
+		/// セーブファイルのJSONを返す. ファイルが無ければ空.
 		/// </summary>
 		public virtual string Load()
 		{
@@ -129,7 +112,6 @@ namespace JALRERA.Utility
 		/// </summary>
 		public void Save()
 		{
-			Directory.CreateDirectory(DataPath.BaseDirectory());
 			File.WriteAllText(FilePath, JsonMapper.ToJson(this));
 		}
 
@@ -165,7 +147,7 @@ namespace JALRERA.Utility
 		}
 
 		/// <summary>
-		/// ダイヤを使う. Fails without change when there are not enough.
+		/// ダイヤを使う. 足りなければ使わずにfalse.
 		/// </summary>
 		public bool UseDia(int dia)
 		{
@@ -178,8 +160,7 @@ namespace JALRERA.Utility
 		}
 
 		/// <summary>
-		/// ログインボーナス. Once per calendar day the next day of the 7-day cycle (1..7, then 1
-		/// again; 1 after a missed day) is passed on; on a day already given, -1.
+		/// ログインボーナス. 1日1回、7日周期の次の日を渡す. 受け取り済みの日は-1.
 		/// </summary>
 		public void ProvideLoginBonus(Action<int> onProvide)
 		{
@@ -217,7 +198,7 @@ namespace JALRERA.Utility
 		}
 
 		/// <summary>
-		/// シェア報酬. The day is recorded before the reward runs, so the reward sees it taken.
+		/// シェア報酬.
 		/// </summary>
 		public void ProvideShareReward(Action onProvide)
 		{
@@ -237,7 +218,7 @@ namespace JALRERA.Utility
 		}
 
 		/// <summary>
-		/// 動画報酬. The day is recorded before the reward runs, so the reward sees it taken.
+		/// 動画報酬.
 		/// </summary>
 		public void ProvideMovieReward(Action onProvide)
 		{

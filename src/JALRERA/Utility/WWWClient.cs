@@ -6,8 +6,6 @@ namespace JALRERA.Utility
 {
 	/// <summary>
 	/// タイムアウト付きの通信.
-	/// Request runs on the runner: no error gives OnDone, an error OnFail, and a request still
-	/// running after Timeout seconds is disposed and gives OnDisposed.
 	/// </summary>
 	public class WWWClient
 	{
