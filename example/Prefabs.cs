@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
+using JALRERA.Manager;
 using JALRERA.UI;
 using JALRERA.TorveLix;
 using static Example.Build;
@@ -11,9 +12,11 @@ namespace Example
 {
 	public static class Prefabs
 	{
-		/// <summary>Registers the prefabs the game loads by name from "prefabs".</summary>
+		/// <summary>Registers the prefabs the game loads by name from "prefabs", and the sounds it
+		/// loads from "sounds" (blank clips: the sound files are not here).</summary>
 		public static void Register()
 		{
+			foreach (var f in typeof(SoundCode).GetFields()) Resources.Register("sounds/" + f.GetValue(null), new AudioClip());
 			Prefab(DustItem());
 			Prefab(WorkBaloonItem());
 			Prefab(SQApps().gameObject);
