@@ -104,6 +104,8 @@ namespace Example
 		static void Talk()
 		{
 			var engine = Root("AdvEngine").AddComponent<Utage.AdvEngine>();
+			// The scenario's parameter sheet: the name the player types in (UtageInputField).
+			engine.Param.Declare("player_name", "");
 
 			var menu = Root("Menu");
 			var view = Root("MainGame").AddComponent<TorveLixTalkScene>();

@@ -11,8 +11,6 @@ public abstract class AdfurikunMovieUtility : MonoBehaviour
 	public enum ADF_MovieStatus
 	{
 		NotPrepared,
-		PrepareSuccess,
-		StartPlaying,
 		FinishedPlaying,
 		FailedPlaying,
 		AdClose,

@@ -27,7 +27,6 @@ namespace ChartboostSDK
 
 	public enum CBImpressionError
 	{
-		Internal,
 		InternetUnavailable,
 		NoAdFound,
 	}

@@ -6,12 +6,6 @@ using System;
 
 public class AN_PackageCheckResult
 {
-	public AN_PackageCheckResult(string packageName, bool isSucceeded)
-	{
-		this.packageName = packageName;
-		IsSucceeded = isSucceeded;
-	}
-
 	public string packageName { get; private set; }
 	public bool IsSucceeded { get; private set; }
 }

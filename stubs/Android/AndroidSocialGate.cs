@@ -7,7 +7,6 @@ public static class AndroidSocialGate
 {
 	public class ShareRequest
 	{
-		public string Caption;
 		public string Message;
 		public Texture2D Texture;
 		public string PackageFilter;
@@ -20,7 +19,7 @@ public static class AndroidSocialGate
 
 	public static void StartShareIntent(string caption, string message, Texture2D texture, string packageNamePattern = "")
 	{
-		requests.Add(new ShareRequest { Caption = caption, Message = message, Texture = texture, PackageFilter = packageNamePattern });
+		requests.Add(new ShareRequest { Message = message, Texture = texture, PackageFilter = packageNamePattern });
 		Debug.Log("AndroidSocialGate: share to '" + packageNamePattern + "': " + caption + " / " + message);
 	}
 }

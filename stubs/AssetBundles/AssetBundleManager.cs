@@ -49,7 +49,7 @@ namespace AssetBundles
 		}
 
 		/// <summary>Where the bundles come from: the URL if one was set, else the local directory.</summary>
-		public string Source
+		string Source
 		{
 			get
 			{
@@ -58,8 +58,6 @@ namespace AssetBundles
 				return null;
 			}
 		}
-
-		/// <summary>True once the download finished.</summary>
 
 		void Awake()
 		{

@@ -13,7 +13,7 @@ public class EMTransition : MonoBehaviour
 
 	float remaining;
 
-	public bool IsPlaying { get; private set; }
+	bool IsPlaying { get; set; }
 
 	public void Play()
 	{

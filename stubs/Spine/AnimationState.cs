@@ -11,13 +11,13 @@ namespace Spine
 	/// <summary>One animation on a track: its name, whether it loops and how far it has played.</summary>
 	public class TrackEntry
 	{
-		public const float Duration = 1f;
+		internal const float Duration = 1f;
 
 		public string Animation { get; private set; }
-		public bool Loop { get; private set; }
-		public float Time { get; internal set; }
+		internal bool Loop { get; private set; }
+		internal float Time { get; set; }
 		/// <summary>Completions reported so far (a non-looping entry reports one).</summary>
-		public int LoopCount { get; internal set; }
+		internal int LoopCount { get; set; }
 		/// <summary>For a queued entry: seconds after the previous entry began at which it starts.</summary>
 		internal float StartAfter;
 

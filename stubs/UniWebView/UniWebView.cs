@@ -1,6 +1,6 @@
 // Stand-in for the UniWebView plugin in the game's build. No page is drawn: the view keeps the
-// URL it was asked to load, whether it is shown, whether loading was stopped and its insets, and
-// raises OnLoadBegin when a load starts and OnLoadComplete on a later frame unless it was stopped.
+// URLs it was asked to load, whether it is shown and its insets, and raises OnLoadBegin when a
+// load starts and OnLoadComplete on a later frame unless Stop() was called meanwhile.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -18,11 +18,6 @@ public struct UniWebViewEdgeInsets
 		this.bottom = bottom;
 		this.right = right;
 	}
-
-	public override string ToString()
-	{
-		return string.Format("[top={0}, left={1}, bottom={2}, right={3}]", top, left, bottom, right);
-	}
 }
 
 public class UniWebView : MonoBehaviour
@@ -33,9 +28,6 @@ public class UniWebView : MonoBehaviour
 	public event LoadBeginDelegate OnLoadBegin;
 	public event LoadCompleteDelegate OnLoadComplete;
 
-	/// <summary>The URL that Load() loads.</summary>
-	public string url;
-
 	public UniWebViewEdgeInsets insets { get; set; }
 
 	readonly List<string> loadedUrls = new List<string>();
@@ -44,21 +36,12 @@ public class UniWebView : MonoBehaviour
 	/// <summary>The URL of the last load, or null.</summary>
 	public string LoadedUrl { get { return loadedUrls.Count > 0 ? loadedUrls[loadedUrls.Count - 1] : null; } }
 	public bool IsShown { get; private set; }
-	/// <summary>True once Stop() was called during the current load.</summary>
-	public bool IsStopped { get; private set; }
 	/// <summary>True while a load has begun and has neither completed nor been stopped.</summary>
-	public bool IsLoading { get; private set; }
-
-	public void Load()
-	{
-		Load(url);
-	}
+	bool IsLoading { get; set; }
 
 	public void Load(string url)
 	{
-		this.url = url;
 		loadedUrls.Add(url);
-		IsStopped = false;
 		IsLoading = true;
 		int number = ++loadNumber;
 		Debug.Log("UniWebView: load " + url);
@@ -87,7 +70,6 @@ public class UniWebView : MonoBehaviour
 
 	public void Stop()
 	{
-		IsStopped = true;
 		IsLoading = false;
 	}
 }

@@ -43,18 +43,13 @@ namespace UnityEngine
 		}
 	}
 
+	/// <summary>Only its name is kept (the texture's): nothing is drawn.</summary>
 	public class Sprite : Object
 	{
-		public Texture2D texture { get; private set; }
-		public Rect rect { get; private set; }
-		public Vector2 pivot { get; private set; }
-		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) { return new Sprite { texture = texture, rect = rect, pivot = pivot, name = texture != null ? texture.name : "" }; }
+		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) { return new Sprite { name = texture != null ? texture.name : "" }; }
 	}
 
-	public class AudioClip : Object
-	{
-		public float length { get { return 1f; } }
-	}
+	public class AudioClip : Object { }
 
 	/// <summary>Keeps the playing state; no sound is made.</summary>
 	public class AudioSource : Behaviour
@@ -67,25 +62,22 @@ namespace UnityEngine
 		public List<AudioClip> OneShots { get; } = new List<AudioClip>();
 		public void Play() { isPlaying = clip != null; }
 		public void Stop() { isPlaying = false; }
-		public void PlayOneShot(AudioClip c) { PlayOneShot(c, 1f); }
-		public void PlayOneShot(AudioClip c, float volumeScale) { if (c != null) OneShots.Add(c); }
+		public void PlayOneShot(AudioClip c) { if (c != null) OneShots.Add(c); }
 	}
 
-	/// <summary>Keeps its parameters; triggers read back through GetBool.</summary>
+	/// <summary>Keeps its parameters (a trigger stays set until reset); nothing is animated.</summary>
 	public class Animator : Behaviour
 	{
 		readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
 		public void SetBool(string name, bool value) { bools[name] = value; }
-		public bool GetBool(string name) { return bools.TryGetValue(name, out var v) && v; }
 		public void SetTrigger(string name) { bools[name] = true; }
 		public void ResetTrigger(string name) { bools[name] = false; }
 	}
 
+	/// <summary>Emits nothing: there is no renderer.</summary>
 	public class ParticleSystem : Component
 	{
-		public bool isPlaying { get; private set; }
-		public void Play() { isPlaying = true; }
-		public void Stop() { isPlaying = false; }
+		public void Play() { }
 	}
 
 	public class Shader : Object
@@ -102,9 +94,7 @@ namespace UnityEngine
 	public class Renderer : Component
 	{
 		[SerializeField] public Material[] m_Materials = new Material[0];
-		public bool enabled { get; set; } = true;
 		public Material[] materials { get { return m_Materials; } set { m_Materials = value ?? new Material[0]; } }
-		public Material material { get { return m_Materials.FirstOrDefault(); } set { m_Materials = new[] { value }; } }
 	}
 
 	public class ParticleSystemRenderer : Renderer { }
@@ -112,7 +102,6 @@ namespace UnityEngine
 	public class SpriteRenderer : Renderer
 	{
 		[SerializeField] public Sprite sprite;
-		[SerializeField] public Color color = Color.white;
 	}
 
 	/// <summary>An orthographic camera looking along +z.</summary>

@@ -9,9 +9,7 @@ namespace UnityEngine.SceneManagement
 {
 	internal sealed class SceneData
 	{
-		static int handles;
 		public readonly string name;
-		public readonly int handle = ++handles;
 		public readonly List<GameObject> roots = new List<GameObject>();
 		public bool isLoaded = true;
 		public SceneData(string name) { this.name = name; }
@@ -22,13 +20,7 @@ namespace UnityEngine.SceneManagement
 		internal readonly SceneData data;
 		internal Scene(SceneData data) { this.data = data; }
 		public string name { get { return data?.name; } }
-		public bool isLoaded { get { return data != null && data.isLoaded; } }
-		public int handle { get { return data?.handle ?? 0; } }
 		public GameObject[] GetRootGameObjects() { return data?.roots.Where(g => !g.destroyed).ToArray() ?? new GameObject[0]; }
-		public static bool operator ==(Scene a, Scene b) { return ReferenceEquals(a.data, b.data); }
-		public static bool operator !=(Scene a, Scene b) { return !(a == b); }
-		public override bool Equals(object o) { return o is Scene s && s == this; }
-		public override int GetHashCode() { return handle; }
 	}
 
 	public enum LoadSceneMode { Single, Additive }
@@ -134,8 +126,6 @@ namespace UnityEngine
 		static readonly List<(AsyncOperation op, long frame)> queue = new List<(AsyncOperation, long)>();
 		Action work;
 		public bool isDone { get; protected set; }
-		public float progress { get { return isDone ? 1f : 0f; } }
-		public event Action<AsyncOperation> completed;
 
 		internal static AsyncOperation Queue(Action work)
 		{
@@ -153,7 +143,6 @@ namespace UnityEngine
 				queue.Remove(item);
 				try { item.op.Complete(); } catch (Exception e) { Player.Record(e); }
 				item.op.isDone = true;
-				try { item.op.completed?.Invoke(item.op); } catch (Exception e) { Player.Record(e); }
 			}
 		}
 		internal static void Clear() { queue.Clear(); }

@@ -1,12 +1,11 @@
 // Stand-in for the Unity engine: Transform and RectTransform (position and scale, no rotation).
-using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine.SceneManagement;
 
 namespace UnityEngine
 {
-	public class Transform : Component, IEnumerable
+	public class Transform : Component
 	{
 		internal Transform _parent;
 		internal readonly List<Transform> _children = new List<Transform>();
@@ -69,8 +68,6 @@ namespace UnityEngine
 			}
 			return t;
 		}
-
-		public IEnumerator GetEnumerator() { return _children.ToList().GetEnumerator(); }
 
 		internal IEnumerable<GameObject> SelfAndDescendants()
 		{

@@ -80,7 +80,6 @@ namespace UnityEngine.UI
 	{
 		[SerializeField] protected Color m_Color = Color.white;
 		public virtual Color color { get { return m_Color; } set { m_Color = value; } }
-		public RectTransform rectTransform { get { return transform as RectTransform; } }
 	}
 
 	public class MaskableGraphic : Graphic { }
@@ -99,10 +98,7 @@ namespace UnityEngine.UI
 		public float fillAmount { get { return m_FillAmount; } set { m_FillAmount = Mathf.Clamp01(value); } }
 	}
 
-	public class RawImage : MaskableGraphic
-	{
-		[SerializeField] public Texture texture;
-	}
+	public class RawImage : MaskableGraphic { }
 
 	public class Selectable : UIBehaviour
 	{

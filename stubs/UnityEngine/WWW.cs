@@ -53,7 +53,6 @@ namespace UnityEngine
 
 		public override bool keepWaiting { get { return !isDone; } }
 		public bool isDone { get { return done && !disposed; } }
-		public float progress { get { return isDone ? 1f : 0f; } }
 		public string error { get { return isDone ? failure : null; } }
 		public byte[] bytes { get { return isDone && failure == null ? data ?? new byte[0] : new byte[0]; } }
 		public string text { get { return System.Text.Encoding.UTF8.GetString(bytes); } }

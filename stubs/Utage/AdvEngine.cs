@@ -1,8 +1,9 @@
 // Stand-in for the Utage visual-novel engine (AdvEngine and its parameters) in the game's build.
 // The scenario files are content that is not here: a started scenario has no pages and ends at
-// once. What a page would do with a SendMessage command is kept: RunSendMessageCommand sends
-// OnDoCommand to a target object, then OnWait every frame while the command's IsWait stays true
-// (the scenario is paused meanwhile), and OnAgingInput when fast-forwarding ends it early.
+// once, and its parameters are the ones the host declares. What a page would do with a
+// SendMessage command is kept: RunSendMessageCommand sends OnDoCommand to a target object, then
+// OnWait every frame while the command's IsWait stays true (the scenario is paused meanwhile),
+// and OnAgingInput when fast-forwarding ends it early.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -13,10 +14,11 @@ namespace Utage
 	{
 		readonly Dictionary<string, object> values = new Dictionary<string, object>();
 
-		public AdvParamManager()
+		/// <summary>Host: defines a parameter with its starting value, as a row of the scenario's
+		/// parameter sheet does (not a Utage API).</summary>
+		public void Declare(string name, object value)
 		{
-			// The game's scenario defines the player's name.
-			values["player_name"] = "";
+			values[name] = value;
 		}
 
 		/// <summary>Stores the value when the scenario defines the parameter.</summary>

@@ -18,8 +18,6 @@ namespace Utage
 			return instance;
 		}
 
-		public bool IsIndicatorShown { get { return indicatorRequests.Count > 0; } }
-
 		void Awake()
 		{
 			if (instance == null) instance = this;
