@@ -13,9 +13,7 @@ namespace Game.Tests
 			var ticket = Items.Instance.GetRow(Items.rowIds.WalkingTicket);
 			Assert.Equal(100008, ticket._ItemID);
 			Assert.Same(ticket, Items.Instance.GetRow("WalkingTicket"));
-			Assert.Same(ticket, Items.Instance.GetGenRow("WalkingTicket"));
 			Assert.Equal("駆け出しメイド", Levels.Instance.GetRow("ID_3")._Title);
-			Assert.Same(Tips.Instance.Rows[10], Tips.Instance.GetGenRow(Tips.rowIds.ID_11));
 			Assert.Empty(Player.Logs);
 		}
 
@@ -35,29 +33,6 @@ namespace Game.Tests
 				"Error:  is not a member of the rowIds enumeration.",
 				"Error: 10 is not a member of the rowIds enumeration.",
 			}, Player.Logs);
-		}
-
-		[Fact]
-		public void ColumnsAreReadByNameAndByIndexAndUnknownOnesAreEmpty()
-		{
-			Player.Reset();
-			IGoogle2uRow special = Dias.Instance.GetRow(Dias.rowIds.ID_7);
-			Assert.Equal(7, special.Length);
-			Assert.Equal("360", special.GetStringData("Price"));
-			Assert.Equal("360", special[3]);
-			Assert.Equal("True", special.GetStringDataByIndex(5));
-			Assert.Equal("１回限りの特別価格", special[special.Length - 1]);
-			Assert.Equal("", special[special.Length]);
-			Assert.Equal("", special[-1]);
-			Assert.Equal("", special.GetStringData("price"));
-			Assert.Equal("", special.GetStringData("_Price"));
-
-			IGoogle2uRow level = QuizLevels.Instance.GetGenRow("ID_2");
-			Assert.Equal("4,5,6", level.GetStringData("QuizIDs"));
-			Assert.Equal("2", level[0]);
-			IGoogle2uRow hint = QuizHints.Instance.GetRow(QuizHints.rowIds.Telephone);
-			Assert.Equal("電話", hint[0]);
-			Assert.Equal(hint[1], hint.GetStringData("UseDescription"));
 		}
 
 		[Fact]

@@ -163,17 +163,26 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void MarisHelpClearsEveryAreaAndWithoutTheItemThePanelOffersTheShop()
+		public void MarisHelpClearsEveryAreaReachesTheNextLevelAndWithoutTheItemThePanelOffersTheShop()
 		{
-			using var server = Home(s => { s.Items["ID_100005"] = 1; s.ObjectAreas["0"] = "ID_1"; s.ObjectAreas["1"] = "ID_6"; s.ObjectAreas["3"] = "-1"; });
+			using var server = Home(s =>
+			{
+				s.Items["ID_100005"] = 1; s.ScenarioPoint = 10; s.ObjectAreas["0"] = "ID_1"; s.ObjectAreas["1"] = "ID_6";
+				for (int i = 2; i < 8; i++) s.ObjectAreas[i.ToString()] = "-1";
+			});
+			// With this seed the six dust areas draw 19, 50, 48, 82, 9 and 10 of 100.
+			Player.Seed(868);
 			OpenMenu(HomeMenu.Type.Item);
 			Assert.Equal("マリスのお手伝い", Txt(Panel, "_txtTitle"));
 			Assert.Equal("残り\t\t1個", Txt(Panel, "_txtCount"));
 			Assert.False(World.Get<Button>(Panel, "_btnToShop").gameObject.activeSelf);
 			Use();
 			Assert.True(Player.RunUntil(() => Busy() == 0, 3f));
-			Player.Run(2f);
-			Assert.Equal(20, GameManager.SaveData.ScenarioPoint);
+			// A draw under 10 gives a ticket: only the 9.
+			Assert.Equal(1, GameManager.SaveData.FriendTickets);
+			World.CloseEpisode();
+			Assert.Equal(30, GameManager.SaveData.ScenarioPoint);
+			Assert.Equal(2, GameManager.SaveData.ScenarioLevel);
 			Assert.Equal(0, GameManager.SaveData.CountItem("ID_100005"));
 			Assert.Empty(GameManager.SaveData.ObjectAreas);
 			Assert.Equal("2", Badge("_badgeWorks"));

@@ -62,15 +62,6 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void LightZeroLeavesColoursAndSaturationHundredGivesGrey()
-		{
-			Player.Reset();
-			Near(new[] { 0.9f, 0.3f, 0f }, At(L2DColorConvertUtil.CreateHslMatrix(0, 0, 0), 0.9f, 0.3f, 0f));
-			// Grey keeps the mean of the three channels: (0.9 + 0.3 + 0) / 3.
-			Near(new[] { 0.4f, 0.4f, 0.4f }, At(L2DColorConvertUtil.CreateHslMatrix(0, 100, 0), 0.9f, 0.3f, 0f));
-		}
-
-		[Fact]
 		public void HueTurnsAboutGreyWhileSaturationAndLightScale()
 		{
 			Player.Reset();

@@ -47,7 +47,13 @@ namespace Game.Tests
 		[Fact]
 		public void SectionsOpenByStarsAndTheLevelUpRewardIsGivenOnce()
 		{
-			var s = Open(save => { for (int id = 1; id <= 6; id++) save.QuizResults[id.ID()] = QuizResultData.Data(Quiz.Instance.GetRow(id.ID())._Result); });
+			// One star short of the second section, then the sixth.
+			var s = Open(save => { for (int id = 1; id <= 5; id++) save.QuizResults[id.ID()] = QuizResultData.Data(Quiz.Instance.GetRow(id.ID())._Result); });
+			Assert.Single(Sections(s));
+			GameManager.SaveData.QuizResults[6.ID()] = QuizResultData.Data(Quiz.Instance.GetRow(6.ID())._Result);
+			World.Tap(GameObject.Find("btnBack"));
+			Until(() => SceneName.ActiveNow == SceneName.Home);
+			s = Reopen();
 			Assert.Equal(2, Sections(s).Count);
 			Assert.Equal("レベル3 トータル 6 / 12 個", Text(s, "_txtNextQuizConditions"));
 			Assert.Equal("2", Text(s, "_txtMaidLevel"));

@@ -140,6 +140,7 @@ namespace Game.Tests
 				Assert.Equal("しばらくお待ちください...", World.DialogText());
 				Assert.True(Player.RunUntil(() => !World.DialogShown(), 5f));
 				Assert.Equal(0, GameManager.SaveData.Dia);
+				Assert.DoesNotContain(Player.Logs, l => l.StartsWith("Billing:") && l.Contains("not owned"));
 
 				AndroidInAppPurchaseManager.Client.ApproveNextPurchase();
 				Buy(Cells(shop).Find(c => c.Dia._Identifier == SixSku));

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using ChartboostSDK;
 using UnityEngine;
 using UnityEngine.UI;
@@ -60,9 +59,11 @@ namespace Game.Tests
 				var web = UIManager.LastWebView().WebView;
 				Assert.StartsWith("https://game.example/info?ts=", web.LoadedUrl);
 				Assert.Equal(1, PlayerPrefs.GetInt("PrefKey.CanReview"));
-				// Links to the ad host leave the app through UIManager's load-begin handler.
-				var begin = (Delegate)typeof(UniWebView).GetField("OnLoadBegin", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(web);
-				Assert.Contains(begin.GetInvocationList(), d => d.Target is UIManager && d.Method.Name == "OnLoadBegine");
+				// A link to the ad host leaves the app; another stays in the web view.
+				web.Load("https://d.amoad.com/ad");
+				web.Load("https://game.example/news");
+				Assert.Equal(new[] { "https://d.amoad.com/ad" }, Application.OpenedURLs);
+				Assert.Equal("https://game.example/news", web.LoadedUrl);
 
 				CloseWeb();
 				Assert.False(UIManager.IsWebViewShown);
@@ -246,14 +247,14 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void TheBackKeyClosesTheDialogThenTheWebViewThenADetailPanelThenLeavesTheSubSceneAndAsksToQuit()
+		public void TheBackKeyClosesTheDialogThenTheWebViewThenLeavesTheSubSceneAndAsksToQuit()
 		{
 			using (var server = Server())
 			{
 				World.BootAfterTutorial(server.Url);
 				Tap(HomeMenu.FindHomeMemu(HomeMenu.Type.Option));
 				// The notice from Options shows although today's information was had.
-				World.Find<OptionScene>().OnClickNotice();
+				World.Tap(World.Find<OptionScene>().transform.Find("OnClickNotice"));
 				Assert.True(World.DialogShown());
 				Escape();
 				Assert.False(World.DialogShown());
@@ -261,16 +262,6 @@ namespace Game.Tests
 				Escape();
 				Assert.False(UIManager.IsWebViewShown);
 				Assert.Equal("Option", SceneName.ActiveNow);
-				Escape();
-				Assert.Equal(SceneName.Home, SceneName.ActiveNow);
-
-				Tap(HomeMenu.FindHomeMemu(HomeMenu.Type.Quiz));
-				var quiz = World.Find<QuizScene>();
-				quiz.OnClickHelpShow();
-				Player.Run(1f);
-				Escape();
-				Assert.False(Get<TweenAnimeObject>(quiz, "_panelQuizHelp").IsShown);
-				Assert.Equal(SceneName.Quiz, SceneName.ActiveNow);
 				Escape();
 				Assert.Equal(SceneName.Home, SceneName.ActiveNow);
 

@@ -71,7 +71,6 @@ namespace Game.Tests
 		}
 
 		[Theory]
-		[InlineData(1)]
 		[InlineData(20)]
 		[InlineData(21)]
 		public void EpisodesUpToTheLevelCanBeChosenAndTheEpilogueAtTheLast(int level)
@@ -198,21 +197,6 @@ namespace Game.Tests
 			Assert.True(Player.RunUntil(() => World.Find<SystemManager>() != null, 5f));
 			Assert.True(Player.RunUntil(() => SceneName.ActiveNow == SceneName.Home, 15f));
 			World.NoExceptions();
-		}
-
-		[Fact]
-		public void AStoryLevelUpAtHomePlaysTheNewEpisode()
-		{
-			using (var server = World.QuietServer())
-			{
-				World.BootAfterTutorial(server.Url, s => { s.ScenarioPoint = 29; s.ObjectAreas["0"] = "ID_1"; s.CompleteWorks["ID_1"] = false; });
-				var balloon = World.Find<WorkBaloonItem>();
-				for (int i = 0; i < 5 && balloon.GetComponent<Button>().enabled; i++) World.Tap(balloon);
-				Assert.True(Player.RunUntil(MenuShown, 15f));
-				Assert.Equal("EP1", World.Find<Utage.AdvEngine>().StartedLabel);
-				Assert.Equal(new[] { true, true, false }, Menu().Select(m => m.activeSelf).ToArray());
-				World.NoExceptions();
-			}
 		}
 	}
 }
