@@ -17,7 +17,7 @@ namespace Example
 			var folder = Path.GetFullPath(args.Length > 0 ? args[0] : "data");
 			var seconds = args.Length > 1 ? float.Parse(args[1], System.Globalization.CultureInfo.InvariantCulture) : 30f;
 			using var server = args.Length > 2 ? null : new LocalServer();
-			AppData.ServerURL = args.Length > 2 ? args[2] : server.Url;
+			AppData.ServerURL = server?.Url ?? args[2];
 
 			Console.WriteLine("Data folder: " + folder);
 			Console.WriteLine("Server: " + AppData.ServerURL);

@@ -16,17 +16,15 @@ namespace GameServer
 	public sealed class LocalServer : IDisposable
 	{
 		/// <summary>The files beside this stand-in, copied next to the program that runs it.</summary>
-		public static readonly string FilesFolder = Path.Combine(AppContext.BaseDirectory, "GameServer", "files");
+		static readonly string folder = Path.Combine(AppContext.BaseDirectory, "GameServer", "files");
 
 		readonly HttpListener listener = new HttpListener();
-		readonly string folder;
 		public readonly Dictionary<string, byte[]> Files = new Dictionary<string, byte[]>();
 		public readonly List<string> Requests = new List<string>();
 		public string Url { get; }
 
-		public LocalServer(string folder = null)
+		public LocalServer()
 		{
-			this.folder = folder ?? FilesFolder;
 			var probe = new TcpListener(IPAddress.Loopback, 0);
 			probe.Start();
 			int port = ((IPEndPoint)probe.LocalEndpoint).Port;
@@ -38,7 +36,6 @@ namespace GameServer
 		}
 
 		public LocalServer Add(string path, string text) { Files[path] = Encoding.UTF8.GetBytes(text); return this; }
-		public LocalServer Add(string path, byte[] data) { Files[path] = data; return this; }
 
 		async Task Serve()
 		{
