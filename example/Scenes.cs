@@ -63,6 +63,9 @@ namespace Example
 			// Last, as the script execution order has it: its Start raises InitHandler, which
 			// starts the game once the other managers have started.
 			Fill(Child<SystemManager>(root.transform));
+			// The products the billing plugin's settings name: the game's dia packs.
+			foreach (var dia in Google2u.Dias.Instance.Rows)
+				AndroidInAppPurchaseManager.Client.AddProduct(dia._Identifier, string.Format("ダイヤ {0}個", dia._Count), dia._Description, dia._Price, "¥" + dia._Price.ToString("N0"), "JPY");
 			root.SetActive(true);
 
 			var init = Root("InitalizeScene");
@@ -114,8 +117,10 @@ namespace Example
 		static void Talk()
 		{
 			var engine = Root("AdvEngine").AddComponent<Utage.AdvEngine>();
-			// The scenario's parameter sheet: the name the player types in (UtageInputField).
+			// The scenario's parameter sheet: the name the player types in (UtageInputField), which
+			// the prologue's page asks for.
 			engine.Param.Declare("player_name", "");
+			engine.DeclarePage(null, "InputField", "UtageInputField");
 
 			var menu = Root("Menu");
 			var view = Root("MainGame").AddComponent<TorveLixTalkScene>();
@@ -303,7 +308,7 @@ namespace Example
 			scene.gameObject.SetActive(true);
 		}
 
-		/// <summary>The Shop scene: the dia count, the item/dia tabs and the list.</summary>
+		/// <summary>The Shop scene: the dia count, the item/dia tabs, the list and a back button.</summary>
 		static void Shop()
 		{
 			var root = Root("Shop");
@@ -311,11 +316,12 @@ namespace Example
 			foreach (var t in Get<List<Toggle>>(scene, "_toggles"))
 				t.onValueChanged.AddListener(on => scene.ChangeToggle(t));
 			Build.Object(Get<object>(scene, "_popupContens")).SetActive(false);
+			Child<SceneBackHome>(root.transform);
 			root.SetActive(true);
 		}
 
 		/// <summary>The options scene: a button per handler, named after it; the switch labels sit
-		/// on their buttons.</summary>
+		/// on their buttons; a back button.</summary>
 		static void Option()
 		{
 			var root = Root("Option");
@@ -329,10 +335,11 @@ namespace Example
 			Get<Text>(scene, "_txtButtonSE").transform.SetParent(root.transform.Find("OnClickSEChange"), false);
 			Get<Text>(scene, "_txtButtonBGM").transform.SetParent(root.transform.Find("OnClickBGMChange"), false);
 			Share(Get<ShareItems>(scene, "_shareItems"));
+			Child<SceneBackHome>(root.transform);
 			root.SetActive(true);
 		}
 
-		/// <summary>The Story scene: the prologue and epilogue cells beside the list.</summary>
+		/// <summary>The Story scene: the prologue and epilogue cells beside the list; a back button.</summary>
 		static void Story()
 		{
 			var scene = Fill(Root("Story").AddComponent<StoryScene>());
@@ -341,6 +348,7 @@ namespace Example
 				var c = Get<StoryItemCell>(scene, f);
 				Click(Get<Button>(c, "_btnStory"), c.OnClick);
 			}
+			Child<SceneBackHome>(scene.transform);
 			scene.gameObject.SetActive(true);
 		}
 	}

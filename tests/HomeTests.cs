@@ -284,6 +284,23 @@ namespace Game.Tests
 			World.NoExceptions();
 		}
 
+		[Theory]
+		[InlineData(HomeMenu.Type.Shop)]
+		[InlineData(HomeMenu.Type.Option)]
+		[InlineData(HomeMenu.Type.Story)]
+		public void TheShopOptionsAndStoriesGoBackHomeByTheirBackButton(HomeMenu.Type menu)
+		{
+			using (var server = World.QuietServer())
+			{
+				World.BootAfterTutorial(server.Url);
+				World.Tap(HomeMenu.FindHomeMemu(menu));
+				Assert.True(Player.RunUntil(() => SceneName.ActiveNow != SceneName.Home && World.Find<SceneBackHome>() != null, 5f));
+				World.Tap(World.Find<SceneBackHome>());
+				Assert.True(Player.RunUntil(() => SceneName.ActiveNow == SceneName.Home, 5f));
+				World.NoExceptions();
+			}
+		}
+
 		[Fact]
 		public void TheMascotRunsToATapToAttackOrAttacksAtOnceWhenNearAndATouchBubbleReportsItsTap()
 		{

@@ -168,10 +168,11 @@ namespace Game.Tests
 			World.DialogYes();
 
 			GameManager.SaveData.UseStamina();
+			Application.internetReachability = NetworkReachability.NotReachable;
 			World.Tap(Get<Text>(s, "_txtStamina"));
 			Press(popup, "btnMovie");
 			Assert.Equal(2, GameManager.SaveData.Stamina);
-			World.Find<AdfurikunMovieRewardUtility>().PrepareMovieReward();
+			Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
 			World.Tap(Get<Text>(s, "_txtStamina"));
 			World.Tap(popup.transform.Find("btnMovie"));
 			Until(World.DialogShown);

@@ -15,15 +15,14 @@ namespace Game.Tests
 		static readonly string SpecialSku = Dias.Instance.GetRow(Dias.rowIds.ID_7)._Identifier;
 		static readonly string SixSku = Dias.Instance.GetRow(Dias.rowIds.ID_2)._Identifier;
 
-		/// <summary>A player past the tutorial with the dias given, on a store listing the SKUs;
-		/// opens the shop from Home's menu.</summary>
-		static ShopScene OpenShop(LocalServer server, int dias, params string[] skus)
+		/// <summary>A player past the tutorial with the dias given, on the start's store (or one that
+		/// never answers); opens the shop from Home's menu.</summary>
+		static ShopScene OpenShop(LocalServer server, int dias, bool listed = true)
 		{
 			var folder = World.BootAfterTutorial(server.Url, save => save.Dia = dias);
 			Player.Quit();
 			World.Boot(folder, server.Url);
-			foreach (var sku in skus)
-				AndroidInAppPurchaseManager.Client.AddProduct(sku, "Dias (the game)", "", 120f, "¥120", "JPY");
+			if (!listed) { Player.Step(); AndroidInAppPurchaseManager.Reset(); }
 			Assert.True(Player.RunUntil(() => HomeScene.Instance != null && SceneName.ActiveNow == SceneName.Home, 10f));
 			Player.Run(1f);
 			World.Tap(HomeMenu.FindHomeMemu(HomeMenu.Type.Shop));
@@ -105,7 +104,7 @@ namespace Game.Tests
 		{
 			using (var server = World.QuietServer())
 			{
-				var shop = OpenShop(server, 0, Dias.Instance.Rows.Select(r => r._Identifier).ToArray());
+				var shop = OpenShop(server, 0);
 				DiaTab(shop);
 				var cells = Cells(shop);
 				Assert.Equal(Dias.Instance.Rows.Count, cells.Count);
@@ -134,7 +133,7 @@ namespace Game.Tests
 		{
 			using (var server = World.QuietServer())
 			{
-				var shop = OpenShop(server, 0, SpecialSku, SixSku);
+				var shop = OpenShop(server, 0);
 				DiaTab(shop);
 				Buy(Cells(shop)[0]);
 				Assert.Equal("しばらくお待ちください...", World.DialogText());
@@ -160,7 +159,7 @@ namespace Game.Tests
 		{
 			using (var server = World.QuietServer())
 			{
-				var shop = OpenShop(server, 0);
+				var shop = OpenShop(server, 0, false);
 				DiaTab(shop);
 				Assert.StartsWith("商品リストが正しく取得されていません。", World.DialogText());
 				World.DialogYes();

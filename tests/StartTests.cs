@@ -15,7 +15,7 @@ namespace Game.Tests
 			Assert.True(Player.RunUntil(() => SceneName.ActiveNow == SceneName.TorveLixTalk, 5f));
 			var sound = World.Find<SoundManager>().GetComponents<AudioSource>()[0];
 			Assert.Equal("home", sound.clip.name);
-			Assert.True(Player.RunUntil(() => SceneName.ActiveNow == SceneName.Home && UIManager.IsShowTutorialIllust, 10f));
+			Assert.True(Player.RunUntil(World.Typing(() => SceneName.ActiveNow == SceneName.Home && UIManager.IsShowTutorialIllust), 10f));
 
 			Assert.Equal("TorveLix", GameManager.SaveData.Name);
 			Assert.Equal(TutorialScene.Home, TutorialManager.CurrentScene);

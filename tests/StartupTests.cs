@@ -204,7 +204,6 @@ namespace Game.Tests
 
 				for (int i = 0; i < 80; i++)
 				{
-					movie.PrepareMovieInterstitial();
 					Player.Pause(true);
 					Player.Pause(false);
 					Player.Step();
@@ -233,7 +232,7 @@ namespace Game.Tests
 				var movie = HomeMenu.FindHomeMemu(HomeMenu.Type.MovieAD);
 				foreach (var prepared in new[] { false, true })
 				{
-					if (prepared) World.Find<AdfurikunMovieRewardUtility>().PrepareMovieReward();
+					Application.internetReachability = prepared ? NetworkReachability.ReachableViaLocalAreaNetwork : NetworkReachability.NotReachable;
 					Tap(movie);
 					World.DialogYes();
 					Player.Run(1f);

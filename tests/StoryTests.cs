@@ -120,67 +120,45 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void TheExitButtonEndsTheScenarioAtOnce()
+		public void ThePrologueWaitsForTheNameTypedThenSetsItAndGoesHome()
 		{
-			using (var server = World.QuietServer())
-			{
-				Play(Cells(OpenStory(server.Url, 5))[2]);
-				var engine = World.Find<Utage.AdvEngine>();
-				// Repeat, and the scenario reaches a page with the name input.
-				Player.Tap(Menu()[1]);
-				engine.RunSendMessageCommand("InputField", World.Find<UtageInputField>().gameObject);
-				Player.Run(1f);
-				Assert.False(MenuShown());
-				World.Tap(Get<Button>(Talk(), "_btnEscape"));
-				Assert.True(Player.RunUntil(MenuShown, 5f));
-				World.NoExceptions();
-			}
+			World.Boot();
+			Assert.True(Player.RunUntil(() => World.Find<UtageInputField>()?.ParentObject.activeSelf == true, 10f));
+			Player.Run(2f);
+			Assert.Equal(SceneName.TorveLixTalk, SceneName.ActiveNow);
+
+			Assert.True(Player.Type("Mika"));
+			Assert.Equal("Mika", World.Find<Utage.AdvEngine>().Param.GetParameter("player_name"));
+			Assert.False(World.Find<UtageInputField>().ParentObject.activeSelf);
+			Assert.True(Player.RunUntil(() => SceneName.ActiveNow == SceneName.Home, 10f));
+			World.NoExceptions();
 		}
 
 		[Fact]
-		public void NameInputPausesTheScenarioUntilEditingEndsThenSetsTheName()
+		public void TheNameInputHoldsAnEpisodeUntilExitOrFastForwardAndOtherCommandsAreLogged()
 		{
 			using (var server = World.QuietServer())
 			{
 				Play(Cells(OpenStory(server.Url, 5))[2]);
 				var engine = World.Find<Utage.AdvEngine>();
 				var input = World.Find<UtageInputField>();
-				// Repeat, and the scenario reaches a page with the name input.
-				Player.Tap(Menu()[1]);
-				engine.RunSendMessageCommand("InputField", input.gameObject);
-				Player.Run(2f);
-				Assert.True(input.ParentObject.activeSelf);
-				Assert.False(MenuShown());
-
-				input.inputFiled.text = "Maid";
-				input.inputFiled.onEndEdit.Invoke("Maid");
+				engine.DeclarePage("EP2", "Shake", "UtageInputField");
+				World.Tap(Menu()[1]);
 				Assert.True(Player.RunUntil(MenuShown, 5f));
-				Assert.False(input.ParentObject.activeSelf);
-				Assert.Equal("Maid", engine.Param.GetParameter("player_name"));
-				World.NoExceptions();
-			}
-		}
-
-		[Fact]
-		public void OtherCommandsAreLoggedAndFastForwardHidesTheInput()
-		{
-			using (var server = World.QuietServer())
-			{
-				Play(Cells(OpenStory(server.Url, 5))[2]);
-				var engine = World.Find<Utage.AdvEngine>();
-				var input = World.Find<UtageInputField>().gameObject;
-
-				var other = engine.RunSendMessageCommand("Shake", input);
-				Player.Step();
-				Assert.True(other.IsDone);
 				Assert.Contains("Unknown Message:Shake", Player.Logs);
 
-				engine.RunSendMessageCommand("InputField", input);
-				Player.Step();
+				engine.DeclarePage("EP2", "InputField", "UtageInputField");
+				World.Tap(Menu()[1]);
+				Player.Run(1f);
+				Assert.False(MenuShown());
+				World.Tap(Get<Button>(Talk(), "_btnEscape"));
+				Assert.True(Player.RunUntil(MenuShown, 5f));
+
+				World.Tap(Menu()[1]);
+				Assert.True(input.ParentObject.activeSelf);
 				engine.IsFastForward = true;
-				Player.Step();
-				Assert.Null(engine.CurrentCommand);
-				Assert.False(World.Find<UtageInputField>().ParentObject.activeSelf);
+				Assert.True(Player.RunUntil(MenuShown, 5f));
+				Assert.False(input.ParentObject.activeSelf);
 				World.NoExceptions();
 			}
 		}
@@ -195,7 +173,7 @@ namespace Game.Tests
 				SceneManager.LoadScene(SceneName.TorveLixTalk);
 			};
 			Assert.True(Player.RunUntil(() => World.Find<SystemManager>() != null, 5f));
-			Assert.True(Player.RunUntil(() => SceneName.ActiveNow == SceneName.Home, 15f));
+			Assert.True(Player.RunUntil(World.Typing(() => SceneName.ActiveNow == SceneName.Home), 15f));
 			World.NoExceptions();
 		}
 	}

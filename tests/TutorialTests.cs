@@ -46,7 +46,7 @@ namespace Game.Tests
 			using (var server = World.QuietServer())
 			{
 				World.Boot(null, server.Url);
-				Until(() => SceneName.ActiveNow == SceneName.Home && UIManager.IsShowTutorialIllust);
+				Until(World.Typing(() => SceneName.ActiveNow == SceneName.Home && UIManager.IsShowTutorialIllust));
 				Assert.Equal("Home_1", CloseIllust());
 				Assert.Equal("Home_2", CloseIllust());
 				Assert.False(HomeMenu.FindHomeMemu(HomeMenu.Type.Quiz).GetComponent<Button>().enabled);
@@ -70,11 +70,13 @@ namespace Game.Tests
 				CloseDialog();
 				var quiz = World.Find<QuizScene>();
 				var box = World.Get<MessageBox>(quiz, "_messageBoxQuiz");
-				World.Tap(World.Get<Button>(box, "_btnNextArrow"));
+				Until(() => World.Get<Text>(box, "_txtMessage").text == "これからクイズを始める。\n準備はいいか？");
+				Player.Run(0.5f);
 				World.Tap(World.Get<Button>(box, "_btnNextArrow"));
 				var hint = World.Get<TweenAnimeObject>(quiz, "_panelTutorialHint");
 				Until(() => hint.IsShown);
 				Player.Run(1f);
+				Assert.Equal(4, World.Get<Transform>(quiz, "_quizSelections").GetComponentsInChildren<QuizSelectionItem>().Length);
 				World.Tap(hint.transform.Find("btnClose"));
 				Step(TutorialScene.Work);
 				Back();

@@ -77,10 +77,14 @@ namespace Game.Tests
 		public static string BootToHome(string dataFolder = null)
 		{
 			dataFolder = Boot(dataFolder);
-			Assert.True(Player.RunUntil(() => HomeScene.Instance != null && SceneName.ActiveNow == SceneName.Home, 10f));
+			Assert.True(Player.RunUntil(Typing(() => HomeScene.Instance != null && SceneName.ActiveNow == SceneName.Home), 10f));
 			Player.Run(1f);
 			return dataFolder;
 		}
+
+		/// <summary>The condition, checked after an empty name is typed into the input field on
+		/// screen, if any (the prologue asks for the player's name).</summary>
+		public static Func<bool> Typing(Func<bool> condition) { return () => { Player.Type(""); return condition(); }; }
 
 		static Dictionary<FieldInfo, (object value, object[] items)> initial;
 

@@ -5,7 +5,5 @@ public class AdfurikunMovieRewardUtility : AdfurikunMovieUtility
 {
 	public void setMovieRewardSrcObject(GameObject src) { SetSrcObject(src); }
 	public bool isPreparedMovieReward() { return IsPrepared(); }
-	/// <summary>Test hook: makes one movie ready to play under the given app id.</summary>
-	public void PrepareMovieReward(string appId = "movie-reward") { Prepare(appId); }
-	public void playMovieReward() { Play("MovieRewardCallback"); }
+	public void playMovieReward() { Play("MovieRewardCallback", "movie-reward"); }
 }

@@ -1,8 +1,9 @@
 // Stand-in for the Adfurikun movie ad plugin in the game's build (the part its rewarded and
-// interstitial movie utilities share). No movie is ever fetched: one is ready only after a test
-// prepares it. Playing a ready movie reports on a later frame to the source object's callback
-// with an ArrayList of [status, ad network, app id], the status being FinishedPlaying; the movie
-// is then used up.
+// interstitial movie utilities share). Once the game has handed a utility its source object, a
+// movie is ready whenever the network is reachable and none while it is not; after each play the
+// next one is fetched the same way. Playing a ready movie reports on a later frame to the source
+// object's callback with an ArrayList of [status, ad network, app id], the status being
+// FinishedPlaying.
 using System.Collections;
 using UnityEngine;
 
@@ -17,7 +18,6 @@ public abstract class AdfurikunMovieUtility : MonoBehaviour
 	}
 
 	GameObject srcObject;
-	string preparedAppId;
 
 	/// <summary>How many movies were played to the end.</summary>
 	public int PlayedCount { get; private set; }
@@ -29,24 +29,17 @@ public abstract class AdfurikunMovieUtility : MonoBehaviour
 
 	protected bool IsPrepared()
 	{
-		return preparedAppId != null;
+		return srcObject != null && Application.internetReachability != NetworkReachability.NotReachable;
 	}
 
-	protected void Prepare(string appId)
+	/// <summary>Plays the ready movie and reports to the source object's named callback.</summary>
+	protected void Play(string callback, string appId)
 	{
-		preparedAppId = appId;
-	}
-
-	/// <summary>Plays the prepared movie and reports to the source object's named callback.</summary>
-	protected void Play(string callback)
-	{
-		if (preparedAppId == null)
+		if (!IsPrepared())
 		{
-			Debug.Log("Adfurikun: no movie is prepared for " + callback);
+			Debug.Log("Adfurikun: no movie is ready for " + callback);
 			return;
 		}
-		string appId = preparedAppId;
-		preparedAppId = null;
 		Player.Post(() => {
 			PlayedCount++;
 			if (srcObject != null)

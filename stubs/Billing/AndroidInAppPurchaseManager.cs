@@ -1,7 +1,8 @@
 // Stand-in for the Android in-app billing plugin in the game's build. The connection always
-// succeeds; the store lists no products and answers every purchase as unpaid (failed), unless a
-// test's own call lists a product (AddProduct) or approves the next purchase
-// (ApproveNextPurchase). Every answer arrives on a later frame, as the store's would.
+// succeeds; the store lists the products the host registers (AddProduct), as the plugin's
+// settings name them, and answers every purchase as unpaid (failed), unless a test's own call
+// approves the next purchase (ApproveNextPurchase). Every answer arrives on a later frame, as the
+// store's would.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -75,7 +76,8 @@ public class AndroidInAppPurchaseManager
 	/// <summary>SKUs bought and not yet consumed.</summary>
 	public ICollection<string> OwnedSKUs { get { return owned.Keys; } }
 
-	/// <summary>Test hook: lists a product in the store (seen by the next product query).</summary>
+	/// <summary>Host: lists a product in the store (seen by the next product query), as the
+	/// plugin's settings do (not the plugin's API).</summary>
 	public void AddProduct(string sku, string title, string description, float price, string localizedPrice, string currencyCode)
 	{
 		catalogue.RemoveAll(p => p.SKU == sku);

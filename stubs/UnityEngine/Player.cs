@@ -8,7 +8,8 @@ using UnityEngine.SceneManagement;
 
 namespace UnityEngine
 {
-	/// <summary>The host's handle on the engine: frames, simulated time, input, pause and quit.</summary>
+	/// <summary>The host's handle on the engine: frames, simulated time, input (taps, keys,
+	/// typing), pause and quit.</summary>
 	public static class Player
 	{
 		public const float DefaultDeltaTime = 1f / 30f;
@@ -86,6 +87,17 @@ namespace UnityEngine
 			if (EventSystem.current != null && !EventSystem.current.isActiveAndEnabled) return;
 			if (!target.activeInHierarchy) return;
 			foreach (var h in target.GetComponents<IPointerClickHandler>()) h.OnPointerClick(new PointerEventData(EventSystem.current));
+		}
+
+		/// <summary>Types the text into the input field on screen and ends the edit with it, as a
+		/// keyboard's Done does; false when no input field is on screen.</summary>
+		public static bool Type(string text)
+		{
+			var field = Object.FindObjectOfType<UI.InputField>();
+			if (field == null) return false;
+			field.text = text;
+			field.onEndEdit.Invoke(field.text);
+			return true;
 		}
 
 		/// <summary>Runs an action on the main loop on a later frame (a native callback arriving).</summary>

@@ -1,9 +1,9 @@
 // Stand-in for the Utage visual-novel engine (AdvEngine and its parameters) in the game's build.
-// The scenario files are content that is not here: a started scenario has no pages and ends at
-// once, and its parameters are the ones the host declares. What a page would do with a
-// SendMessage command is kept: RunSendMessageCommand sends OnDoCommand to a target object, then
-// OnWait every frame while the command's IsWait stays true (the scenario is paused meanwhile),
-// and OnAgingInput when fast-forwarding ends it early.
+// The scenario files are content that is not here: a started scenario ends at once, and its
+// parameters are the ones the host declares. So are its SendMessage pages: a scenario with one
+// sends OnDoCommand to the page's target object when it starts, then OnWait every frame while the
+// command's IsWait stays true (the scenario is paused meanwhile), and OnAgingInput when
+// fast-forwarding ends it early.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -56,14 +56,12 @@ namespace Utage
 
 		/// <summary>Set by the receiver's OnWait: true keeps the scenario paused on this command.</summary>
 		public bool IsWait { get; set; }
-
-		/// <summary>True once the engine has moved past the command.</summary>
-		public bool IsDone { get; internal set; }
 	}
 
 	public class AdvEngine : MonoBehaviour
 	{
 		readonly AdvParamManager param = new AdvParamManager();
+		readonly Dictionary<string, (string command, string target)> pages = new Dictionary<string, (string, string)>();
 		bool scenarioStarted;
 		AdvCommandSendMessage command;
 		GameObject commandTarget;
@@ -82,9 +80,6 @@ namespace Utage
 		/// <summary>When true, commands are fast-forwarded: they get OnAgingInput and end at once.</summary>
 		public bool IsFastForward { get; set; }
 
-		/// <summary>The SendMessage command the scenario is paused on, or null.</summary>
-		public AdvCommandSendMessage CurrentCommand { get { return command; } }
-
 		/// <summary>Starts the scenario from the beginning of the game.</summary>
 		public void StartGame()
 		{
@@ -97,11 +92,22 @@ namespace Utage
 			StartScenario(label);
 		}
 
+		/// <summary>Host: gives the scenario at the label (null for the start of the game) a page
+		/// that sends the command to the object of that name, as a row of the scenario sheet does
+		/// (not a Utage API).</summary>
+		public void DeclarePage(string label, string command, string target)
+		{
+			pages[label ?? ""] = (command, target);
+		}
+
 		void StartScenario(string label)
 		{
 			StartedLabel = label;
 			scenarioStarted = true;
-			Debug.Log("AdvEngine: scenario " + (label ?? "(start)") + " has no pages here and ends");
+			if (pages.TryGetValue(label ?? "", out var page))
+				RunSendMessageCommand(page.command, GameObject.Find(page.target));
+			else
+				Debug.Log("AdvEngine: scenario " + (label ?? "(start)") + " has no pages here and ends");
 		}
 
 		/// <summary>Ends the scenario now, dropping a command it was paused on.</summary>
@@ -116,14 +122,13 @@ namespace Utage
 		/// does when a page reaches one. The command holds the scenario until its OnWait leaves
 		/// IsWait false (checked every frame) or fast-forwarding ends it.
 		/// </summary>
-		public AdvCommandSendMessage RunSendMessageCommand(string name, GameObject target)
+		void RunSendMessageCommand(string name, GameObject target)
 		{
 			FinishCommand();
 			command = new AdvCommandSendMessage(name);
 			commandTarget = target;
 			Send("OnDoCommand");
 			if (IsFastForward) Skip();
-			return command;
 		}
 
 		void Update()
@@ -153,7 +158,6 @@ namespace Utage
 
 		void FinishCommand()
 		{
-			if (command != null) command.IsDone = true;
 			command = null;
 			commandTarget = null;
 		}
