@@ -188,6 +188,8 @@ public class MessageBox : MonoBehaviour
 				}else{
 					_tutorialIndex++;
 					JALRERA.Manager.SoundManager.PlaySE("system_ok");
+					// The previous line may still be waiting to type its next character.
+					StopAllCoroutines();
 					StartCoroutine(Message());
 				}
 			}

@@ -101,9 +101,9 @@ public class TorveLixTalkScene : UtageUguiMainGame
 		}
 		else if(!GameManager.IsScenarioPlayBackMode)
 		{
-			// A non-playback session goes straight home only when a scenario row is set; otherwise
-			// the navigation menu opens.
-			if(GameManager.ScenarioLevelsRow != null)
+			// A non-playback session goes straight home when no scenario row is set; otherwise
+			// the navigation menu opens for that row.
+			if(GameManager.ScenarioLevelsRow == null)
 			{
 				GameManager.LoadHomeScene();
 			}

@@ -59,6 +59,7 @@ public class UtageInputField : MonoBehaviour
 			case "InputField":	// カスタムコマンド「InputField」は、早送り中にコマンドを実行したはそのコマンドをすぐに終了 Finish if fast-forward is done and command is complete
 
 				ParentObject.gameObject.SetActive(false);
+				_isWait = false;
 				break;
 			default:
 				

@@ -145,6 +145,8 @@ namespace Game.Tests
 			var result = Get<SpriteRenderer>(scene, "_gachaResult");
 			Assert.True(Player.RunUntil(() => result.transform.localScale == Vector3.one * 2f, 2f));
 			Assert.Equal(met, result.sprite.name);
+			Player.Run(2f);
+			Assert.Equal("Box_wait", effect.GetCurrent(2)?.Animation);
 
 			World.Tap(panel);
 			Assert.True(Player.RunUntil(() => !panel.activeSelf, 2f));

@@ -20,7 +20,21 @@ namespace Game.Tests
 				Assert.True(bar.gameObject.activeInHierarchy);
 				Assert.True(Player.RunUntil(() => World.DialogText() == "ファイル更新中", 5f));
 				Assert.True(Player.RunUntil(() => SceneName.ActiveNow == SceneName.TorveLixTalk, 10f));
-				Assert.Contains("/AssetBundles/", server.Requests);
+				Assert.Contains("/AssetBundles/Android/", server.Requests);
+				World.NoExceptions();
+			}
+		}
+
+		[Fact]
+		public void WithoutThePrefabsBundleRetryDownloadsAgainAndWithoutTheSoundsTheGameGoesOn()
+		{
+			using (var server = new LocalServer().Add("/AssetBundles/Android/", ""))
+			{
+				World.Boot(null, server.Url);
+				Assert.True(Player.RunUntil(() => World.DialogShown() && World.DialogText().StartsWith("初期データのダウンロードに失敗しました"), 10f));
+				server.Add("/AssetBundles/Android/", "prefabs");
+				World.DialogYes();
+				Assert.True(Player.RunUntil(() => SceneName.ActiveNow == SceneName.TorveLixTalk, 15f));
 				World.NoExceptions();
 			}
 		}

@@ -71,8 +71,9 @@ namespace Game.Tests
 			Near(new[] { 0f, 0f, 1f }, At(hue, 0, 1, 0));
 			Near(new[] { 0.5f, 0.5f, 0.5f }, At(hue, 0.5f, 0.5f, 0.5f));
 
-			// Saturation 50 halves each channel's distance from the mean 0.4; -50 does the same.
-			Near(new[] { 0.65f, 0.35f, 0.2f }, At(L2DColorConvertUtil.CreateHslMatrix(0, 50, 0), 0.9f, 0.3f, 0f));
+			// Saturation 50 takes each channel's distance from the mean 0.4 half as far again; -50
+			// halves it.
+			Near(new[] { 1.15f, 0.25f, -0.2f }, At(L2DColorConvertUtil.CreateHslMatrix(0, 50, 0), 0.9f, 0.3f, 0f));
 			Near(new[] { 0.65f, 0.35f, 0.2f }, At(L2DColorConvertUtil.CreateHslMatrix(0, -50, 0), 0.9f, 0.3f, 0f));
 
 			// Light 50 goes halfway to white, light -50 halfway to black.

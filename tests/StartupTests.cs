@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using ChartboostSDK;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using GameServer;
 using Xunit;
@@ -127,6 +128,7 @@ namespace Game.Tests
 				World.BootAfterTutorial(server.Url);
 				Tip.CanShow = TextAD.CanShow = false;
 				var ads = Google2u.TextADs.Instance.Rows.FindAll(r => r._OS == "Android");
+				TextAD.Index = ads.Count + 1;
 				int tips = 0, shownAds = 0;
 				bool closed;
 				for (int i = 0; i < 60 && (Tip.CanShow || TextAD.CanShow); i++)
@@ -280,12 +282,14 @@ namespace Game.Tests
 			}
 		}
 
-		/// <summary>Plays an episode and comes back to Home, as a level-up does.</summary>
+		/// <summary>Plays an episode and comes back to Home from its menu, as a level-up does.</summary>
 		static void Episode(int level)
 		{
 			GameManager.SaveData.ScenarioLevel = level;
-			GameManager.LoadScenarioScene(Google2u.ScenarioLevels.Instance.Rows[level - 1], false);
-			Until(SceneName.TorveLixTalk);
+			GameManager.LoadScenarioScene(Google2u.ScenarioLevels.Instance.Rows[level - 1]);
+			Func<Transform> close = () => SceneManager.GetSceneByName(SceneName.TorveLixTalk).GetRootGameObjects().FirstOrDefault(g => g.name == "Menu" && g.activeSelf)?.transform.Find("btnClose");
+			Assert.True(Player.RunUntil(() => close() != null, 10f));
+			World.Tap(close());
 			Until(SceneName.Home);
 			Player.Run(2f);
 		}

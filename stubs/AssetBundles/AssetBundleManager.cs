@@ -1,8 +1,9 @@
 // Stand-in for the AssetBundleManager scripts (AssetBundles namespace) in the game's build.
-// The manager works only when a scene holds one. Its "download" requests the source URL with
-// WWW: a source that is missing or cannot be fetched calls the error callback, otherwise progress
-// and then done are called; from then on every bundle name is served from the Resources folder
-// of that name.
+// The manager works only when a scene holds one. Its "download" requests the source URL (the
+// platform's folder under the URL given) with WWW: a source that is missing or cannot be fetched
+// calls the error callback, otherwise progress and then done are called. The answer lists the
+// bundle names, one a line; from then on a listed bundle is served from the Resources folder of
+// that name, and any other is an error.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -36,6 +37,7 @@ namespace AssetBundles
 		string sourceDirectory;
 		string sourceUrl;
 		bool downloaded;
+		readonly HashSet<string> listed = new HashSet<string>();
 		readonly Dictionary<string, LoadedAssetBundle> loaded = new Dictionary<string, LoadedAssetBundle>();
 
 		/// <summary>The manager in the scene, or null when no scene holds one.</summary>
@@ -73,7 +75,7 @@ namespace AssetBundles
 		public static void SetSourceAssetBundleURL(string absolutePath)
 		{
 			var manager = Instance;
-			if (manager != null) manager.sourceUrl = absolutePath;
+			if (manager != null) manager.sourceUrl = absolutePath + Utility.GetPlatformName() + "/";
 		}
 
 		/// <summary>
@@ -112,11 +114,13 @@ namespace AssetBundles
 				yield break;
 			}
 			downloaded = true;
+			listed.UnionWith(www.text.Split('\n'));
 			if (progress != null) progress(1f);
 			if (done != null) done();
 		}
 
-		/// <summary>The bundle of that name once the download finished; null before (or without a manager).</summary>
+		/// <summary>The bundle of that name once the download finished; null before (or without a
+		/// manager), and null with an error when the download did not list it.</summary>
 		public static LoadedAssetBundle GetLoadedAssetBundle(string assetBundleName, out string error)
 		{
 			error = null;
@@ -127,6 +131,11 @@ namespace AssetBundles
 				return null;
 			}
 			if (!manager.downloaded) return null;
+			if (!manager.listed.Contains(assetBundleName))
+			{
+				error = "AssetBundle " + assetBundleName + " was not downloaded.";
+				return null;
+			}
 
 			LoadedAssetBundle bundle;
 			if (!manager.loaded.TryGetValue(assetBundleName, out bundle))

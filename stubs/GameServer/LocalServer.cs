@@ -1,6 +1,6 @@
 // Stand-in for the game's own server (information and promoted-app JSON, the share icon, the
 // asset bundles): a small HTTP server on a free loopback port that serves the plain files of a
-// folder by path (a folder's path lists its entries) and answers 404 for the rest. Answers set in
+// folder by path (a folder's path lists the files under it) and answers 404 for the rest. Answers set in
 // Files are served before the folder's files; a null answer is a 404.
 using System;
 using System.Collections.Generic;
@@ -62,7 +62,7 @@ namespace GameServer
 			var local = Path.Combine(folder, Uri.UnescapeDataString(path).TrimStart('/'));
 			if (File.Exists(local)) return File.ReadAllBytes(local);
 			if (!Directory.Exists(local)) return null;
-			var names = Directory.GetFileSystemEntries(local).Select(Path.GetFileName).OrderBy(n => n);
+			var names = Directory.GetFiles(local, "*", SearchOption.AllDirectories).Select(f => Path.GetRelativePath(local, f).Replace('\\', '/')).OrderBy(n => n);
 			return Encoding.UTF8.GetBytes(string.Join("\n", names));
 		}
 

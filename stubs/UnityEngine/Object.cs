@@ -207,6 +207,7 @@ namespace UnityEngine
 	public class MonoBehaviour : Behaviour
 	{
 		public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine); }
+		public void StopAllCoroutines() { Engine.StopCoroutines(this); }
 		/// <summary>Calls the named method of this behaviour after time seconds of frame time.</summary>
 		public void Invoke(string methodName, float time)
 		{

@@ -2,8 +2,8 @@
 // The scenario files are content that is not here: a started scenario ends at once, and its
 // parameters are the ones the host declares. So are its SendMessage pages: a scenario with one
 // sends OnDoCommand to the page's target object when it starts, then OnWait every frame while the
-// command's IsWait stays true (the scenario is paused meanwhile), and OnAgingInput when
-// fast-forwarding ends it early.
+// command's IsWait stays true (the scenario is paused meanwhile); while fast-forwarding, each
+// OnWait follows an OnAgingInput that asks the receiver to end the command early.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -77,7 +77,7 @@ namespace Utage
 		/// <summary>The label the last scenario was started at (null for the start of the game).</summary>
 		public string StartedLabel { get; private set; }
 
-		/// <summary>When true, commands are fast-forwarded: they get OnAgingInput and end at once.</summary>
+		/// <summary>When true, commands are fast-forwarded: they get OnAgingInput before each OnWait.</summary>
 		public bool IsFastForward { get; set; }
 
 		/// <summary>Starts the scenario from the beginning of the game.</summary>
@@ -120,7 +120,7 @@ namespace Utage
 		/// <summary>
 		/// Runs a SendMessage command of a scenario page against the target object, as the engine
 		/// does when a page reaches one. The command holds the scenario until its OnWait leaves
-		/// IsWait false (checked every frame) or fast-forwarding ends it.
+		/// IsWait false (checked every frame).
 		/// </summary>
 		void RunSendMessageCommand(string name, GameObject target)
 		{
@@ -128,26 +128,15 @@ namespace Utage
 			command = new AdvCommandSendMessage(name);
 			commandTarget = target;
 			Send("OnDoCommand");
-			if (IsFastForward) Skip();
 		}
 
 		void Update()
 		{
 			if (command == null) return;
-			if (IsFastForward)
-			{
-				Skip();
-				return;
-			}
+			if (IsFastForward) Send("OnAgingInput");
 			command.IsWait = false;
 			Send("OnWait");
 			if (command != null && !command.IsWait) FinishCommand();
-		}
-
-		void Skip()
-		{
-			Send("OnAgingInput");
-			FinishCommand();
 		}
 
 		void Send(string message)

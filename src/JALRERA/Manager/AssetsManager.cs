@@ -60,7 +60,7 @@ namespace JALRERA.Manager
             {
                 string error = string.Empty;
                 AssetBundles.LoadedAssetBundle asset = null;
-                while (asset == null)
+                while (asset == null && string.IsNullOrEmpty(error))
                 {
                     asset = AssetBundles.AssetBundleManager.GetLoadedAssetBundle(assetBundleName, out error);
                     yield return null;
@@ -73,6 +73,10 @@ namespace JALRERA.Manager
                         yield return null;
                     }
                     loadingCompletion(productRequest.asset as T);
+                }
+                else
+                {
+                    loadingCompletion(null);
                 }
             }
             else
@@ -100,7 +104,7 @@ namespace JALRERA.Manager
             {
                 string error = string.Empty;
                 AssetBundles.LoadedAssetBundle asset = null;
-                while (asset == null)
+                while (asset == null && string.IsNullOrEmpty(error))
                 {
                     asset = AssetBundles.AssetBundleManager.GetLoadedAssetBundle(assetBundleName, out error);
                     yield return null;
@@ -114,6 +118,10 @@ namespace JALRERA.Manager
                     }
 
                     loadingCompletion(productRequest.allAssets.OfType<T>().ToList());
+                }
+                else
+                {
+                    loadingCompletion(new List<T>());
                 }
             }
             else

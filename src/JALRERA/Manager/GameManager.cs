@@ -192,6 +192,7 @@ namespace JALRERA.Manager
 					SoundManager.PlayBGM(SoundCode.BGM_Home, 0.9f);
 					SystemManager.ShowHeaderAD(false);
 				}
+				if (onComplete != null) onComplete();
 			});
         }
 

@@ -358,9 +358,9 @@ namespace JALRERA.Manager
 				fadeColor.a = isFadeOut ? 1 : 0;
 				_blackFadePanel.color = fadeColor;
 
-				// Keeps the flag in step with the black-panel path so a later EMTransition run
-				// waits on the right state.
-				_isCloseScene = isFadeOut;
+				// Leaves the flag as the transition path would (false once faded out), so a later
+				// EMTransition run waits on the right state.
+				_isCloseScene = !isFadeOut;
 			}
 		}
 
@@ -419,8 +419,7 @@ namespace JALRERA.Manager
 					yield return _FadeInOutAnimation(true);
 				}
 
-				// Unloads the active scene whatever sceneName was passed.
-				var operation = SceneManager.UnloadSceneAsync(SceneManager.GetActiveScene().name);
+				var operation = SceneManager.UnloadSceneAsync(sceneName);
 				while (!operation.isDone)
 					yield return null;
 				if (animation)

@@ -89,8 +89,14 @@ namespace JALRERA.TorveLix
 				return "--:--";
 			}
 
-			// Also applies any recovery that is due, so reading the timer can change Stamina.
-			var timeSpan = CheckRecoveryStamina();
+			// Also applies any recovery that is due, so reading the timer can change Stamina; the
+			// time left is then counted from the clock as that leaves it.
+			CheckRecoveryStamina();
+			if(IsStaminaMax())
+			{
+				return "--:--";
+			}
+			var timeSpan = DateTime.Now - StaminaRecovery;
 
 			// Shows the time left until the next point. Example with 10 recovery minutes and 3m20s
 			// elapsed: 10-(3+1)=6 and 59-20=39, giving "06:39".

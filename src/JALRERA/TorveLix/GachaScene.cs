@@ -106,9 +106,9 @@ namespace JALRERA.TorveLix
         void GachaEffectComplete(Spine.AnimationState state, int trackIndex, int loopCount)
         {
             // Each stage uses its own track, so clearing before the switch leaves only the next
-            // stage playing; the looping Box_wait on track 2 never completes and waits for the
-            // close button.
-            state.ClearTracks();
+            // stage playing; the looping Box_wait on track 2 completes each loop and is left to
+            // play until the close button.
+            if (trackIndex != 2) state.ClearTracks();
 
             switch (trackIndex)
             {

@@ -160,12 +160,18 @@ namespace JALRERA.TorveLix
 			string error = string.Empty;
 			LoadedAssetBundle asset = null;
 			
-			// This polls every frame until the "prefabs" bundle is loaded. If it never loads, the
-			// loop never ends and the dialog stays open.
-			while (asset == null)
+			// This polls every frame until the "prefabs" bundle is loaded. If it fails to load,
+			// the network error dialog offers to download again.
+			while (asset == null && string.IsNullOrEmpty(error))
 			{
 				asset = AssetBundleManager.GetLoadedAssetBundle("prefabs", out error);
 				yield return null;
+			}
+			if (!string.IsNullOrEmpty(error))
+			{
+				_dialog.Dismiss();
+				SystemManager.ShowNetWorkRetryDialog("初期データのダウンロードに失敗しました。\nネットワーク環境を確認して\n【リトライ】を押してください。",()=>{DownloadingAseetBundles();});
+				yield break;
 			}
 			
 			_dialog.SetProgress(1f);

@@ -60,9 +60,8 @@ namespace JALRERA.TorveLix {
 
 
 				if (this._dia._Special == true) {
-					// Searches every Text in the scene by name and takes the first match; if none
-					// matches, o_dia is null.
-					var o_dia = GameObject.FindObjectsOfType<Text>().ToList().Find((Text row) => row.name == "txtDia");
+					// Searches this cell's Texts by name and takes the first match.
+					var o_dia = this.GetComponentsInChildren<Text>().ToList().Find((Text row) => row.name == "txtDia");
 					// The format string has no placeholder, so _Count is not shown.
 					o_dia.text = string.Format("初回限定 ダイヤ", this._dia._Count);
 					o_dia.color = Color.magenta;

@@ -24,9 +24,8 @@ public class ProgressBar : MonoBehaviour {
 	public float Progress{
 		set{
 				_progress = value;
-				// Only values strictly between 0 and 1 update the bar, so 0 and 1 leave the last
-				// shown value; "P1" shows 0.256 as "25.6 %".
-				if (0 < _progress && _progress < 1f){
+				// Only values from 0 to 1 update the bar; "P1" shows 0.256 as "25.6 %".
+				if (0 <= _progress && _progress <= 1f){
 				_imgMater.fillAmount = _progress;
 				_txtProgress.text = _progress.ToString("P1");
 				}

@@ -26,9 +26,10 @@ namespace JALRERA.UI
 
 			rectTransform.sizeDelta = Vector2.zero;
 
-			// Only ads for the current OS count; the stored index must be below their number or
-			// this throws.
+			// Only ads for the current OS count; an index stored from a longer list starts again
+			// at the first.
 			var rows = TextADs.Instance.Rows.FindAll((TextADsRow row)=>{ return row._OS == Platform.OS; });
+			if (TextAD.Index >= rows.Count) TextAD.Index = 0;
 			TextADsRow current = rows[TextAD.Index];
 			_txtValue.text  = current._Value;
 			url = current._URL;

@@ -58,9 +58,9 @@ namespace live2d.framework
 			// -0.955 radians. The rotate calls below convert it back to degrees.
 			float theta = (-UnityEngine.Vector3.Angle (axisW,axisY)/180.0f*Mathf.PI) ;// 見やすくする行列を原点に持っていくための回転行列
 			float s;
-			// Both signs lower the factor. sat 30 and sat -30 each give s = 0.7, and ±100 gives 0.
+			// sat 30 gives s = 1.3 and sat -30 gives s = 0.7; -100 gives 0, a grey.
 			if (sat > 0) {
-				s=1.0f-0.01f * sat ;			
+				s=1.0f+0.01f * sat ;			
 			}else {
 				s=1.0f + 0.01f * sat ;
 				
