@@ -84,11 +84,6 @@ namespace JALRERA.TorveLix
 		/// </summary>
 		public string StaminaRecoverTime()
 		{
-			if(IsStaminaMax())
-			{
-				return "--:--";
-			}
-
 			// Also applies any recovery that is due, so reading the timer can change Stamina; the
 			// time left is then counted from the clock as that leaves it.
 			CheckRecoveryStamina();
@@ -96,6 +91,7 @@ namespace JALRERA.TorveLix
 			{
 				return "--:--";
 			}
+
 			var timeSpan = DateTime.Now - StaminaRecovery;
 
 			// Shows the time left until the next point. Example with 10 recovery minutes and 3m20s
