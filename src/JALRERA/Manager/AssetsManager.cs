@@ -51,7 +51,7 @@ namespace JALRERA.Manager
 
         public static void LoadingAsset<T>(string assetBundleName, string filePath, Action<T> loadingCompletion) where T : UnityEngine.Object
         {
-            SingletonMonoBehaviour<AssetsManager>.Instance.StartCoroutine(SingletonMonoBehaviour<AssetsManager>.Instance._LoadingAsset(assetBundleName, filePath, loadingCompletion));
+            Instance.StartCoroutine(Instance._LoadingAsset(assetBundleName, filePath, loadingCompletion));
         }
 
         IEnumerator _LoadingAsset<T>(string assetBundleName, string filePath, Action<T> loadingCompletion) where T : UnityEngine.Object
@@ -95,7 +95,7 @@ namespace JALRERA.Manager
 
         public static void LoadingAllAssets<T>(string assetBundleName, Action<List<T>> loadingCompletion) where T : UnityEngine.Object
         {
-            SingletonMonoBehaviour<AssetsManager>.Instance.StartCoroutine(SingletonMonoBehaviour<AssetsManager>.Instance._LoadingAllAssets(assetBundleName, loadingCompletion));
+            Instance.StartCoroutine(Instance._LoadingAllAssets(assetBundleName, loadingCompletion));
         }
 
         IEnumerator _LoadingAllAssets<T>(string assetBundleName, Action<List<T>> loadingCompletion) where T : UnityEngine.Object

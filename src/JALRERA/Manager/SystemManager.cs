@@ -44,13 +44,13 @@ namespace JALRERA.Manager{
 		public static ADFMovieDelegate ADFMovieCompletion;
 
 		public static AdfurikunUtility ADF{
-			get{ return SingletonMonoBehaviour<SystemManager>.Instance._adfurikun; }
+			get{ return Instance._adfurikun; }
 		}
 		public static AdfurikunMovieRewardUtility ADFMovie{
-			get{ return SingletonMonoBehaviour<SystemManager>.Instance._adfurikunMovie; }
+			get{ return Instance._adfurikunMovie; }
 		}
 		public static AdfurikunMovieInterstitialUtility ADFMovieInters{
-			get{ return SingletonMonoBehaviour<SystemManager>.Instance._adfurikunMovieInters; }
+			get{ return Instance._adfurikunMovieInters; }
 		}
 
 		/// <summary>

@@ -95,7 +95,7 @@ namespace JALRERA.TorveLix
 
 			// Without an AssetBundleManager instance, the download is skipped and startup finishes
 			// straight away.
-			if ( SingletonMonoBehaviour<AssetBundleManager>.Instance != null )
+			if ( AssetBundleManager.Instance != null )
 			{
 				AssetBundleManager.SetSourceAssetBundleDirectory ("/AssetBundles/" + AssetBundles.Utility.GetPlatformName () + "/");
 				var request = AssetBundleManager.Initialize ();
