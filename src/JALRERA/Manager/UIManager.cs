@@ -106,7 +106,7 @@ namespace JALRERA.Manager
 			{
 				// Records every button that is currently enabled so ResetPickupUI can re-enable
 				// exactly those; buttons that were already disabled stay disabled.
-				enabledButtons = FindObjectsOfType<Button>().ToList().FindAll(button => { bool b = true; return button.enabled == b; });
+				enabledButtons = FindObjectsOfType<Button>().ToList().FindAll(button => button.enabled);
 				enabledButtons.ForEach(button =>
 				{
 					// Leaves only the target button clickable; if the target has no Button, every
@@ -120,8 +120,8 @@ namespace JALRERA.Manager
 
 			instance._imgHandArrow.gameObject.SetActive(true);
 			instance._imgHandArrow.transform.position = obj.transform.position;
-			var top = position == Position.Top ? true : false;
-			var right = position == Position.Right ? true : false;
+			var top = position == Position.Top;
+			var right = position == Position.Right;
 			var localPos = instance._imgHandArrow.transform.localPosition;
 			// Negative scale mirrors the hand sprite, pointing it down from above for Top and left
 			// for Right.

@@ -65,7 +65,7 @@ namespace JALRERA.TorveLix
 		{
 			// Counts questions whose correct choice has been picked at some point, even after
 			// wrong picks.
-			return quiz.Rows.Count(row => { bool cleared = true; return row.IsCleared() == cleared; });
+			return quiz.Rows.Count(row => row.IsCleared());
 		}
 	}
 }

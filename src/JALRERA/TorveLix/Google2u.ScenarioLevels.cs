@@ -19,8 +19,7 @@ namespace JALRERA.TorveLix
 			return ScenarioLevels.Instance.Rows.FindAll(
 				delegate(ScenarioLevelsRow row) 
 				{
-					bool enabled = true;
-					return row._Enable == enabled;
+					return row._Enable;
 				}
 			).Last(row => { return row._Point <= GameManager.SaveData.ScenarioPoint; });
 		}

@@ -67,10 +67,9 @@ namespace JALRERA.TorveLix
 
 		public bool IsTapWait {
 			get {
-				bool isShowCheck = true;
 				// True while the Maris overlay, a dialog, a web view or a tutorial illustration is
 				// up; taps on the character are ignored then.
-				return _marisAnimationParent.activeSelf || UIManager.IsDialogShown || UIManager.IsWebViewShown || UIManager.IsShowTutorialIllust == isShowCheck;
+				return _marisAnimationParent.activeSelf || UIManager.IsDialogShown || UIManager.IsWebViewShown || UIManager.IsShowTutorialIllust;
 			}
 		}
 

@@ -27,16 +27,14 @@ namespace JALRERA.TorveLix {
 
 			// 序章の設定.
 			this._prologueItemCell.Item = Google2u.ScenarioLevels.Instance.Rows.Find((Google2u.ScenarioLevelsRow row) => {
-				var e = true;
 				// Matches rows whose _Enable is false; Find takes the first such row, FindLast the
 				// last one.
-				return row._Enable != e;
+				return !row._Enable;
 			});
 
 			// 終章の設定.
 			this._epilogueItemCell.Item = Google2u.ScenarioLevels.Instance.Rows.FindLast((Google2u.ScenarioLevelsRow row) => {
-				var e = true;
-				return row._Enable != e;
+				return !row._Enable;
 			});
 
 			// リストの設定.
