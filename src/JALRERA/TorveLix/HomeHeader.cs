@@ -73,8 +73,8 @@ namespace JALRERA.TorveLix
 							// Points are saved before the level-up. The following no-argument call
 							// then repaints the meter for the new level.
 							GameManager.SaveData.AddScenarioPoint(addPoint);
-							GameManager.SaveData.ScenarioLevelUp(Google2uExtends.CurrentScenarioLevelsRow(ScenarioLevels.Instance)._ScenariolID);
-							JALRERA.Utility.IGAWorksManager.Retention($"scenario-levelup-{Google2uExtends.CurrentScenarioLevelsRow(ScenarioLevels.Instance)._ScenariolID}");
+							GameManager.SaveData.ScenarioLevelUp(ScenarioLevels.Instance.CurrentScenarioLevelsRow()._ScenariolID);
+							JALRERA.Utility.IGAWorksManager.Retention($"scenario-levelup-{ScenarioLevels.Instance.CurrentScenarioLevelsRow()._ScenariolID}");
 							ScenarioPointMaterUpdate();
 							PlayLevelUpAnimation();
 						}));
@@ -122,7 +122,7 @@ namespace JALRERA.TorveLix
 		}
 		private void MaidLevelMaterUpdate()
 		{
-			var current = Google2uExtends.CurrentLevelsRow(Levels.Instance);
+			var current = Levels.Instance.CurrentLevelsRow();
 			_txtMaidTitle.text = current._Title;
 			_txtMaidLevel.text = current._LevelID.ToString("D");
 		}

@@ -450,7 +450,7 @@ namespace JALRERA.TorveLix
 							default:
 								// Non-dia bonuses are item rows whose ItemID equals the
 								// LoginBonusType value.
-								Google2uExtends.Get (Google2u.Items.Instance.Rows.Find (row => row._ItemID == (int)type));
+								Google2u.Items.Instance.Rows.Find (row => row._ItemID == (int)type).Get ();
 								break;
 						}
 						_homeHeader.StatusUpdate ();
@@ -466,8 +466,8 @@ namespace JALRERA.TorveLix
 
 		void BadgeStateUpdate ()
 		{
-			_badgeWorks.SetBadgeCount (Google2u.Works.Instance.Rows.FindAll (row => Google2uExtends.IsNew (row) == true).Count);
-			_badgeFriends.SetBadgeCount (Google2u.Friends.Instance.Rows.FindAll (row => Google2uExtends.IsNew (row) == true).Count);
+			_badgeWorks.SetBadgeCount (Google2u.Works.Instance.Rows.FindAll (row => row.IsNew () == true).Count);
+			_badgeFriends.SetBadgeCount (Google2u.Friends.Instance.Rows.FindAll (row => row.IsNew () == true).Count);
 		}
 
 		void RewardStateUpdate ()
@@ -484,7 +484,7 @@ namespace JALRERA.TorveLix
 				_homeHeader.StatusUpdate ();
 			} else {
 				BadgeStateUpdate ();
-				_homeHeader.ScenarioPointMaterUpdate (Google2uExtends.ScenarioPoint (row));
+				_homeHeader.ScenarioPointMaterUpdate (row.ScenarioPoint ());
 			}
 		}
 
@@ -505,7 +505,7 @@ namespace JALRERA.TorveLix
 				if (isWorkOnly) {
 					// Work-only mode places a work row, never a ticket, so tutorial bubbles always
 					// pay story points.
-					objectItem.SetObject (Google2uExtends.ID (Google2uExtends.GetWorksRow (Google2u.Works.Instance)._WorkID), ObjectComplete);
+					objectItem.SetObject (Google2u.Works.Instance.GetWorksRow ()._WorkID.ID (), ObjectComplete);
 				} else {
 					objectItem.SetRandom (ObjectComplete);
 				}
@@ -517,8 +517,8 @@ namespace JALRERA.TorveLix
 		{
 			// The item is consumed only when the player holds at least one; other item IDs are
 			// used without an effect here.
-			if (itemsRow != null && Google2uExtends.HoldCount (itemsRow) > 0) {
-				Google2uExtends.Use (itemsRow);
+			if (itemsRow != null && itemsRow.HoldCount () > 0) {
+				itemsRow.Use ();
 				if (itemsRow._ItemID == Google2u.Items.Instance.GetRow (Google2u.Items.rowIds.MarisHelp)._ItemID) {
 					_marisAnimationParent.SetActive (true);
 					_spineCameraOver.gameObject.SetActive (true);
@@ -553,7 +553,7 @@ namespace JALRERA.TorveLix
 						if (result) {
 							IGAWorksManager.Retention ("share", "home");
 							GameManager.SaveData.ProvideShareReward (() => {
-								Google2uExtends.Get (Google2u.Items.Instance.GetRow (Google2u.Items.rowIds.WalkingTicket));
+								Google2u.Items.Instance.GetRow (Google2u.Items.rowIds.WalkingTicket).Get ();
 								DefaultDialog.Create (DialogStyle.OK, string.Format ("「{0}」を\nプレゼントしました！", Google2u.Items.Instance.GetRow (Google2u.Items.rowIds.WalkingTicket)._Name)).Show ();
 								HomeStatusUpdate ();
 							});
@@ -572,7 +572,7 @@ namespace JALRERA.TorveLix
 								GameManager.SaveData.ProvideMovieReward (() => {
 									IGAWorksManager.Retention ("movie_ad", "home");
 									RewardStateUpdate ();
-									Google2uExtends.Get (Google2u.Items.Instance.GetRow (Google2u.Items.rowIds.MarisHelp));
+									Google2u.Items.Instance.GetRow (Google2u.Items.rowIds.MarisHelp).Get ();
 									DefaultDialog.Create (DialogStyle.OK, string.Format ("「{0}」を\nプレゼントしました！", Google2u.Items.Instance.GetRow (Google2u.Items.rowIds.MarisHelp)._Name)).Show ();
 								});
 							}
@@ -603,8 +603,8 @@ namespace JALRERA.TorveLix
 					incompleteAreaItems.ForEach (item => {
                         var row = item.ForceComplete();
                         if (row != null) {
-                            addPoints += Google2uExtends.ScenarioPoint(row);
-                            Google2uExtends.Complete(row);
+                            addPoints += row.ScenarioPoint();
+                            row.Complete();
                         } else if (Logic.RandomHit (10)) {
                             GameManager.SaveData.AddFriendTickets(1);
 							isTicketGet = true;

@@ -26,7 +26,7 @@ namespace JALRERA.TorveLix
         }
 		public void SetRandom(Action<WorksRow> onComplete)
 		{
-			var workID = Logic.RandomHit(10) ? DustID : Google2uExtends.ID(Google2uExtends.GetWorksRow(Works.Instance)._WorkID);
+			var workID = Logic.RandomHit(10) ? DustID : Works.Instance.GetWorksRow()._WorkID.ID();
 			SetObject(workID, onComplete);
 		}
 
@@ -76,7 +76,7 @@ namespace JALRERA.TorveLix
 					Type = ObjectType.Empty;
 					SoundManager.PlaySE("object_clear");
 					GameManager.SaveData.ResetObjectArea(AreaIndex);
-					Google2uExtends.Complete(works);
+					works.Complete();
 					onComplete?.Invoke(works);
                     DestroyObject(ObjectItem, 1.0f);
 				};

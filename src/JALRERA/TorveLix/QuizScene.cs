@@ -408,7 +408,7 @@ namespace JALRERA.TorveLix
                     // there must be no more animators than quiz IDs or the lookup goes out of
                     // range. OKResulted marks quizzes already cleared in an earlier attempt; Wait
                     // holds the slot idle until an answer arrives.
-                    QuizRow row = Quiz.Instance.GetRow(Google2uExtends.ID(_selectedQuizLevels._QuizIDs[index]));
+                    QuizRow row = Quiz.Instance.GetRow(_selectedQuizLevels._QuizIDs[index].ID());
                     animator.SetBool("OKResulted", row.IsCleared());
                     animator.SetBool("Wait", true);
                     animator.ResetTrigger("Answer");
@@ -459,7 +459,7 @@ namespace JALRERA.TorveLix
             _quizSelections.RemoveChildrens();
             // クむズ内容項目を初期化する
             int quizIndex = _selectedQuiz == null ? 0 : _selectedQuizLevels._QuizIDs.IndexOf(_selectedQuiz._QuizID) + 1;
-            _selectedQuiz = Quiz.Instance.GetRow(Google2uExtends.ID(_selectedQuizLevels._QuizIDs[quizIndex]));
+            _selectedQuiz = Quiz.Instance.GetRow(_selectedQuizLevels._QuizIDs[quizIndex].ID());
             GameObject quizSelectionItemPrefab = AssetsManager.LoadingAsset<GameObject>("prefabs", "QuizSelectionItem");
 
             // animationしながらなので䞊に打たないずダメ
@@ -584,7 +584,7 @@ namespace JALRERA.TorveLix
             // current section.
             int releaseStars = Quiz.Instance.CountCleared();
             // この10問解いた数
-            int cleared = _selectedQuizLevels._QuizIDs.Count((row) => { return Quiz.Instance.GetRow(Google2uExtends.ID(row)).IsCleared(); });
+            int cleared = _selectedQuizLevels._QuizIDs.Count((row) => { return Quiz.Instance.GetRow(row.ID()).IsCleared(); });
             // 解いた詳しい数
             List<QuizSectionsRow> ready = QuizSections.Instance.Rows.FindAll((row) => { return row._ReleaseStars <= releaseStars; });
             // 次の以降する数
