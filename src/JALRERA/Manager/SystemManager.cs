@@ -406,16 +406,13 @@ namespace JALRERA.Manager{
 					}
 				}, true, () => {
 					dialog.Dismiss();
-					Action close = onClose;
-					ShowNetWorkErrorDialog(string.Empty, close);
+					ShowNetWorkErrorDialog(string.Empty, onClose);
 				},(WWW fail)=>{
 					dialog.Dismiss();
-					Action close = onClose;
-					ShowNetWorkErrorDialog(string.Empty, close);
+					ShowNetWorkErrorDialog(string.Empty, onClose);
 				}, () => {
 					dialog.Dismiss();
-					Action close = onClose;
-					ShowNetWorkErrorDialog(string.Empty, close);
+					ShowNetWorkErrorDialog(string.Empty, onClose);
 				});
 			} else if(onClose != null){ onClose(); }
 		}
