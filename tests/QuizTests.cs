@@ -160,7 +160,7 @@ namespace Game.Tests
 			World.Tap(Get<Text>(s, "_txtStamina"));
 			Assert.Equal("スタミナの全回復\t残り\t1個", Text(s, "_txtStaminaRecoverCount"));
 			World.Tap(Get<Button>(s, "_btnStaminaRecoverItemUse"));
-			Assert.Equal(3, GameManager.SaveData.Stamina);
+			Assert.Equal(GameManager.MaxStamina, GameManager.SaveData.Stamina);
 			Assert.Equal(0, Held(Items.rowIds.StaminaRecovery));
 			World.DialogYes();
 			World.Tap(Get<Text>(s, "_txtStamina"));
@@ -176,7 +176,7 @@ namespace Game.Tests
 			World.Tap(Get<Text>(s, "_txtStamina"));
 			World.Tap(popup.transform.Find("btnMovie"));
 			Until(World.DialogShown);
-			Assert.Equal(3, GameManager.SaveData.Stamina);
+			Assert.Equal(GameManager.MaxStamina, GameManager.SaveData.Stamina);
 			World.NoExceptions();
 		}
 

@@ -35,14 +35,14 @@ namespace JALRERA.Manager
 
 		public static bool IsGameCompleted
 		{
-			// Depends on the numeric order of TutorialScene: step 7 ends the game part and step 9
+			// Depends on the order of TutorialScene: GameCompleted ends the game part and Completed
 			// ends the whole tutorial.
-			get { return 7 <= (int)CurrentScene; }
+			get { return TutorialScene.GameCompleted <= CurrentScene; }
 		}
 
 		public static bool IsCompleted
 		{
-			get { return 9 <= (int)CurrentScene; }
+			get { return TutorialScene.Completed <= CurrentScene; }
 		}
 			
 		public static bool IsInitialize
