@@ -303,17 +303,17 @@ namespace JALRERA.TorveLix
 			_rtSQAppParent.RemoveChildrens ();
 			SystemManager.NetworkConnection (AppData.URL_JSON_PR_APP, (WWW www) => {
 				var jsonDictionary = Json.Deserialize (www.text) as IDictionary;
-				int orgI;
+				int isShow;
 				// The banner appears only when the feed and the chosen platform entry both carry
 				// is_show "1"; one entry is picked at random per refresh.
-				if (jsonDictionary != null && int.TryParse (jsonDictionary ["is_show"] as string, out orgI) && orgI == 1) {
+				if (jsonDictionary != null && int.TryParse (jsonDictionary ["is_show"] as string, out isShow) && isShow == 1) {
 
 					var jsonArray_ios_android = jsonDictionary [Platform.OS] as IList;
 					if (jsonArray_ios_android == null || jsonArray_ios_android.Count == 0) {
 						return;
 					}
 					var jsonObject_ios_android = jsonArray_ios_android [UnityEngine.Random.Range (0, jsonArray_ios_android.Count)] as IDictionary;
-					if (int.TryParse (jsonObject_ios_android ["is_show"] as string, out orgI) && orgI == 1) {
+					if (int.TryParse (jsonObject_ios_android ["is_show"] as string, out isShow) && isShow == 1) {
 						var sqApp = Instantiate (_sqAppPrefab);
 						sqApp.appData = jsonObject_ios_android;
 						sqApp.SetParent (_rtSQAppParent);

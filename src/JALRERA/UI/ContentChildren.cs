@@ -31,7 +31,7 @@ namespace JALRERA.UI
 		/// </summary>
 		protected void EnableSetChildrens<T>(bool isEnable) where T : MonoBehaviour
 		{
-			GetComponentsInChildren<T>().ToList().ForEach(button => { button.enabled = isEnable; });
+			GetComponentsInChildren<T>().ToList().ForEach(component => { component.enabled = isEnable; });
 		}
 	}
 }
