@@ -45,7 +45,7 @@ namespace Example
 			Click(events, d.Dismiss);
 			Scenes.Share(Get<ShareItems>(d, "shareItems"));
 			foreach (var hidden in new[] { "progressBar", "characterContents", "shareItems", "btnEvents", "rtKeyValuesParent" })
-				Object(Get<object>(d, hidden)).SetActive(false);
+				GameObjectOf(Get<object>(d, hidden)).SetActive(false);
 			Player.MakePrefab(d.gameObject);
 			return d;
 		}

@@ -142,7 +142,7 @@ namespace Example
 			input.inputFiled = Get<InputField>(view, "_inputFiled");
 			input.inputFiled.transform.SetParent(input.ParentObject.transform, false);
 
-			foreach (var go in new Component[] { engine, view, input }) go.gameObject.SetActive(true);
+			foreach (var component in new Component[] { engine, view, input }) component.gameObject.SetActive(true);
 			menu.SetActive(true);
 		}
 
@@ -175,9 +175,9 @@ namespace Example
 
 			var header = Get<HomeHeader>(scene, "_homeHeader");
 			foreach (var hidden in new[] { "_levelUpAnimationParent", "_kiraAnimation", "_txtLevelUpMessage" })
-				Build.Object(Get<object>(header, hidden)).SetActive(false);
+				GameObjectOf(Get<object>(header, hidden)).SetActive(false);
 			foreach (var hidden in new[] { "_spineCameraOver", "_marisAnimationParent", "_marisHelpAnimation", "_workingsAnimation" })
-				Build.Object(Get<object>(scene, hidden)).SetActive(false);
+				GameObjectOf(Get<object>(scene, hidden)).SetActive(false);
 			Get<Camera>(scene, "_spineCamera").transform.position = new Vector3(0, 0, -10);
 			var yui = Get<AnimationSDYUI>(scene, "_animationYUI");
 			yui.transform.position = new Vector3(0, -2, 0);
@@ -232,30 +232,30 @@ namespace Example
 			}
 			Share(Get<ShareItems>(s, "_shareAudience"));
 			foreach (var t in Get<List<Toggle>>(s, "_helpTabToggles")) t.onValueChanged.AddListener(on => s.OnClickToggles(t));
-			Button(s, "_panelQuizResult", "btnClose", s.OnClickCloseResult);
-			Button(s, "_panelQuizHint", "btnClose", s.OnClickHintClose);
-			Button(s, "_panelQuizHintEmpty", "btnClose", s.OnClickHintItemEmptyClose);
-			Button(s, "_panelQuizHintEmpty", "btnShop", s.OnClickHintItemEmptyToShop);
-			Button(s, "_panelQuizHelp", "btnClose", s.OnClickHelpClose);
-			Button(s, "_staminaRecoverContents", "btnClose", s.OnClickRecoveryClose);
-			Button(s, "_staminaRecoverContents", "btnMovie", s.OnClickRecoveryMovieAd);
-			Button(s, "_panelTutorialHint", "btnClose", s.OnClickCloseTutorialPresent);
+			PanelButton(s, "_panelQuizResult", "btnClose", s.OnClickCloseResult);
+			PanelButton(s, "_panelQuizHint", "btnClose", s.OnClickHintClose);
+			PanelButton(s, "_panelQuizHintEmpty", "btnClose", s.OnClickHintItemEmptyClose);
+			PanelButton(s, "_panelQuizHintEmpty", "btnShop", s.OnClickHintItemEmptyToShop);
+			PanelButton(s, "_panelQuizHelp", "btnClose", s.OnClickHelpClose);
+			PanelButton(s, "_staminaRecoverContents", "btnClose", s.OnClickRecoveryClose);
+			PanelButton(s, "_staminaRecoverContents", "btnMovie", s.OnClickRecoveryMovieAd);
+			PanelButton(s, "_panelTutorialHint", "btnClose", s.OnClickCloseTutorialPresent);
 			// Both lead through the same handler: it uses an item, or opens the shop without one.
 			Click(Get<Button>(s, "_btnStaminaRecoverItemUse"), s.OnClickRecoveryItemUse);
 			Click(Get<Button>(s, "_btnStaminaRecoverItemToShop"), s.OnClickRecoveryItemUse);
 			foreach (var hidden in new[] { "_panelQuizHintItems", "_panelQuizResult", "_panelQuizHint", "_panelQuizHintEmpty", "_panelQuizHelp", "_staminaRecoverContents", "_panelTutorialHint", "_animationParent" })
-				Build.Object(Get<object>(s, hidden)).SetActive(false);
+				GameObjectOf(Get<object>(s, hidden)).SetActive(false);
 			root.SetActive(true);
 		}
 
 		static void Under(QuizScene s, string parent, params string[] fields)
 		{
-			foreach (var f in fields) Build.Object(Get<object>(s, f)).transform.SetParent(Build.Object(Get<object>(s, parent)).transform, false);
+			foreach (var f in fields) GameObjectOf(Get<object>(s, f)).transform.SetParent(GameObjectOf(Get<object>(s, parent)).transform, false);
 		}
 
-		static void Button(QuizScene s, string panel, string name, UnityEngine.Events.UnityAction handler)
+		static void PanelButton(QuizScene s, string panel, string name, UnityEngine.Events.UnityAction handler)
 		{
-			Click(Child<Button>(Build.Object(Get<object>(s, panel)).transform, name), handler);
+			Click(Child<Button>(GameObjectOf(Get<object>(s, panel)).transform, name), handler);
 		}
 
 		/// <summary>The share buttons' inspector wiring.</summary>
@@ -267,11 +267,11 @@ namespace Example
 		}
 
 		/// <summary>A list scene: its popup holds the detail fields and a close button; a back button.</summary>
-		static T List<T>(T scene, params string[] details) where T : BaseListPopupContentsScene
+		static T ListScene<T>(T scene, params string[] details) where T : BaseListPopupContentsScene
 		{
 			Fill(scene, ("_imgBackgrounds", 3), ("_helpTabToggles", 3));
 			var popup = Get<TweenAnimeObject>(scene, "_popupContens");
-			foreach (var f in details) Build.Object(Get<object>(scene, f)).transform.SetParent(popup.transform, false);
+			foreach (var f in details) GameObjectOf(Get<object>(scene, f)).transform.SetParent(popup.transform, false);
 			Click(Child<Button>(popup.transform, "btnClose"), scene.OnClickCloseContents);
 			popup.gameObject.SetActive(false);
 			Child<SceneBackHome>(scene.transform);
@@ -280,12 +280,12 @@ namespace Example
 
 		static void Work()
 		{
-			List(Root("Work").AddComponent<WorkScene>(), "_txtWorksName", "_txtWorksTapCount", "_txtWorksPoints", "_imgWork").gameObject.SetActive(true);
+			ListScene(Root("Work").AddComponent<WorkScene>(), "_txtWorksName", "_txtWorksTapCount", "_txtWorksPoints", "_imgWork").gameObject.SetActive(true);
 		}
 
 		static void Friends()
 		{
-			var scene = List(Root("Friends").AddComponent<FriendScene>(), "_txtName_Sex", "_txtAnimalType", "_txtWeeklyValue", "_imgCharacter", "_imgCharaShadow");
+			var scene = ListScene(Root("Friends").AddComponent<FriendScene>(), "_txtName_Sex", "_txtAnimalType", "_txtWeeklyValue", "_imgCharacter", "_imgCharaShadow");
 			foreach (var t in Get<List<Toggle>>(scene, "_helpTabToggles")) t.onValueChanged.AddListener(on => scene.OnClickToggles(t));
 			foreach (var image in Get<List<Image>>(scene, "_imgBackgrounds")) image.transform.SetParent(Get<TweenAnimeObject>(scene, "_popupContens").transform, false);
 			scene.gameObject.SetActive(true);
@@ -315,7 +315,7 @@ namespace Example
 			var scene = Fill(root.AddComponent<ShopScene>(), ("_toggles", 2));
 			foreach (var t in Get<List<Toggle>>(scene, "_toggles"))
 				t.onValueChanged.AddListener(on => scene.ChangeToggle(t));
-			Build.Object(Get<object>(scene, "_popupContens")).SetActive(false);
+			GameObjectOf(Get<object>(scene, "_popupContens")).SetActive(false);
 			Child<SceneBackHome>(root.transform);
 			root.SetActive(true);
 		}
