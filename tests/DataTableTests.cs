@@ -23,7 +23,7 @@ namespace Game.Tests
 			Player.Reset();
 			Assert.Null(Items.Instance.GetRow("walkingTicket"));
 			Assert.Null(Friends.Instance.GetGenRow("ID_99"));
-			Assert.Null(Levels.Instance.GetRow((string)null));
+			Assert.Null(Levels.Instance.GetRow(null));
 			// A number is taken as a position: "2" is the third row, "10" is past the last.
 			Assert.Equal(3, Levels.Instance.GetRow("2")._LevelID);
 			Assert.Null(Levels.Instance.GetRow("10"));

@@ -31,7 +31,7 @@ namespace UnityEngine
 			if (type == typeof(Sprite) || type == typeof(Texture2D) || type == typeof(Texture) || type == typeof(AudioClip))
 			{
 				var name = path.Substring(path.LastIndexOf('/') + 1);
-				Object blank = type == typeof(Sprite) ? (Object)Sprite.Create(new Texture2D(1, 1), new Rect(0, 0, 1, 1), new Vector2(.5f, .5f))
+				Object blank = type == typeof(Sprite) ? Sprite.Create(new Texture2D(1, 1), new Rect(0, 0, 1, 1), new Vector2(.5f, .5f))
 					: type == typeof(AudioClip) ? (Object)new AudioClip() : new Texture2D(1, 1);
 				blank.name = name;
 				return blank;

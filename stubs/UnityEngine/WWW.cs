@@ -71,7 +71,7 @@ namespace UnityEngine
 		{
 			pending.RemoveAll(w => w.done || w.disposed);
 			if (pending.Count == 0) return;
-			var tasks = pending.ConvertAll(w => (Task)w.task).ToArray();
+			var tasks = pending.ConvertAll(w => w.task).ToArray();
 			Task.WaitAll(tasks, TimeSpan.FromSeconds(FrameWaitSeconds));
 		}
 		internal static void Clear() { pending.Clear(); }
