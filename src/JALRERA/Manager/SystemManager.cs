@@ -67,7 +67,7 @@ namespace JALRERA.Manager{
 		public static event Func<bool> CloseDetailDalogHandler = ()=> { return false; };
 
 		/// <summary>
-		/// The Escape key shows the quit dialog only while every check returns true; with several
+		/// The Escape key shows the quit dialog only when the check returns true; with several
 		/// subscribers only the last one's result counts.
 		/// </summary>
 		public static event Func<bool> QuitCheckHandler = ()=> { return true; };

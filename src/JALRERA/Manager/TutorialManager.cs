@@ -6,7 +6,7 @@ using Google2u;
 namespace JALRERA.Manager
 {
 	/// <summary>
-	/// Keeps the tutorial step number, which is saved in player prefs on pause and on quit.
+	/// Keeps the tutorial step, whose name is saved in player prefs on pause and on quit.
 	/// </summary>
 	public class TutorialManager : SingletonMonoBehaviour<TutorialManager>
 	{

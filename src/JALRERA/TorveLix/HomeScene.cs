@@ -391,8 +391,8 @@ namespace JALRERA.TorveLix
 
 					var emptyAreaItems = _objectAreaItems.FindAll (obj => obj.Type == ObjectType.Empty);
 					var eaItem = emptyAreaItems.RandomGet ();
-					// "-1" places the ticket-type object; its completion calls ObjectComplete with
-					// null to play the ticket effect.
+					// "-1" places dust, which in the tutorial always gives a ticket; its completion
+					// calls ObjectComplete with null to play the ticket effect.
 					eaItem.SetObject ("-1", (workRow) => {
 						ObjectComplete (null);
 						SystemManager.CallWaitForSeconds (1, () => {
